@@ -1,0 +1,44 @@
+using System.Diagnostics.CodeAnalysis;
+using Lanvania.Interface.Media;
+using Uniject;
+
+namespace Lanvania.Activities.Media
+{
+	[SuppressMessage("Microsoft.Design", "CA1001:TypesThatOwnDisposableFieldsShouldBeDisposable")]
+	public class AnimationDownloader : MediaDownloader
+	{
+		private readonly ITarAnimationParser _tarAnimationParser;
+
+		public AnimationDownloader(MediaElementLoaderDependencies dependencies, AnimationRecord animationRecord)
+			: base(dependencies, animationRecord)
+		{
+			_tarAnimationParser = dependencies.TarAnimationParser;
+		}
+
+		protected override void DownloadFailed()
+		{
+			MediaElement = Stub.AnimationElementLoader.MediaElement;
+		}
+
+		/// <summary>
+		/// Nothing is built here. CheckDownloadStatus creates the element from the bytes once the
+		/// job needs finishing.
+		/// </summary>
+		protected override void DownloadSucceeded()
+		{
+		}
+
+		public override bool CheckDownloadStatus()
+		{
+			// Parsing finishes asynchronously, so the status stays false until the element reports
+			// IsReady as well as the base status.
+			if (JobNeedsFinishing && MediaElement == null)
+			{
+				MediaElement = new AnimationElement(_tarAnimationParser, WebClient.Bytes, Stub);
+			}
+
+			var animation = MediaElement as AnimationElement;
+			return animation != null && animation.IsReady && base.CheckDownloadStatus();
+		}
+	}
+}

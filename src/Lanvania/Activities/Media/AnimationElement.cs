@@ -1,0 +1,74 @@
+using Lanvania.Common.Tasks;
+using Lanvania.Interface.Media;
+using Lanvania.Interface.Primitives;
+using Uniject;
+
+namespace Lanvania.Activities.Media
+{
+	public class AnimationElement : MediaElement
+	{
+		private bool _disposed;
+
+		public AnimationElement(ITarAnimationParser _tarAnimationParser, byte[] bytes, IStub stub)
+
+		{
+			// The fields are filled when parsing completes, and IsReady is set last. If parsing
+			// faults or is cancelled, the continuation does not run and IsReady stays false.
+			_tarAnimationParser.Parse(bytes, IMLFile.AudioCompressionType.ToString()).ContinueWith(task =>
+			{
+				JsonText = task.Result.JSON;
+				Texture = task.Result.Atlas;
+				AudioClip = task.Result.Sound;
+				// A missing JSON or atlas is taken from the stub's animation element. A missing
+				// sound stays null.
+				if (string.IsNullOrEmpty(JsonText))
+				{
+					JsonText = ((AnimationElement) stub.AnimationElementLoader.MediaElement).JsonText;
+				}
+				if (Texture == null)
+				{
+					Texture = ((AnimationElement) stub.AnimationElementLoader.MediaElement).Texture;
+				}
+				IsReady = true;
+			}, TaskContinuationOptions.OnlyOnRanToCompletion);
+		}
+
+		public AnimationElement(string jsonText, ITexture2D texture, IAudioClip audioClip)
+		{
+			JsonText = jsonText;
+			Texture = texture;
+			AudioClip = audioClip;
+		}
+
+		public string JsonText { get; protected set; }
+		public ITexture2D Texture { get; protected set; }
+		public IAudioClip AudioClip { get; protected set; }
+		public bool IsReady { get; protected set; }
+
+		protected override void Dispose(bool disposing)
+		{
+			if (_disposed)
+			{
+				return;
+			}
+
+			// _disposed is set only on explicit disposal, so a non-disposing call does not block a
+			// later Dispose(true).
+			if (disposing)
+			{
+				if (Texture != null)
+				{
+					Texture.Dispose();
+					Texture = null;
+				}
+				if (AudioClip != null)
+				{
+					AudioClip.Dispose();
+					AudioClip = null;
+				}
+				JsonText = null;
+				_disposed = true;
+			}
+		}
+	}
+}
