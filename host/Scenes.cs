@@ -1,0 +1,37 @@
+// The host's scenes: each builds the named objects a scene of the game holds, with the game's scripts on them.
+// Art (meshes, textures, clips) is not built: the objects are blank placeholders.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public static void RegisterAll()
+        {
+            SceneManager.Register("Effects", Effects);
+        }
+
+        /// <summary>Hands a click to the object: the engine's mouse messages.</summary>
+        public static void Click(GameObject target)
+        {
+            target.SendMessage("OnMouseDown");
+            target.SendMessage("OnMouseUpAsButton");
+        }
+
+        /// <summary>What the engine does when the application quits.</summary>
+        public static void Quit()
+        {
+            foreach (var go in PlayerLoop.AllGameObjects())
+            {
+                go.SendMessage("OnApplicationQuit");
+            }
+        }
+
+        /// <summary>A scene holding the effect scripts.</summary>
+        public static void Effects()
+        {
+        }
+    }
+}
