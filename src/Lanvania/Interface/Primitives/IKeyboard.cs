@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Primitives
+{
+    /// <summary>
+    /// Keyboard input.
+    /// </summary>
+    public interface IKeyboard
+    {
+    }
+}

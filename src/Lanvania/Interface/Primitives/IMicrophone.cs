@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Primitives
+{
+    /// <summary>
+    /// The recording device.
+    /// </summary>
+    public interface IMicrophone
+    {
+    }
+}
