@@ -1,0 +1,10 @@
+namespace Lanvania.Interface.Media
+{
+	public class GraphicRecord : MediaRecord
+	{
+		public GraphicRecord()
+		{
+			MediaType = MediaType.Graphic;
+		}
+	}
+}

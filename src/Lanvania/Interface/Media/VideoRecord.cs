@@ -1,0 +1,10 @@
+namespace Lanvania.Interface.Media
+{
+	public class VideoRecord : MediaRecord
+	{
+		public VideoRecord()
+		{
+			MediaType = MediaType.Video;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Lanvania.Interface.Primitives
+{
+	public interface IAssetBundle
+	{
+		void Unload(bool unloadAllLoadedObjects);
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Lanvania.Interface.Primitives
+{
+	/// <summary>
+	/// A sound clip held by the engine.
+	/// </summary>
+	public interface IAudioClip : IDisposable
+	{
+	}
+}

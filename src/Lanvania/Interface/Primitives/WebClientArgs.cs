@@ -1,0 +1,8 @@
+using System;
+
+namespace Lanvania.Interface.Primitives
+{
+	public class WebClientArgs : EventArgs
+	{
+	}
+}
