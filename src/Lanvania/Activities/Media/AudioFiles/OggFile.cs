@@ -49,7 +49,7 @@ namespace Lanvania.Activities.Media.AudioFiles
                     page.PageType = stream.ReadUnsignedShortFromSingleByte();
                     // Read as signed so the all-ones granule value of pages with no completed
                     // packet shows as -1.
-                    page.GranulePosition = stream.ReadInt(); //needs to be signed for -1 reserved value
+                    page.GranulePosition = (int)stream.ReadLong(); //8 bytes; needs to be signed for -1 reserved value
                     page.SerialNumber = stream.ReadUnsignedInt();
                     page.PageSequenceNumber = stream.ReadUnsignedInt();
                     page.Checksum = stream.ReadUnsignedInt();
