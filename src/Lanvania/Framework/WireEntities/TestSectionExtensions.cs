@@ -70,7 +70,7 @@ namespace Lanvania.Framework.WireEntities
 
         /// <summary>
         /// Passage is converted even when absent: a null passage becomes an empty TestPassage, not
-        /// a missing field. Options is enumerated directly, so a null option list throws.
+        /// a missing field. A null option list becomes an empty one.
         /// </summary>
         public static TestQuestion ToWireTestQuestion(this Business.Model.TestQuestion testQuestion)
         {
@@ -86,10 +86,7 @@ namespace Lanvania.Framework.WireEntities
                     Text = testQuestion.Text,
                     TestPassage = testQuestion.Passage.ToWireTestPassage(),
                     MediaItems = ToWireMediaItems(testQuestion.MediaItems),
-                    TestQuestionTestOptions = testQuestion
-                        .Options
-                        .Select(x => x.ToWireTestOption())
-                        .ToList()
+                    TestQuestionTestOptions = testQuestion.Options.ToWireTestOptions()
                 };
 
             return result;
