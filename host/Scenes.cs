@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Zenject;
 
 namespace Host
 {
@@ -10,7 +11,15 @@ namespace Host
     {
         public static void RegisterAll()
         {
+            // Every loaded scene is composed before its first frame: installers bind, then the scripts are injected.
+            SceneManager.sceneLoaded -= Compose;
+            SceneManager.sceneLoaded += Compose;
             SceneManager.Register("Effects", Effects);
+        }
+
+        private static void Compose(Scene scene, LoadSceneMode mode)
+        {
+            CompositionRoot.Compose();
         }
 
         /// <summary>Hands a click to the object: the engine's mouse messages.</summary>
