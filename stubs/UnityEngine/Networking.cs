@@ -165,3 +165,15 @@ namespace UnityEngine.Networking
         }
     }
 }
+
+namespace UnityEngine.Networking
+{
+    /// <summary>The engine's movie loading: a movie texture over the downloaded data (no frames decoded).</summary>
+    public static class DownloadHandlerMovieTexture
+    {
+        public static MovieTexture GetContent(UnityWebRequest www)
+        {
+            return www.downloadHandler.data == null ? null : new MovieTexture { name = System.IO.Path.GetFileNameWithoutExtension(www.url) };
+        }
+    }
+}
