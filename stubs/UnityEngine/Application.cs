@@ -16,7 +16,10 @@ namespace UnityEngine
         Android = 11,
         LinuxPlayer = 13,
         LinuxEditor = 16,
-        WebGLPlayer = 17
+        WebGLPlayer = 17,
+        WSAPlayerX86 = 18,
+        WSAPlayerX64 = 19,
+        WSAPlayerARM = 20
     }
 
     public enum NetworkReachability
@@ -86,6 +89,12 @@ namespace UnityEngine
         }
 
         public static string version = "1.0";
+
+        /// <summary>The URL of the page the web player was loaded from ("" off the web).</summary>
+        public static string absoluteURL = "";
+
+        /// <summary>The src attribute of the web player's object tag ("" off the web).</summary>
+        public static string srcValue = "";
 
         public static string unityVersion
         {

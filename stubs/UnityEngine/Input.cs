@@ -29,6 +29,8 @@ namespace UnityEngine
 
         public static Vector3 mousePosition;
 
+        public static int touchCount;
+
         public static string inputString { get; private set; } = "";
 
         /// <summary>Presses a key (or mouse button) for the next frame; it is released the frame after.</summary>
