@@ -1,0 +1,9 @@
+using Agatha.Common;
+
+namespace Lanvania.Services.RequestsAndResponses
+{
+    public class ListMediaServersByTokenRequest : Request
+    {
+        public byte[] Token { get; set; }
+    }
+}
