@@ -38,9 +38,9 @@ namespace Lanvania.Activities.Sprites {
 		#region IParticleSystem Members
 
 		public Point EmitterLocation {
-			get { return base.Location; }
+			get { return _emitterLocation; }
 			set {
-				if (ScreenRect.Contains(value)) {
+				if (!new Rect(0, 0, Width, Height).Contains(value)) {
 					throw new ArgumentException("EmitterLocation must be within the bounds of the ParticleSystem.");
 				}
 				_emitterLocation = value;

@@ -1,0 +1,6 @@
+namespace Lanvania.Common.Effects
+{
+    public interface IEffect
+    {
+    }
+}

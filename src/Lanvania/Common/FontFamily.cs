@@ -1,0 +1,7 @@
+namespace Lanvania.Common
+{
+    public enum FontFamily
+    {
+        Arial
+    }
+}

@@ -1,0 +1,10 @@
+using Lanvania.Interface.Sprites;
+
+namespace Lanvania.Interface.Factory
+{
+    public interface IParticleSystemControllerFactory
+    {
+        IParticleSystemController Create(string mediaName);
+        IParticleSystemController Create();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanvania.Interface.Sprites
+{
+    public enum SpriteType
+    {
+        Graphic,
+        Rectangle,
+        ParticleSystem,
+        Text,
+        Animation
+    }
+}
