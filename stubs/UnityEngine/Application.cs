@@ -128,6 +128,9 @@ namespace UnityEngine
             get { return SceneManagement.SceneManager.GetActiveScene().name; }
         }
 
+        /// <summary>True while a scene's objects are being built; false again when its installers run.</summary>
+        public static bool isLoadingLevel { get; internal set; }
+
         public static void LoadLevel(string name)
         {
             SceneManagement.SceneManager.LoadScene(name);
@@ -267,7 +270,9 @@ namespace UnityEngine.SceneManagement
             if (index < 0) throw new ArgumentException("Scene '" + name + "' is not in the build.");
             PlayerLoop.UnloadScene();
             _active = new Scene { name = name, buildIndex = index };
+            Application.isLoadingLevel = true;
             _scenes[index].Value();
+            Application.isLoadingLevel = false;
             sceneLoaded?.Invoke(_active, LoadSceneMode.Single);
         }
     }

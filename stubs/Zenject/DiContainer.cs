@@ -293,7 +293,7 @@ namespace Zenject
         /// <summary>Gives whatever the concrete type's own binding gives.</summary>
         public BindingConditionSetter ToLookup<TConcrete>() where TConcrete : TContract
         {
-            return Add(ctx => _container.Resolve(new InjectContext { MemberType = typeof(TConcrete), Container = _container }));
+            return Add(ctx => _container.Resolve(new InjectContext { MemberType = typeof(TConcrete), ParentType = ctx.ParentType, MemberName = ctx.MemberName, Container = _container }));
         }
 
         /// <summary>A new copy of the prefab (a new object when there is none) on every resolve, injected.</summary>
