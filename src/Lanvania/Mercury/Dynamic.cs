@@ -24,6 +24,10 @@ namespace Lanvania.Mercury
 			if (_dynamicNode == null)
 				return Status.Failure;
 
+			// A node that finished while ticked from the tree hands its result back here.
+			if (_tickingFromChild)
+				return GetTickingChildStatus();
+
 			return _dynamicNode.Tick(this);
 		}
 
