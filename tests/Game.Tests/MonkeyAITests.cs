@@ -15,8 +15,14 @@ namespace Game.Tests
         {
             public readonly List<string> Errors = new List<string>();
             public void Debug(string message) { }
+            public void DebugFormat(string message, params object[] args) { }
+            public void Info(string message, bool forceUpload = false) { }
+            public void InfoFormat(string message, params object[] args) { }
             public void Warning(string message) { }
+            public void WarnFormat(string message, params object[] args) { }
             public void Error(string message) { Errors.Add(message); }
+            public void ErrorFormat(string message, params object[] args) { Errors.Add(string.Format(message, args)); }
+            public void ForceLogToEngine(LogLevel logLevel, string message, int? measurement = null) { }
         }
 
         /// <summary>Hands out the queued numbers (kept in range), then 0.</summary>
