@@ -2,10 +2,14 @@
 // then runs the frame loop and hands the player's input (lines on standard input) to the game.
 //   click <object path>   the player clicks that object
 //   key <key>             the player presses a key (a UnityEngine.KeyCode name)
-//   wait <seconds>        frames run for that much game time
+//   wait <seconds>        frames run for that much game time; each second of it prints the objects that moved,
+//                         turned, appeared (+), were deactivated or destroyed (-)
+//   dump                  prints every object: path, position, rotation
 //   quit                  the application quits
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -20,6 +24,7 @@ namespace Host
             Scenes.RegisterAll();
             SceneManager.LoadScene(scene);
             PlayerLoop.Step();
+            Report(false, true);
             string line;
             while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
             {
@@ -38,7 +43,15 @@ namespace Host
             switch (parts[0])
             {
                 case "wait":
-                    PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                    int frames = Mathf.Max(1, Mathf.RoundToInt(float.Parse(arg, CultureInfo.InvariantCulture) / Time.fixedFrameTime));
+                    for (int i = 0; i < frames; i++)
+                    {
+                        PlayerLoop.Step();
+                        if (Time.frameCount % Mathf.RoundToInt(1f / Time.fixedFrameTime) == 0) Report(false, false);
+                    }
+                    return;
+                case "dump":
+                    Report(true, false);
                     return;
                 case "click":
                     var target = GameObject.Find(arg);
@@ -61,6 +74,31 @@ namespace Host
                     return;
             }
             PlayerLoop.Step();
+        }
+
+        private static Dictionary<GameObject, KeyValuePair<string, string>> _seen = new Dictionary<GameObject, KeyValuePair<string, string>>();
+
+        /// <summary>Prints every object (all) or those changed since the last report; silent only records them.</summary>
+        private static void Report(bool all, bool silent)
+        {
+            var now = PlayerLoop.AllGameObjects().ToDictionary(go => go, go => new KeyValuePair<string, string>(Path(go.transform),
+                "pos " + go.transform.position + " rot " + go.transform.eulerAngles + (go.activeInHierarchy ? "" : " inactive")));
+            var lines = new List<string>();
+            foreach (var p in now)
+            {
+                bool known = _seen.TryGetValue(p.Key, out var was);
+                if (all || !known || was.Value != p.Value.Value) lines.Add((known || all ? "  " : "+ ") + p.Value.Key + " " + p.Value.Value);
+            }
+            lines.AddRange(_seen.Where(p => !now.ContainsKey(p.Key)).Select(p => "- " + p.Value.Key + " destroyed"));
+            _seen = now;
+            if (silent || lines.Count == 0) return;
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[{0:F1}s]", Time.time));
+            foreach (var line in lines) Console.WriteLine(line);
+        }
+
+        private static string Path(Transform t)
+        {
+            return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
         }
     }
 }

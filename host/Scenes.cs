@@ -14,7 +14,7 @@ namespace Host
             // Every loaded scene is composed before its first frame: installers bind, then the scripts are injected.
             SceneManager.sceneLoaded -= Compose;
             SceneManager.sceneLoaded += Compose;
-            SceneManager.Register("Effects", Effects);
+            SceneManager.Register("Effects", EffectsScene.Build);
         }
 
         private static void Compose(Scene scene, LoadSceneMode mode)
@@ -36,11 +36,6 @@ namespace Host
             {
                 go.SendMessage("OnApplicationQuit");
             }
-        }
-
-        /// <summary>A scene holding the effect scripts.</summary>
-        public static void Effects()
-        {
         }
     }
 }
