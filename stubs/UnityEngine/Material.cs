@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Material, Texture and Texture2D: no shaders or pixels, only what scripts read.
+// Stand-in for the Unity engine's Material: no shader, only what scripts read.
 namespace UnityEngine
 {
     public partial class Material : Object
@@ -19,21 +19,5 @@ namespace UnityEngine
         public Color color { get; set; }
 
         public Texture mainTexture { get; set; }
-    }
-
-    public partial class Texture : Object
-    {
-        public virtual int width { get; set; }
-
-        public virtual int height { get; set; }
-    }
-
-    public partial class Texture2D : Texture
-    {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 }
