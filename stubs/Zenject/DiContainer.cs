@@ -28,7 +28,7 @@ namespace Zenject
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         internal readonly List<Binding> _bindings = new List<Binding>();
         private readonly Dictionary<Type, object> _singletons = new Dictionary<Type, object>();
-        private readonly Stack<Type> _building = new Stack<Type>();
+        [ThreadStatic] private static Stack<Type> _building;
 
         public DiContainer()
         {
@@ -43,7 +43,7 @@ namespace Zenject
         /// <summary>Drops the contract's bindings (with that id), then binds it anew.</summary>
         public ReferenceBinder<TContract> Rebind<TContract>(string identifier = null)
         {
-            _bindings.RemoveAll(b => b.Contract == typeof(TContract) && b.Identifier == identifier);
+            lock (_bindings) _bindings.RemoveAll(b => b.Contract == typeof(TContract) && b.Identifier == identifier);
             return Bind<TContract>(identifier);
         }
 
@@ -103,7 +103,8 @@ namespace Zenject
         /// <summary>The bindings that serve the context; unless all are wanted, conditional ones win over the others.</summary>
         private List<Binding> Matches(InjectContext context, bool all)
         {
-            var matches = _bindings.Where(b => b.Contract == context.MemberType && b.Identifier == context.Identifier
+            List<Binding> matches;
+            lock (_bindings) matches = _bindings.Where(b => b.Contract == context.MemberType && b.Identifier == context.Identifier
                                                && (b.Condition == null || b.Condition(context))).ToList();
             if (!all && matches.Any(b => b.Condition != null)) matches.RemoveAll(b => b.Condition == null);
             return matches;
@@ -111,17 +112,21 @@ namespace Zenject
 
         internal object Single(Type concrete)
         {
-            if (!_singletons.TryGetValue(concrete, out var instance))
+            lock (_singletons)
             {
-                instance = Instantiate(concrete);
-                _singletons[concrete] = instance;
+                if (!_singletons.TryGetValue(concrete, out var instance))
+                {
+                    instance = Instantiate(concrete);
+                    _singletons[concrete] = instance;
+                }
+                return instance;
             }
-            return instance;
         }
 
         /// <summary>Builds the type through its [Inject] constructor (else its public one), then injects it.</summary>
         internal object Instantiate(Type type)
         {
+            _building = _building ?? new Stack<Type>();
             if (_building.Contains(type)) throw new ZenjectResolveException("Circular dependency on " + type.Name);
             _building.Push(type);
             try
@@ -233,7 +238,7 @@ namespace Zenject
         private BindingConditionSetter Add(Func<InjectContext, object> provide)
         {
             var binding = new Binding { Contract = typeof(TContract), Identifier = _identifier, Provide = provide };
-            _container._bindings.Add(binding);
+            lock (_container._bindings) _container._bindings.Add(binding);
             return new BindingConditionSetter(binding);
         }
 
@@ -281,12 +286,15 @@ namespace Zenject
             object instance = null;
             return Add(ctx =>
             {
-                if (!made)
+                lock (method)
                 {
-                    instance = method(ctx);
-                    made = true;
+                    if (!made)
+                    {
+                        instance = method(ctx);
+                        made = true;
+                    }
+                    return instance;
                 }
-                return instance;
             });
         }
 
