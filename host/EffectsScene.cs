@@ -32,7 +32,7 @@ namespace Host
             Burst("Puff", null, 0.5f, 0.5f).AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
             var holder = new GameObject("Holder");
             holder.AddComponent<CFX_AutodestructWhenNoChildren>();
-            Burst("Smoke", holder.transform, 1.5f, 0.5f).AddComponent<CFX_AutoDestructShuriken>();
+            Burst("Smoke", holder.transform, 1.2f, 0.5f).AddComponent<CFX_AutoDestructShuriken>();
             var fireworks = Burst("Fireworks", null, 3f, 1f);
             Burst("Glitter", fireworks.transform, 3f, 1f);
             fireworks.AddComponent<CFX_ShurikenThreadFix>();

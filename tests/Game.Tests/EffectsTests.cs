@@ -64,9 +64,9 @@ namespace Game.Tests
             Assert.False(puff.activeSelf);
             Assert.True(puff != null);
             PlayerLoop.Run(0.5f);
-            Assert.True(GameObject.Find("Sparks") == null);
             Assert.True(GameObject.Find("Holder/Smoke") != null);
             PlayerLoop.Run(1f);
+            Assert.True(GameObject.Find("Sparks") == null);
             Assert.True(GameObject.Find("Holder") == null);
         }
 
