@@ -8,8 +8,8 @@ namespace Uniject.Impl
     /// <summary>
     /// Builds the scene objects of sprites, each wired to the input manager for clicks.
     /// </summary>
-    public class UnityControllerFactory : IRectangleControllerFactory, IParticleSystemControllerFactory,
-                                          ITextControllerFactory
+    public class UnityControllerFactory : IRectangleControllerFactory, IImageControllerFactory, IParticleSystemControllerFactory,
+                                          ITextControllerFactory, IAnimationControllerFactory, IKeyboardControllerFactory
     {
         private readonly IInputManager _inputManager;
 
@@ -35,6 +35,26 @@ namespace Uniject.Impl
             return Create<UnityRectangleController>("DrawableRectangle");
         }
 
+        IImageController IImageControllerFactory.Create()
+        {
+            return Create<UnityImageController>("Graphic");
+        }
+
+        IImageController IImageControllerFactory.CreateDrawable()
+        {
+            return Create<UnityImageController>("DrawableGraphic");
+        }
+
+        public IPointerController CreatePointer()
+        {
+            return Create<UnityPointerController>("Pointer");
+        }
+
+        public IImageController CreatePage()
+        {
+            return Create<UnityImageController>("Page");
+        }
+
         public IParticleSystemController Create(string mediaName)
         {
             return Create<UnityParticleSystemController>(mediaName);
@@ -43,6 +63,16 @@ namespace Uniject.Impl
         IParticleSystemController IParticleSystemControllerFactory.Create()
         {
             return Create<UnityParticleSystemController>("ParticleSystem");
+        }
+
+        IAnimationController IAnimationControllerFactory.Create()
+        {
+            return Create<UnityAnimationController>("Animation");
+        }
+
+        IKeyboardController IKeyboardControllerFactory.Create()
+        {
+            return Create<UnityKeyboardController>("Keyboard");
         }
 
         public ITextController CreateText()

@@ -1,0 +1,6 @@
+namespace Lanvania.Activities.PopupWindow
+{
+    public class Label : GuiControl
+    {
+    }
+}

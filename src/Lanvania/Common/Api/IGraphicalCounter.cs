@@ -1,0 +1,6 @@
+namespace Lanvania.Common.Api
+{
+    public interface IGraphicalCounter
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvania.Interface.Enum
+{
+    public enum VisualizationType
+    {
+        MaleVoice
+    }
+}

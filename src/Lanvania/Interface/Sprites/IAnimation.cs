@@ -1,0 +1,7 @@
+namespace Lanvania.Interface.Sprites
+{
+    public interface IAnimation : ISprite
+    {
+        void Play();
+    }
+}
