@@ -1,4 +1,5 @@
 using Lanvania.Common;
+using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Primitives;
@@ -25,6 +26,7 @@ namespace Uniject.Impl
             Container.Bind<IDirectory>().ToSingle<SystemDirectory>();
             Container.Bind<IDateTime>().ToSingle<SystemDateTime>();
             Container.Bind<IRandomFactory>().ToSingle<RandomFactory>();
+            Container.Bind<IEngineProxy>().ToSingle<EngineProxy>();
         }
     }
 }

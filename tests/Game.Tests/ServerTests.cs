@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Assets.Source;
+using Lanvania.Framework;
+using Lanvania.Framework.ServerCommunication;
+using Lanvania.Interface.Framework;
+using Lanvania.Interface.Static;
+using Lanvania.Services.RequestsAndResponses;
+using Newtonsoft.Json.Linq;
+using StandIn;
+using Uniject.Impl;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Game.Tests
+{
+    /// <summary>The engine, settings, session and sign-on, against the stand-in server on a free loopback port.</summary>
+    public class ServerTests : IDisposable
+    {
+        private readonly string _data = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly StandInServer _server;
+        private readonly DiContainer _container = new DiContainer();
+        private readonly IPreferences _preferences;
+
+        public ServerTests()
+        {
+            PlayerLoop.Reset();
+            PlayerPrefs.DeleteAll();
+            Persistent.SessionVariables.Clear();
+            Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
+            CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), _data);
+            _server = new StandInServer(FreePort(), _data);
+            _server.Start();
+            _container.Install<UnityModule>();
+            _container.Bind<ILogger>().ToSingle<UnityLogger>();
+            // As InjectionRoot binds them.
+            _container.Bind<ISessionData>().ToTransient<StaticSessionData>();
+            _container.Bind<ITeacherSessionData>().ToTransient<StaticTeacherSessionData>();
+            _container.Bind<ICloudDetector>().ToTransient<CloudDetector>();
+            _container.Bind<ISingleSignOnDetails>().ToTransient<SingleSignOnDetails>();
+            _container.Bind<EngineCommunicationAdapter>().ToSingle<EngineCommunicationAdapter>();
+            _preferences = _container.Resolve<IPreferences>();
+            _preferences.SetString("EngineAddress", _server.Address);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            Directory.Delete(_data, true);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (var folder in Directory.GetDirectories(from)) CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
+        }
+
+        private string Student(string file)
+        {
+            return Path.Combine(_data, "students", "0102", file);
+        }
+
+        [Fact]
+        public void EngineAdapterKeepsTheStudentsWorkAndHandsOutTheNextActivity()
+        {
+            Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse { Token = new byte[] { 1, 2 } };
+            var server = _container.Resolve<EngineCommunicationAdapter>();
+
+            Assert.False(server.GetSettingsBundle().Result.Success);
+            server.SaveActivityProgress(new Dictionary<string, string> { { "level", "3" } });
+            server.StoreRecordingsAsync(new[]
+            {
+                new RecordingInfo { RecordingName = "silent.wav", RawAudioData = new byte[0] },
+                new RecordingInfo { RecordingName = "word.wav", RawAudioData = new byte[] { 7, 8 } }
+            });
+            server.SendActivityCompleted(new ActivityEndedEventArgs { Activity = "Avatar", DataSet = 2 });
+            var next = (ActivityRequestResult)server.RequestActivityFromEngine().Result;
+            Assert.True(server.IsStudentLoggedIn());
+            Assert.True(server.TerminateSession(SessionEndingStatus.LoggedOut).IsCompleted);
+
+            Assert.True(next.Success);
+            Assert.Equal("Booster", next.Activity);
+            Assert.Equal(1, next.DataSet);
+            Assert.False(server.IsStudentLoggedIn());
+            Assert.Equal("3", (string)JObject.Parse(File.ReadAllText(Student("progress.json")))["level"]);
+            Assert.Equal(new byte[] { 7, 8 }, File.ReadAllBytes(Student("recordings/word.wav")));
+            Assert.False(File.Exists(Student("recordings/silent.wav")));
+            Assert.Equal("Avatar", (string)JObject.Parse(File.ReadAllText(Student("completed.jsonl")))["Activity"]);
+            Assert.Contains("ended: LoggedOut", File.ReadAllText(Student("sessions.txt")));
+        }
+
+        [Fact]
+        public void WithoutAnEngineTheAdapterReportsFailureAndStillEndsTheSession()
+        {
+            _preferences.SetString("EngineAddress", "127.0.0.1:" + FreePort());
+            Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse();
+            var server = _container.Resolve<EngineCommunicationAdapter>();
+
+            Assert.False(server.RequestActivityFromEngine().Result.Success);
+            Assert.True(server.TerminateSession(SessionEndingStatus.LoggedOut).IsCompleted);
+            Assert.False(server.IsStudentLoggedIn());
+        }
+
+        [Fact]
+        public void SingleSignOnDetailsComeFromTheEngineUnlessOffline()
+        {
+            var details = _container.Resolve<ISingleSignOnDetails>();
+
+            var result = details.Intialize().Result;
+            Assert.True(result.SettingsLoaded && result.SsoEnabled);
+            Assert.Equal("http://" + _server.Address + "/sso/dispatch?realm=school", details.GetRedirectUrl());
+
+            Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
+            Assert.Null(_container.Resolve<ISingleSignOnDetails>().Intialize().Result);
+        }
+
+        [Fact]
+        public void SessionStoreIsSharedByItsTransientWrappers()
+        {
+            var first = _container.Resolve<ISessionData>();
+            var second = _container.Resolve<ISessionData>();
+            var id = Guid.NewGuid();
+            first.SessionId = id;
+            first.StudentName = "Ana";
+            first.MediaServerInfo.MediaServers.Add(new MediaServer { Url = "http://m/" });
+            _container.Resolve<ITeacherSessionData>().Token = new byte[] { 9 };
+
+            Assert.NotSame(first, second);
+            Assert.Equal("Ana", second.StudentName);
+            Assert.Equal(new byte[] { 9 }, _container.Resolve<ITeacherSessionData>().Token);
+            second.Reset();
+            Assert.Null(first.StudentName);
+            Assert.Empty(first.MediaServerInfo.MediaServers);
+            Assert.Equal(id, first.SessionId);
+        }
+    }
+}
