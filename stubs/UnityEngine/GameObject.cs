@@ -71,6 +71,8 @@ namespace UnityEngine
             activeSelf = value;
             if (value)
             {
+                // Particle systems play on awake: activation starts those that have finished.
+                foreach (var ps in GetComponentsInChildren<ParticleSystem>()) ps.Play(false);
                 foreach (var b in AllBehaviours().OfType<MonoBehaviour>().ToList())
                 {
                     if (b.gameObject.activeInHierarchy) PlayerLoop.Awaken(b);

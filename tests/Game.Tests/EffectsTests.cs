@@ -65,9 +65,13 @@ namespace Game.Tests
             Assert.True(puff != null);
             PlayerLoop.Run(0.5f);
             Assert.True(GameObject.Find("Holder/Smoke") != null);
-            PlayerLoop.Run(1f);
+            puff.SetActive(true);
+            PlayerLoop.Run(0.6f);
+            Assert.True(puff.activeSelf);
             Assert.True(GameObject.Find("Sparks") == null);
             Assert.True(GameObject.Find("Holder") == null);
+            PlayerLoop.Run(1f);
+            Assert.False(puff.activeSelf);
         }
 
         [Fact]
