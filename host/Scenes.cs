@@ -15,6 +15,7 @@ namespace Host
             SceneManager.sceneLoaded -= Compose;
             SceneManager.sceneLoaded += Compose;
             SceneManager.Register("Effects", EffectsScene.Build);
+            SceneManager.Register("ErrorScreen", ErrorScreenScene.Build);
         }
 
         private static void Compose(Scene scene, LoadSceneMode mode)

@@ -29,10 +29,19 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> _registered = new Dictionary<string, Object>();
 
-        /// <summary>Makes an object (a prefab built in code) loadable under a path.</summary>
+        /// <summary>
+        /// Makes an object (a prefab built in code) loadable under a path. A prefab object is built inactive, so that
+        /// its scripts do not wake while it is put together; as an asset it then leaves the scene and counts as active,
+        /// so that its instances are.
+        /// </summary>
         public static void Register(string path, Object asset)
         {
             _registered[path] = asset;
+            if (asset is GameObject go && !go.activeSelf)
+            {
+                PlayerLoop.Unroot(go);
+                go.activeSelf = true;
+            }
         }
 
         public static void Clear()
