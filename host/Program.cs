@@ -5,6 +5,7 @@
 //   wait <seconds>        frames run for that much game time; each second of it prints the objects that moved,
 //                         turned, appeared (+), were deactivated or destroyed (-)
 //   dump                  prints every object: path, position, rotation
+//   url <launch url>      the platform hands the game a launch URL
 //   quit                  the application quits
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,7 @@ namespace Host
             var scene = args.Length > 0 ? args[0] : "Effects";
             Debug.Logged += Console.WriteLine;
             Scenes.RegisterAll();
+            LaunchUrl.InstallSettings();
             SceneManager.LoadScene(scene);
             PlayerLoop.Step();
             Report(false, true);
@@ -65,6 +67,9 @@ namespace Host
                     break;
                 case "key":
                     Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+                    break;
+                case "url":
+                    LaunchUrl.Open(arg);
                     break;
                 case "quit":
                     Application.Quit();

@@ -20,7 +20,7 @@ namespace Host
 
         private static void Compose(Scene scene, LoadSceneMode mode)
         {
-            CompositionRoot.Compose();
+            LaunchUrl.Join(CompositionRoot.Compose());
         }
 
         /// <summary>Hands a click to the object: the engine's mouse messages.</summary>

@@ -14,6 +14,8 @@ namespace StandIn
         public static readonly Dictionary<string, Action<Exchange>> Routes = new Dictionary<string, Action<Exchange>>
         {
             { "POST /engine", Engine.Handle },
+            // Heartbeats of the sessions, kept as sent, one a line.
+            { "POST /manager/heartbeat", x => File.AppendAllText(x.Data("heartbeats.jsonl"), x.BodyText + Environment.NewLine) },
         };
 
         private readonly HttpListener _listener = new HttpListener();
