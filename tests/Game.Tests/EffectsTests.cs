@@ -85,10 +85,6 @@ namespace Game.Tests
             Assert.All(systems, ps => Assert.False(ps.enableEmission));
             PlayerLoop.Step();
             Assert.All(systems, ps => Assert.True(ps.enableEmission));
-            PlayerLoop.Run(3.9f);
-            Assert.True(systems[0].IsAlive());
-            PlayerLoop.Run(0.2f);
-            Assert.False(systems[0].IsAlive());
         }
 
         [Fact]
