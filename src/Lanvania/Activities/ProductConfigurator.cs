@@ -20,5 +20,11 @@ namespace Lanvania.Activities
         {
             get { return _preferences.GetString("ProductFeature").ToLower() == "spanish" ? ProductFeature.Espanol : ProductFeature.EngineV30; }
         }
+
+        /// <summary>The art of the troubleshooting screen's send button, in the edition's language.</summary>
+        public string PauseScreenSendButtonName
+        {
+            get { return ProductFeature == ProductFeature.Espanol ? "PauseScreen_send_es" : "PauseScreen_send"; }
+        }
     }
 }
