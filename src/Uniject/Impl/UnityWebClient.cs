@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lanvania.Common.Tasks;
+using Lanvania.Interface.Framework;
 using Lanvania.Interface.Primitives;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -11,13 +12,15 @@ namespace Uniject.Impl
 	/// An <see cref="IWebClient"/> over one engine web request, started at construction. The
 	/// state is taken from the request when it is polled (IsDone, Error, Progress): the first poll
 	/// that sees the request finished raises OnSuccess or OnFailure and completes CompletionTask.
-	/// The payloads are built from the bytes once, on first read.
+	/// The delay handler polls it every frame until then, so the events and the task come on the
+	/// main thread without anyone polling. The payloads are built from the bytes once, on first read.
 	/// </summary>
 	public class UnityWebClient : IWebClient
 	{
 		private readonly UnityWebRequest _request;
 		private readonly TaskCompletionSource<IWebClient> _completion = new TaskCompletionSource<IWebClient>();
 		private readonly bool _bundle;
+		private readonly IDelayHandler _delayHandler;
 		private bool _finished;
 		private ITexture2D _texture;
 		private ITexture2D _nonReadableTexture;
@@ -25,15 +28,25 @@ namespace Uniject.Impl
 		private IMovieTexture _movie;
 		private IAssetBundle _assetBundle;
 
-		public UnityWebClient(string url, CallFlags flags, bool bundle = false)
+		public UnityWebClient(string url, CallFlags flags, bool bundle, IDelayHandler delayHandler)
 		{
 			_bundle = bundle;
+			_delayHandler = delayHandler;
 			_request = UnityWebRequest.Get(url);
 			if ((flags & CallFlags.DoNotFollowRedirect) == CallFlags.DoNotFollowRedirect)
 			{
 				_request.redirectLimit = 0;
 			}
 			_request.SendWebRequest();
+			_delayHandler.EnqueueAction(Poll, 0f);
+		}
+
+		private void Poll()
+		{
+			if (!IsDone)
+			{
+				_delayHandler.EnqueueAction(Poll, 0f);
+			}
 		}
 
 		public event EventHandler<WebClientArgs> OnStart;
