@@ -8,5 +8,7 @@ namespace Lanvania.Interface.Media
     public interface IResourceLoader
     {
         ITexture2D LoadTexture2D(string path);
+        IAudioClip LoadAudioClip(string path);
+        byte[] LoadBytes(string path);
     }
 }
