@@ -16,6 +16,7 @@ namespace StandIn
             { "POST /engine", Engine.Handle },
             // Heartbeats of the sessions, kept as sent, one a line.
             { "POST /manager/heartbeat", x => File.AppendAllText(x.Data("heartbeats.jsonl"), x.BodyText + Environment.NewLine) },
+            { "GET /media/", Media.Handle },
         };
 
         private readonly HttpListener _listener = new HttpListener();
