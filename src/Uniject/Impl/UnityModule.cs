@@ -2,6 +2,7 @@ using Lanvania.Common;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Media;
 using Lanvania.Interface.Primitives;
 using Zenject;
 
@@ -27,6 +28,9 @@ namespace Uniject.Impl
             Container.Bind<IDateTime>().ToSingle<SystemDateTime>();
             Container.Bind<IRandomFactory>().ToSingle<RandomFactory>();
             Container.Bind<IEngineProxy>().ToSingle<EngineProxy>();
+            Container.Bind<IWebClientFactory>().ToSingle<UnityWebClientFactory>();
+            Container.Bind<IResourceLoader>().ToSingle<UnityResourceLoader>();
+            Container.Bind<ITarAnimationParser>().ToSingle<TarAnimationParser>();
         }
     }
 }

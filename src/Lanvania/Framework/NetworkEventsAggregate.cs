@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Lanvania.Interface.Framework;
+
+namespace Lanvania.Framework
+{
+	/// <summary>
+	/// The network events sink the services are given; it hands the events to its consumers.
+	/// </summary>
+	public class NetworkEventsAggregate : INetworkEvents
+	{
+		public NetworkEventsAggregate()
+		{
+			Consumers = new List<INetworkEvents>();
+		}
+
+		public List<INetworkEvents> Consumers { get; private set; }
+	}
+}

@@ -1,0 +1,197 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Assets.Source.Framework;
+using Assets.Source.Framework.Downloads;
+using Lanvania.Activities;
+using Lanvania.Activities.Media;
+using Lanvania.Framework;
+using Lanvania.Framework.ServerCommunication;
+using Lanvania.Interface.Framework;
+using Lanvania.Interface.Media;
+using Lanvania.Interface.Primitives;
+using Uniject.Impl;
+using UnityEngine;
+using Xunit;
+using Zenject;
+
+namespace Game.Tests
+{
+    /// <summary>Media servers, paths, downloads, media sets and global media, composed as InjectionRoot binds them.</summary>
+    public class MediaTests : IDisposable
+    {
+        private readonly StandIn.StandInServer _server;
+        private readonly string _shipped = Path.Combine(AppContext.BaseDirectory, "data");
+
+        public MediaTests()
+        {
+            PlayerLoop.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "media-tests-" + Guid.NewGuid().ToString("N"));
+            PlayerPrefs.DeleteAll();
+            _server = Serve(_shipped);
+            PlayerPrefs.SetString("EngineAddress", _server.Address);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+        }
+
+        private static StandIn.StandInServer Serve(string data)
+        {
+            var server = new StandIn.StandInServer(FreePort(), data);
+            server.Start();
+            return server;
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        /// <summary>The bindings InjectionRoot makes for media (SetupBindings and SetupCloudDependencies).</summary>
+        private static DiContainer Compose()
+        {
+            var c = new DiContainer();
+            c.Install<UnityModule>();
+            c.Bind<ILogger>().ToSingle<UnityLogger>();
+            c.Bind<IAnalytics>().ToSingle<AnalyticsProxy>();
+            c.Bind<INetworkEvents>().ToInstance<NetworkEventsAggregate>(new NetworkEventsAggregate());
+            c.Bind<IEngineProxy>().ToSingle<EngineProxy>();
+            c.Bind<IMediaServerLocator>().ToSingle<MediaServerLocatorTaskAdapter>();
+            c.Bind<ISessionData>().ToTransient<StaticSessionData>();
+            c.Bind<IMLFileFactory>().ToTransient<IMLFileFactory>();
+            c.Bind<IImlFileList>().ToSingle<IMLFileList>();
+            c.Bind<MediaPathResolver>().ToTransient<MediaPathResolver>();
+            c.Bind<IMediaPathResolver>().ToTransient<MediaPathResolver>();
+            c.Bind<IMLFileReader>().ToInstance(new IMLFileReader(IMLFile.AudioCompressionType, IMLFile.VideoCompressionType, IMLFile.AssetBundleCompressionType));
+            c.Bind<IMediaCacher>().ToSingle<MediaCacher>();
+            c.Bind<IMediaServerChooser>().ToSingle<MediaServerChooser>();
+            c.Bind<MediaElementLoaderDependencies>().ToTransient<MediaElementLoaderDependencies>();
+            c.Bind<IMediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
+            c.Bind<MediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
+            c.Bind<MediaSetFactory>().ToSingle<MediaSetFactory>();
+            c.Bind<IMediaSetFactory>().ToSingle<MediaSetFactory>();
+            c.Bind<GlobalMediaContainer>().ToSingle<GlobalMediaContainer>();
+            c.Bind<IStub>().ToSingle<Stub>();
+            c.Bind<Stub>().ToSingle<Stub>();
+            c.Resolve<ISessionData>().MediaServerInfo.Reset();
+            return c;
+        }
+
+        private static void RunUntil(Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < 20)
+            {
+                PlayerLoop.Step();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void LocatorListsTheEngineServers_ElseOneOnTheEngineHost_ElseNone()
+        {
+            var locator = Compose().Resolve<IMediaServerLocator>();
+            var servers = locator.GetMediaServers().Result.ToList();
+            Assert.Equal("http://" + _server.Address + "/media/", servers.Single().Url);
+            Assert.Equal(1, servers[0].Priority);
+
+            PlayerPrefs.SetString("EngineAddress", "http://127.0.0.1:" + FreePort() + "/engine");
+            Assert.Equal("http://127.0.0.1:8080/media/", Compose().Resolve<IMediaServerLocator>().GetMediaServers().Result.Single().Url);
+
+            PlayerPrefs.DeleteKey("EngineAddress");
+            Assert.Empty(Compose().Resolve<IMediaServerLocator>().GetMediaServers().Result);
+        }
+
+        [Fact]
+        public void ChooserTakesTheServerThatAnswers_ElseTheDefault()
+        {
+            var empty = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "empty")).FullName;
+            using (var failing = Serve(empty))
+            {
+                var c = Compose();
+                var info = c.Resolve<ISessionData>().MediaServerInfo;
+                info.MediaServers.Add(new MediaServer { Url = "http://" + failing.Address + "/media/", Priority = 1 });
+                info.MediaServers.Add(new MediaServer { Url = "http://" + _server.Address + "/media/", Priority = 2 });
+                Uri chosen = null;
+                var chooser = c.Resolve<IMediaServerChooser>();
+                chooser.GetBestMediaServer("Global.iml.bytes", u => chosen = u);
+                RunUntil(() => chosen != null);
+                Assert.Equal("http://" + _server.Address + "/media/", chosen.ToString());
+                Assert.Equal(chosen.ToString(), info.BestMediaServer);
+                Assert.Equal(chosen.ToString(), ((AnalyticsProxy)c.Resolve<IAnalytics>()).Dimensions[AnalyticsDimension.MediaServer]);
+
+                chooser.ClearBestMediaServer();
+                chosen = null;
+                chooser.GetBestMediaServer("Missing.iml.bytes", u => chosen = u);
+                RunUntil(() => chosen != null);
+                Assert.Equal(MediaPathResolver.UMediaUrl, chosen.ToString());
+            }
+        }
+
+        [Fact]
+        public void PathsAreLocalOnceCached_UnlessCachingIsDisabled()
+        {
+            var c = Compose();
+            c.Resolve<ISessionData>().MediaServerInfo.BestMediaServer = "http://" + _server.Address + "/media/";
+            var resolver = c.Resolve<IMediaPathResolver>();
+            Assert.Equal("http://" + _server.Address + "/media/ab/ab12.png", resolver.GetUri("ab12.png"));
+            c.Resolve<IMediaCacher>().Cache("ab12.png", new byte[] { 1 });
+            var local = new Uri(Path.Combine(Application.persistentDataPath, "Media", "ab", "ab12.png")).AbsoluteUri;
+            Assert.Equal(local, resolver.GetUri("ab12.png"));
+            PlayerPrefs.SetString("CachingMode", "Disabled");
+            Assert.StartsWith("http://", c.Resolve<IMediaPathResolver>().GetUri("ab12.png"));
+        }
+
+        [Fact]
+        public void GlobalMediaAndStubs_ThenActivityMediaDownloadedCachedAndFoundLocally()
+        {
+            var c = Compose();
+            var global = c.Resolve<GlobalMediaContainer>().DownloadGlobalMediaAndPrepareStubs();
+            RunUntil(() => global.IsCompleted);
+            Assert.NotNull(global.Result.GetMediaRecord("NavBar_Background"));
+            var stub = c.Resolve<IStub>();
+            Assert.IsType<GraphicElement>(stub.GraphicElementLoader.MediaElement);
+
+            var set = c.Resolve<IMediaSetFactory>().LookupMedia("Initial", 1, true);
+            RunUntil(() => set.IsCompleted);
+            Assert.NotNull(set.Result.GetMediaRecord("NavBar_Pause"));
+            var factory = c.Resolve<MediaElementLoaderFactory>();
+            Assert.Same(factory, c.Resolve<IMediaElementLoaderFactory>());
+            var names = new[] { "Initial_Background", "Initial_Instruction", "Initial_Wave" };
+            var loaders = names.Select(n => factory.Create(set.Result.GetMediaRecord(n))).ToList();
+            var gone = new GraphicRecord { Name = "Gone", Md5Url = "ffff.png" };
+            var missing = factory.Create(gone);
+            loaders.Add(missing);
+            loaders.ForEach(l => l.Load());
+            RunUntil(() => loaders.All(l => l.CheckDownloadStatus()));
+
+            var texture = ((UnityTexture2D)((GraphicElement)loaders[0].MediaElement).Texture).Texture;
+            Assert.Equal(4, texture.width);
+            var audio = (AudioElement)loaders[1].MediaElement;
+            Assert.Equal(2f, ((UnityAudioClip)audio.Clip).Clip.length, 3);
+            Assert.Equal(new[] { "año@500", "b@1250" }, audio.CuePoints.Select(p => p.Name + "@" + p.Time));
+            Assert.Contains("frames", ((AnimationElement)loaders[2].MediaElement).JsonText);
+            Assert.Same(stub.GraphicElementLoader.MediaElement, missing.MediaElement);
+            Assert.True(factory.GetBytesDownloaded() > 0);
+
+            factory.Remove(gone);
+            Assert.NotNull(((GraphicElement)stub.GraphicElementLoader.MediaElement).Texture);
+            factory.Dispose();
+            var second = Compose().Resolve<MediaElementLoaderFactory>();
+            var again = names.Select(n => second.Create(set.Result.GetMediaRecord(n))).ToList();
+            again.ForEach(l => l.Load());
+            RunUntil(() => again.All(l => l.CheckDownloadStatus()));
+            Assert.Equal(0, second.GetBytesDownloaded());
+            Assert.Equal(2, ((AudioElement)again[1].MediaElement).CuePoints.Count);
+        }
+    }
+}
