@@ -63,7 +63,6 @@ namespace Game.Tests
             c.Bind<ILogger>().ToSingle<UnityLogger>();
             c.Bind<IAnalytics>().ToSingle<AnalyticsProxy>();
             c.Bind<INetworkEvents>().ToInstance<NetworkEventsAggregate>(new NetworkEventsAggregate());
-            c.Bind<IEngineProxy>().ToSingle<EngineProxy>();
             c.Bind<IMediaServerLocator>().ToSingle<MediaServerLocatorTaskAdapter>();
             c.Bind<ISessionData>().ToTransient<StaticSessionData>();
             c.Bind<IMLFileFactory>().ToTransient<IMLFileFactory>();
