@@ -16,6 +16,7 @@ namespace StandIn
         {
             { "SingleSignOnDetailsRequest", (r, x) => Answer("SingleSignOnDetailsResponse", JObject.Parse(x.ReadData("sso.json"))) },
             { "ListMediaServersByTokenRequest", (r, x) => Answer("ListInstitutionMediaServersResponse", JObject.Parse(x.ReadData("mediaservers.json"))) },
+            { "StartStudentRequest", StartStudent },
             { "StoreRecordingsRequest", StoreRecordings },
             { "SaveActivityProgressRequest", SaveActivityProgress },
             { "EndSessionRequest", EndSession },
@@ -51,6 +52,19 @@ namespace StandIn
             var folder = exchange.Data(Path.Combine("students", name));
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        /// <summary>
+        /// A student of students.json with the right password gets a session token (the user name's
+        /// bytes); anyone else an answer without one.
+        /// </summary>
+        private static Tuple<string, JToken> StartStudent(JObject request, Exchange exchange)
+        {
+            var name = (string)request["UserName"];
+            var student = JArray.Parse(exchange.ReadData("students.json"))
+                .FirstOrDefault(s => (string)s["UserName"] == name && (string)s["Password"] == (string)request["Password"]);
+            return Answer("StartStudentResponse", student == null ? new JObject()
+                : new JObject { { "Token", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(name)) } });
         }
 
         private static Tuple<string, JToken> StoreRecordings(JObject request, Exchange exchange)

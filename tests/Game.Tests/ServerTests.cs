@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Assets.Plugins.Uniject.Cloud;
 using Assets.Source;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
@@ -43,6 +44,10 @@ namespace Game.Tests
             _container.Bind<ICloudDetector>().ToTransient<CloudDetector>();
             _container.Bind<ISingleSignOnDetails>().ToTransient<SingleSignOnDetails>();
             _container.Bind<EngineCommunicationAdapter>().ToSingle<EngineCommunicationAdapter>();
+            _container.Bind<IOAuthTokenInfo>().ToSingle<OAuthTokenInfo>();
+            _container.Bind<EngineAuthenticationInfo>().ToSingle();
+            _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
+                _container.Resolve<ICloudDetector>(), _container.Resolve<EngineAuthenticationInfo>(), _container.Resolve<IOAuthTokenInfo>()));
             _preferences = _container.Resolve<IPreferences>();
             _preferences.SetString("EngineAddress", _server.Address);
         }
@@ -113,6 +118,20 @@ namespace Game.Tests
             Assert.False(server.RequestActivityFromEngine().Result.Success);
             Assert.True(server.TerminateSession(SessionEndingStatus.LoggedOut).IsCompleted);
             Assert.False(server.IsStudentLoggedIn());
+        }
+
+        [Fact]
+        public void EngineLoginStartsTheStudentsSessionUnderTheirName()
+        {
+            var login = _container.Resolve<EngineLoginAdapter>();
+            var who = _container.Resolve<IAuthenticationInfo>();
+
+            Assert.False(login.Login("ana", "pear").Result);
+            Assert.False(who.IsStudentLoggedIn);
+            Assert.True(login.Login("ana", "apple").Result);
+            Assert.True(who.IsStudentLoggedIn);
+            Assert.Equal("ana", who.LoggedInUser);
+            Assert.Equal("ana", System.Text.Encoding.UTF8.GetString(((StartStudentResponse)Persistent.SessionVariables["StartStudentResponse"]).Token));
         }
 
         [Fact]
