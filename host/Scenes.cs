@@ -37,6 +37,10 @@ namespace Host
             {
                 go.SendMessage("OnApplicationQuit");
             }
+            foreach (var root in PlayerLoop.Roots())
+            {
+                Object.DestroyImmediate(root);
+            }
         }
     }
 }

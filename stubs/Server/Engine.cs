@@ -21,6 +21,7 @@ namespace StandIn
             { "SaveActivityProgressRequest", SaveActivityProgress },
             { "EndSessionRequest", EndSession },
             { "GetNextActivityRequest", GetNextActivity },
+            { "LogRequest", Log },
         };
 
         public static void Handle(Exchange exchange)
@@ -96,6 +97,16 @@ namespace StandIn
             File.AppendAllText(Path.Combine(StudentFolder(request, exchange), "sessions.txt"),
                                DateTime.UtcNow.ToString("o") + " ended: " + request["Status"] + Environment.NewLine);
             return Answer("EndSessionResponse");
+        }
+
+        /// <summary>Keeps the game's uploaded log entries as sent, one a line, in logs.jsonl.</summary>
+        private static Tuple<string, JToken> Log(JObject request, Exchange exchange)
+        {
+            foreach (var entry in request["Entries"] ?? new JArray())
+            {
+                File.AppendAllText(exchange.Data("logs.jsonl"), entry.ToString(Newtonsoft.Json.Formatting.None) + Environment.NewLine);
+            }
+            return Answer("LogResponse");
         }
 
         /// <summary>

@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Lanvania.Common.Tasks;
 using Lanvania.Framework;
+using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Framework;
+using StandIn;
 using Uniject.Impl;
 using UnityEngine;
 using Xunit;
@@ -21,6 +26,65 @@ namespace Game.Tests
         private class Clock : IDateTime
         {
             public DateTime Now { get; set; }
+        }
+
+        private class LoggedIn : IAuthenticationInfo
+        {
+            public bool IsStudentLoggedIn { get { return true; } }
+            public string LoggedInUser { get { return "ana"; } }
+        }
+
+        /// <summary>The logging part of InjectionRoot's bindings, with the engine at the given address.</summary>
+        private static DiContainer ComposeLogging(string engineAddress)
+        {
+            var container = new DiContainer();
+            container.Install<LoggingModule>();
+            container.Install<UnityModule>();
+            container.Bind<IEngineProxy>().ToSingle<EngineProxy>();
+            container.Bind<IAuthenticationInfo>().ToInstance(new LoggedIn());
+            container.Bind<ILogTransformer>().ToSingle<StateInjectingLogTransformer>();
+            container.Resolve<IPreferences>().SetString("EngineAddress", engineAddress);
+            return container;
+        }
+
+        [Fact]
+        public void UploadLoggerSendsEntriesToTheEngineKeepsThemAfterAFailedSendAndSavesThemForTheNextRun()
+        {
+            var data = Directory.CreateTempSubdirectory().FullName;
+            Application.persistentDataPath = Path.Combine(data, "player");
+            UploadLogger.ClearUploadQueue();
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var server = new StandInServer(((IPEndPoint)probe.LocalEndpoint).Port, data);
+            probe.Stop();
+            server.Start();
+            var container = ComposeLogging(server.Address);
+            var logger = container.Resolve<ILogger>();
+            logger.Warning("before the finish");
+            container.Resolve<LoggingModule.Finisher>().Finish();
+            logger.Debug("below the threshold");
+            logger.Warning("disk full");
+            Assert.Equal(1, UploadLogger.UploadQueueCount);
+
+            PlayerLoop.Step();
+            Assert.Equal(0, UploadLogger.UploadQueueCount);
+            var sent = File.ReadAllText(Path.Combine(data, "logs.jsonl"));
+            Assert.Contains("[Initial 0] disk full", sent);
+            Assert.Contains("\"Username\":\"ana\"", sent);
+            Assert.DoesNotContain("before the finish", sent);
+
+            server.Dispose();
+            logger.Error("engine gone");
+            PlayerLoop.Step();
+            Assert.Equal(1, UploadLogger.UploadQueueCount);
+            Assert.NotEqual("", container.Resolve<IPreferences>().GetString("LogUploadRetryWaitStart"));
+
+            UnityEngine.Object.DestroyImmediate(((UnityGameObject)container.Resolve<UploadLogger>().GameObject).Obj);
+            Assert.Equal(0, UploadLogger.UploadQueueCount);
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Log.xml")));
+            ComposeLogging(server.Address).Resolve<UploadLogger>();
+            Assert.Equal(1, UploadLogger.UploadQueueCount);
+            Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "Log.xml")));
         }
 
         [Fact]

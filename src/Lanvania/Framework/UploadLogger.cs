@@ -203,7 +203,7 @@ namespace Lanvania.Framework
 
                             SaveRetryWaitPeriodInfo(DateTime.Now.ToString(CultureInfo.InvariantCulture), retryWaitPeriodStep);
                         }
-                    }, TaskContinuationOptions.OnlyOnRanToCompletion);
+                    }, TaskContinuationOptions.ExecuteSynchronously);
             }
             catch (Exception ex)          
             {                      

@@ -1,0 +1,8 @@
+using Agatha.Common;
+
+namespace Lanvania.Services.RequestsAndResponses
+{
+    public class LogResponse : Response
+    {
+    }
+}
