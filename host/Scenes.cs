@@ -39,7 +39,7 @@ namespace Host
             }
             foreach (var root in PlayerLoop.Roots())
             {
-                Object.DestroyImmediate(root);
+                UnityEngine.Object.DestroyImmediate(root);
             }
         }
     }
