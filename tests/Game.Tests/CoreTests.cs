@@ -40,7 +40,6 @@ namespace Game.Tests
             var container = new DiContainer();
             container.Install<LoggingModule>();
             container.Install<UnityModule>();
-            container.Bind<IEngineProxy>().ToSingle<EngineProxy>();
             container.Bind<IAuthenticationInfo>().ToInstance(new LoggedIn());
             container.Bind<ILogTransformer>().ToSingle<StateInjectingLogTransformer>();
             container.Resolve<IPreferences>().SetString("EngineAddress", engineAddress);
