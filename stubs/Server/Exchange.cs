@@ -14,6 +14,7 @@ namespace StandIn
             Method = request.HttpMethod;
             Path = WebUtility.UrlDecode(request.Url.AbsolutePath);
             Query = request.QueryString;
+            Headers = request.Headers;
             DataFolder = dataFolder;
             Address = address;
             using (var body = new MemoryStream())
@@ -26,6 +27,7 @@ namespace StandIn
         public string Method { get; private set; }
         public string Path { get; private set; }
         public NameValueCollection Query { get; private set; }
+        public NameValueCollection Headers { get; private set; }
         public byte[] Body { get; private set; }
         public string BodyText { get { return Encoding.UTF8.GetString(Body); } }
         /// <summary>The server's data folder (absolute).</summary>

@@ -17,6 +17,9 @@ namespace StandIn
             // Heartbeats of the sessions, kept as sent, one a line.
             { "POST /manager/heartbeat", x => File.AppendAllText(x.Data("heartbeats.jsonl"), x.BodyText + Environment.NewLine) },
             { "GET /media/", Media.Handle },
+            { "POST /token", Cloud.Token },
+            { "GET /manager/", Cloud.Get },
+            { "POST /manager/", Cloud.Post },
         };
 
         private readonly HttpListener _listener = new HttpListener();

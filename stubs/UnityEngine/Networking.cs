@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's web requests (UnityEngine.Networking): GET over HTTP(S) with an HttpClient, file://
+// Stand-in for the Unity engine's web requests (UnityEngine.Networking): GET, or another method with a body and
+// request headers, over HTTP(S) with an HttpClient, file://
 // from disk, on a background thread; the state is polled as in the engine.
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,20 @@ namespace UnityEngine.Networking
         {
             get { return data == null ? null : System.Text.Encoding.UTF8.GetString(data); }
         }
+    }
+
+    public class DownloadHandlerBuffer : DownloadHandler
+    {
+    }
+
+    public class UploadHandlerRaw
+    {
+        public UploadHandlerRaw(byte[] data)
+        {
+            this.data = data;
+        }
+
+        public byte[] data { get; private set; }
     }
 
     public class UnityWebRequestAsyncOperation
@@ -40,6 +55,22 @@ namespace UnityEngine.Networking
             this.url = url;
             redirectLimit = 32;
             downloadHandler = new DownloadHandler();
+        }
+
+        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandlerRaw uploadHandler) : this(url)
+        {
+            this.method = method;
+            this.downloadHandler = downloadHandler;
+            this.uploadHandler = uploadHandler;
+        }
+
+        public string method { get; set; } = "GET";
+        public UploadHandlerRaw uploadHandler { get; set; }
+        private readonly Dictionary<string, string> _requestHeaders = new Dictionary<string, string>();
+
+        public void SetRequestHeader(string name, string value)
+        {
+            _requestHeaders[name] = value;
         }
 
         public static UnityWebRequest Get(string uri)
@@ -86,8 +117,15 @@ namespace UnityEngine.Networking
                 }
                 var handler = new HttpClientHandler { AllowAutoRedirect = redirectLimit > 0 };
                 if (redirectLimit > 0) handler.MaxAutomaticRedirections = redirectLimit;
+                var message = new HttpRequestMessage(new HttpMethod(method), uri);
+                if (uploadHandler != null) message.Content = new ByteArrayContent(uploadHandler.data);
+                foreach (var header in _requestHeaders)
+                {
+                    if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value) && message.Content != null)
+                        message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                }
                 using (var client = new HttpClient(handler))
-                using (var response = client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead, token).Result)
+                using (var response = client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, token).Result)
                 {
                     responseCode = (long)response.StatusCode;
                     _headers = response.Headers.Concat(response.Content.Headers).ToDictionary(h => h.Key.ToUpperInvariant(), h => string.Join(", ", h.Value));

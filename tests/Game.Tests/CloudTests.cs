@@ -1,17 +1,193 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Assets.Plugins.Uniject.Cloud;
+using Lanvania.Common.Tasks;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Framework.WireEntities;
+using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Primitives;
+using Lanvania.Mercury;
+using Newtonsoft.Json;
+using StandIn;
+using Uniject.Impl;
+using UnityEngine;
+using Zenject;
 using Model = Lanvania.Business.Model;
 using Wire = Lanvania.Interface.WireEntities.ActivityCompleted;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class CloudTests
+    public class CloudTests : IDisposable
     {
+        private StandInServer _server;
+        private string _data;
+        private DiContainer _container;
+
+        public CloudTests()
+        {
+            PlayerLoop.Reset();
+            PlayerPrefs.DeleteAll();
+        }
+
+        public void Dispose()
+        {
+            if (_server != null) _server.Dispose();
+        }
+
+        /// <summary>The stand-in server on a free loopback port, and a container with InjectionRoot's cloud bindings.</summary>
+        private void StartCloud(int tokenSeconds = 3600)
+        {
+            var data = _data = Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "cloud.json"), "{\"tokenSeconds\": " + tokenSeconds + "}");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
+            listener.Stop();
+            _server = new StandInServer(port, data);
+            _server.Start();
+
+            _container = new DiContainer();
+            _container.Install<UnityModule>();
+            _container.Bind<IOAuthTokenInfo>().ToSingle<OAuthTokenInfo>();
+            _container.Bind<CloudUrlProvider>().ToSingle();
+            _container.Bind<ICloudUrlProvider>().ToSingle<CloudUrlProvider>();
+            _container.Bind<ICloudClientIdProvider>().ToTransient<CloudClientIdProvider>();
+            _container.Bind<LocalStudentDataProvider>().ToTransient<LocalStudentDataProvider>();
+            _container.Bind<ICloudSiteCodeProvider>().ToSingle<PreferencesCloudSiteCodeProvider>();
+            _container.Bind<UnityRestClientFactory>().ToTransient<UnityRestClientFactory>();
+            _container.Bind<IRestClientFactory>().ToTransient<JsonWrappingRestClientFactory>().WhenInjectedInto(typeof(TokenRefreshingRestClientFactory));
+            _container.Bind<IRestClientFactory>().ToTransient<TokenRefreshingRestClientFactory>().WhenInjectedInto(typeof(OAuthAuthenticatedRestClientFactory));
+            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudLogin), typeof(CloudStudentDataProvider));
+            _container.Resolve<IPreferences>().SetString("CloudAddress", _server.Address);
+            _container.Resolve<IPreferences>().SetString("CloudSiteCode", "abc@qa");
+        }
+
+        private static T Await<T>(Task<T> task)
+        {
+            for (var i = 0; i < 500 && !task.IsCompleted; i++)
+            {
+                PlayerLoop.Step();
+                Thread.Sleep(5);
+            }
+            return task.Result;
+        }
+
+        private static void StepUntil(Func<bool> done)
+        {
+            for (var i = 0; i < 500 && !done(); i++)
+            {
+                PlayerLoop.Step();
+                Thread.Sleep(5);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Frames run until the stand-in holds that many of ana's values (the saves are not awaited by the game).</summary>
+        private void SavedInCloud(int values)
+        {
+            var folder = Path.Combine(_data, "students", "ana", "cloud");
+            StepUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length == values);
+            Thread.Sleep(50);
+        }
+
+        private bool Login(string user = "ana")
+        {
+            return Await(_container.Resolve<CloudLogin>().Login(user, "secret"));
+        }
+
+        /// <summary>Reads a key through a new cloud provider; answers (token when answered, success, text).</summary>
+        private Tuple<string, bool, string> CloudRead(string key)
+        {
+            var provider = _container.Resolve<CloudStudentDataProvider>();
+            Tuple<string, bool, string> answer = null;
+            provider.OnGetValueCompleted += (s, e) => answer = Tuple.Create(_container.Resolve<IOAuthTokenInfo>().AccessToken, e.Success, e.GetValue<string>());
+            provider.GetValueAsync("Note");
+            StepUntil(() => answer != null);
+            return answer;
+        }
+
+        [Fact]
+        public void CloudCallsKeepTheTokenFreshAndRefreshHalfUsedOnesInTheBackgroundAndExpiredOnesFirst()
+        {
+            StartCloud(tokenSeconds: 2);
+            var token = _container.Resolve<IOAuthTokenInfo>();
+            Assert.True(Login());
+            var first = token.AccessToken;
+            _container.Resolve<CloudStudentDataProvider>().SetValueAsync("Note", "hello");
+            SavedInCloud(1);
+            var fresh = CloudRead("Note");
+            Assert.Equal(Tuple.Create(first, true, "hello"), fresh);
+
+            Thread.Sleep(1200);
+            var half = CloudRead("Note");
+            Assert.True(half.Item2);
+            StepUntil(() => token.AccessToken != first);
+            Assert.Equal("ana", token.UserName);
+
+            var second = token.AccessToken;
+            Thread.Sleep(2100);
+            var expired = CloudRead("Note");
+            Assert.True(expired.Item2);
+            Assert.NotEqual(second, expired.Item1);
+        }
+
+        [Fact]
+        public void CloudRefusesAWrongLoginAndAnUnknownToken()
+        {
+            StartCloud();
+            Assert.False(Await(_container.Resolve<CloudLogin>().Login("ana", "")));
+            var studentData = new StudentData(_container.Resolve<CloudStudentDataProvider>(), new UnityLogger());
+            var downloaded = new List<bool>();
+            studentData.OnDownloadComplete += (s, e) => downloaded.Add(e.Success);
+            StepUntil(() => downloaded.Count > 0);
+            Assert.Equal(new[] { false }, downloaded);
+        }
+
+        [Fact]
+        public void StudentDataIsSavedAndReadBackLocallyAndThroughTheCloud()
+        {
+            StartCloud();
+            Assert.True(Login());
+            Func<IStudentDataProvider>[] providers = { () => _container.Resolve<LocalStudentDataProvider>(), () => _container.Resolve<CloudStudentDataProvider>() };
+            foreach (var provider in providers)
+            {
+                var data = new StudentData(provider(), new UnityLogger());
+                var ready = false;
+                data.OnDownloadComplete += (s, e) => ready = e.Success;
+                StepUntil(() => ready);
+                Assert.Equal((0, 0, false), (data.BoosterBits, data.XP, data.JungleHabitatTutorialFinished));
+                data.OverwriteBoosterBitsAndXP(30, 50);
+                data.RemoveBoosterBits(12);
+                data.RefundOldBoosterBits(4);
+                data.JungleHabitatTutorialFinished = true;
+                data.SaveChanges();
+                provider().SetValueAsync(StudentDataKey.AvatarCustomizationPurchases.ToString(), new Dictionary<string, List<int>> { { "Hair", new List<int> { 3, 7 } } });
+                if (provider() is CloudStudentDataProvider) SavedInCloud(8);
+
+                var again = new StudentData(provider(), new UnityLogger());
+                var loaded = new List<bool>();
+                again.OnDownloadComplete += (s, e) => loaded.Add(e.Success);
+                StepUntil(() => loaded.Count == 1);
+                Assert.Equal((true, 22, 50, true, false), (loaded[0], again.BoosterBits, again.XP, again.JungleHabitatTutorialFinished, again.StudentGainedLevel));
+
+                var reader = provider();
+                StudentDataProviderEventArgs purchases = null;
+                reader.OnGetValueCompleted += (s, e) => purchases = e;
+                reader.GetValueAsync(StudentDataKey.AvatarCustomizationPurchases.ToString());
+                StepUntil(() => purchases != null);
+                Assert.Equal(new[] { 3, 7 }, purchases.GetValue<Dictionary<string, List<int>>>()["Hair"]);
+                Assert.Throws<JsonSerializationException>(() => purchases.GetValue<List<int>>());
+            }
+        }
+
         [Fact]
         public void CompletedActivityCarriesScoresWithResponsesOverPlainMastery()
         {

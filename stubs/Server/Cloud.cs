@@ -1,0 +1,96 @@
+// Stands in for the cloud REST API: OAuth tokens (POST /token, form body, password or refresh_token grant) and the
+// calls under /manager/ made with "Authorization: Bearer <access token>". Student data is kept per user name under
+// students/<user>/cloud/. Token lifetime: "tokenSeconds" in cloud.json (default 3600).
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Newtonsoft.Json.Linq;
+
+namespace StandIn
+{
+    public static class Cloud
+    {
+        private static readonly ConcurrentDictionary<string, string> AccessTokens = new ConcurrentDictionary<string, string>();
+        private static readonly ConcurrentDictionary<string, string> RefreshTokens = new ConcurrentDictionary<string, string>();
+
+        public static void Token(Exchange exchange)
+        {
+            var form = exchange.BodyText.Split('&').Select(p => p.Split(new[] { '=' }, 2))
+                               .ToDictionary(p => p[0], p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "");
+            string user, grant;
+            form.TryGetValue("grant_type", out grant);
+            if (grant == "password" && form.ContainsKey("username") && form["username"] != "" && form.ContainsKey("password") && form["password"] != "")
+            {
+                user = form["username"];
+            }
+            else if (grant != "refresh_token" || !form.ContainsKey("refresh_token") || !RefreshTokens.TryRemove(form["refresh_token"], out user))
+            {
+                exchange.Status = 400;
+                exchange.Json(new JObject { { "error", "invalid_grant" } });
+                return;
+            }
+            var access = Guid.NewGuid().ToString("N");
+            var refresh = Guid.NewGuid().ToString("N");
+            AccessTokens[access] = user;
+            RefreshTokens[refresh] = user;
+            var settings = File.Exists(exchange.Data("cloud.json")) ? JObject.Parse(exchange.ReadData("cloud.json")) : new JObject();
+            exchange.Json(new JObject
+            {
+                { "access_token", access }, { "refresh_token", refresh }, { "token_type", "bearer" },
+                { "expires_in", (int?)settings["tokenSeconds"] ?? 3600 }, { "userName", user }
+            });
+        }
+
+        /// <summary>The user the bearer token was issued to; null (and 401) when it is unknown.</summary>
+        private static string User(Exchange exchange)
+        {
+            var header = exchange.Headers["Authorization"] ?? "";
+            string user;
+            if (header.StartsWith("Bearer ") && AccessTokens.TryGetValue(header.Substring(7), out user))
+            {
+                return user;
+            }
+            exchange.Status = 401;
+            return null;
+        }
+
+        private static string StudentDataFile(Exchange exchange, string user)
+        {
+            var key = exchange.Path.Substring("/manager/studentdata/".Length);
+            var folder = exchange.Data(Path.Combine("students", user, "cloud"));
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, Path.GetFileName(key) + ".json");
+        }
+
+        /// <summary>GET /manager/studentdata/&lt;key&gt;: the value stored, or nothing.</summary>
+        public static void Get(Exchange exchange)
+        {
+            var user = User(exchange);
+            if (user != null && exchange.Path.StartsWith("/manager/studentdata/"))
+            {
+                var file = StudentDataFile(exchange, user);
+                exchange.Text(File.Exists(file) ? File.ReadAllText(file) : "", "application/json");
+            }
+            else if (user != null)
+            {
+                exchange.Status = 404;
+            }
+        }
+
+        /// <summary>POST /manager/studentdata/&lt;key&gt;: stores the body as sent.</summary>
+        public static void Post(Exchange exchange)
+        {
+            var user = User(exchange);
+            if (user != null && exchange.Path.StartsWith("/manager/studentdata/"))
+            {
+                File.WriteAllBytes(StudentDataFile(exchange, user), exchange.Body);
+            }
+            else if (user != null)
+            {
+                exchange.Status = 404;
+            }
+        }
+    }
+}
