@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's web requests (UnityEngine.Networking): GET, or another method with a body and
 // request headers, over HTTP(S) with an HttpClient, file://
-// from disk, on a background thread; the state is polled as in the engine.
+// from disk, each on a thread of its own; the state is polled as in the engine.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -94,7 +94,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            System.Threading.Tasks.Task.Run(() => Fetch(_cancel.Token));
+            new System.Threading.Thread(() => Fetch(_cancel.Token)) { IsBackground = true }.Start();
             return new UnityWebRequestAsyncOperation { webRequest = this };
         }
 
