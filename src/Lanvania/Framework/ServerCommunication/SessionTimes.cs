@@ -180,6 +180,7 @@ namespace Lanvania.Framework.ServerCommunication
                 // The final heartbeat carries the end status and end time.
                 _heartbeat.SendHeartbeat((int) SessionElapsedTime.TotalSeconds, status, default(DateTime), _dateTime.Now);
             }
+            _shouldSendHeartbeat = false;
 
             _sessionStartTime = default(DateTime);
             _totalSessionPausedTime = TimeSpan.Zero;
@@ -214,8 +215,12 @@ namespace Lanvania.Framework.ServerCommunication
 
         private void SendHeartbeat()
         {
-            // Requeued before sending so the loop keeps running even if sending throws; it has no
-            // stop of its own.
+            // The loop stops once the session has ended. Requeued before sending so the loop keeps
+            // running even if sending throws.
+            if (!_shouldSendHeartbeat)
+            {
+                return;
+            }
             EnqueueHeartbeatAction();
             if (_shouldSendStartTime)
             {
