@@ -5,9 +5,14 @@ using System.Net;
 using System.Net.Sockets;
 using Assets.Plugins.Uniject.Cloud;
 using Assets.Source;
+using Lanvania.Activities;
+using Lanvania.Activities.Media;
+using Assets.Source.Framework.ServerCommunication;
+using Lanvania.Common;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Media;
 using Lanvania.Interface.Static;
 using Lanvania.Services.RequestsAndResponses;
 using Newtonsoft.Json.Linq;
@@ -26,10 +31,12 @@ namespace Game.Tests
         private readonly StandInServer _server;
         private readonly DiContainer _container = new DiContainer();
         private readonly IPreferences _preferences;
+        private readonly string _playerData = Application.persistentDataPath;
 
         public ServerTests()
         {
             PlayerLoop.Reset();
+            Application.persistentDataPath = Path.Combine(_data, "player");
             PlayerPrefs.DeleteAll();
             Persistent.SessionVariables.Clear();
             Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -44,6 +51,9 @@ namespace Game.Tests
             _container.Bind<ICloudDetector>().ToTransient<CloudDetector>();
             _container.Bind<ISingleSignOnDetails>().ToTransient<SingleSignOnDetails>();
             _container.Bind<EngineCommunicationAdapter>().ToSingle<EngineCommunicationAdapter>();
+            _container.Bind<IDynamicDataProvider>().ToTransient<DynamicDataProvider>();
+            _container.Bind<IMediaPathResolver>().ToTransient<MediaPathResolver>();
+            _container.Bind<IProductFeatureInfo>().ToSingle<ProductConfigurator>();
             _container.Bind<IOAuthTokenInfo>().ToSingle<OAuthTokenInfo>();
             _container.Bind<EngineAuthenticationInfo>().ToSingle();
             _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
@@ -54,6 +64,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            Application.persistentDataPath = _playerData;
             _server.Dispose();
             Directory.Delete(_data, true);
         }
@@ -145,6 +156,44 @@ namespace Game.Tests
 
             Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
             Assert.Null(_container.Resolve<ISingleSignOnDetails>().Intialize().Result);
+        }
+
+        /// <summary>What InjectionRoot.ReadSettings does.</summary>
+        private void ReadSettings(string settings)
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "client_settings.json"), settings);
+            new SettingsProcessor(null, _container.Resolve<IPreferences>(), _container.Resolve<ISessionData>(),
+                                  _container.Resolve<IDynamicDataProvider>(), _container.Resolve<IMediaPathResolver>(),
+                                  _container.Resolve<ILogger>(), _container.Resolve<IFile>(), _container.Resolve<IApplication>(),
+                                  _container.Resolve<IProductFeatureInfo>()).GetAndProcessSettingsBundle();
+        }
+
+        [Fact]
+        public void ShippedSettingsFileSetsThePreferencesAndTheMediaServers()
+        {
+            ReadSettings(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "client_settings.json")));
+
+            Assert.Equal("127.0.0.1:8990", _preferences.GetString("EngineAddress"));
+            Assert.True(_preferences.GetBoolean("EngineAddressOverride"));
+            Assert.False(_preferences.GetBoolean("EnableHttps"));
+            Assert.Equal("30", _preferences.GetString("HeartbeatInterval"));
+            var server = Assert.Single(_container.Resolve<ISessionData>().MediaServerInfo.MediaServers);
+            Assert.Equal("http://127.0.0.1:8990/media/", server.Url);
+            Assert.Equal(1, server.Priority);
+        }
+
+        [Fact]
+        public void SettingsOfOtherNamesOrUnknownCachingModesOnlyMarkTheOverride()
+        {
+            _preferences.SetString("CachingMode", "Enabled");
+            _preferences.SetBoolean("DebugLoggingOverride", true);
+            ReadSettings("{ \"CachingMode\": \"Sometimes\", \"Volume\": 3, \"SimpleSequenceEnabled\": true, \"MediaServers\": [] }");
+
+            Assert.Equal("Enabled", _preferences.GetString("CachingMode"));
+            Assert.True(_preferences.GetBoolean("VolumeOverride"));
+            Assert.False(_preferences.HasKey("Volume"));
+            Assert.True(_preferences.GetBoolean("SimpleSequenceEnabled"));
+            Assert.False(_preferences.HasKey("DebugLoggingOverride"));
         }
 
         [Fact]
