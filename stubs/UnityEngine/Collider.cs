@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's colliders. There is no physics engine: a CharacterController moves its transform
-// by each motion and stops on the ground, the plane y = 0, where it is grounded.
+// by each motion and stops on the ground, the plane y = 0, where it is grounded. A Rigidbody keeps its settings only.
+// Collisions reach the game as calls the host or a test makes.
 namespace UnityEngine
 {
     public partial class Collider : Component
@@ -28,5 +29,15 @@ namespace UnityEngine
             transform.position = end;
             velocity = Time.deltaTime > 0f ? (end - start) / Time.deltaTime : Vector3.zero;
         }
+    }
+
+    public class Collision
+    {
+    }
+
+    public partial class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
     }
 }

@@ -52,6 +52,8 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        public bool isStatic { get; set; }
+
         public bool activeSelf { get; internal set; }
 
         public bool activeInHierarchy

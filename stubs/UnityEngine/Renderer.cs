@@ -6,6 +6,8 @@ namespace UnityEngine
         private Material _sharedMaterial;
         private bool _instanced;
 
+        public bool enabled { get; set; } = true;
+
         public Material sharedMaterial
         {
             get { return _sharedMaterial; }

@@ -23,5 +23,10 @@ namespace Assets.Source.Framework
 			Dimensions[dimension] = value;
 			_logger.DebugFormat("Analytics dimension {0} = {1}", dimension, value);
 		}
+
+		public void Event(string category, string action, string label = null, int value = 0, bool nonInteraction = false)
+		{
+			_logger.DebugFormat("Analytics event {0}/{1}/{2} = {3}", category, action, label, value);
+		}
 	}
 }

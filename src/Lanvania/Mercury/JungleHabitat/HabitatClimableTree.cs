@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using Lanvania.Interface.Framework;
-using Lanvania.Interface.LifetimeManagement;
 using Lanvania.Interface.Primitives;
 using Lanvania.Mercury.Utility;
 using UnityEngine;

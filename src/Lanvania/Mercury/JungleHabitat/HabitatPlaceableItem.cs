@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using Lanvania.Common.Extensions;
 using Lanvania.Interface.Framework;
-using Lanvania.Interface.LifetimeManagement;
 using Lanvania.Interface.Primitives;
 using Lanvania.Mercury.Extensions;
 using Lanvania.Mercury.Utility;

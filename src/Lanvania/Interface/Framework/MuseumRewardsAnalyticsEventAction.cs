@@ -1,0 +1,8 @@
+namespace Lanvania.Interface.Framework
+{
+    public enum MuseumRewardsAnalyticsEventAction
+    {
+        ItemMoved,
+        ItemSold
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvania.Interface.Framework
+{
+    public enum MuseumRewardsAnalyticsEventCategory
+    {
+        JungleHabitatStore
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+namespace Lanvania.Mercury
+{
+    public class HatPurchasedArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvania.Mercury
+{
+    public enum HatType
+    {
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Mercury
+{
+    public interface IActivatableUIElement
+    {
+        void Activate();
+
+        void Deactivate();
+    }
+}

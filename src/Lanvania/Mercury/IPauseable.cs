@@ -1,0 +1,9 @@
+namespace Lanvania.Mercury
+{
+    public interface IPauseable
+    {
+        void Pause();
+
+        void Unpause();
+    }
+}

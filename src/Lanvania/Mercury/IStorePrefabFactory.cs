@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace Lanvania.Mercury
+{
+    public interface IStorePrefabFactory
+    {
+        GameObject CreateItemGameObject(string prefabName);
+    }
+}
