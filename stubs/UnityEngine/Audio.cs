@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return _playing && _pausedAt < 0 && (loop || clip == null || Elapsed < clip.length); }
+            get { return _playing && _pausedAt < 0 && clip != null && (loop || Elapsed < clip.length); }
         }
 
         private float Elapsed
@@ -93,6 +93,12 @@ namespace UnityEngine
                 _startedAt += Time.time - _pausedAt;
                 _pausedAt = -1f;
             }
+        }
+
+        /// <summary>The samples being played; silence, as no sound is decoded.</summary>
+        public void GetOutputData(float[] samples, int channel)
+        {
+            System.Array.Clear(samples, 0, samples.Length);
         }
 
         public void PlayOneShot(AudioClip oneShot)

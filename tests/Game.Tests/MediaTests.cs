@@ -9,7 +9,10 @@ using Lanvania.Activities;
 using Lanvania.Activities.Media;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
+using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Manager;
+using Lanvania.Interface.Event;
 using Lanvania.Interface.Media;
 using Lanvania.Interface.Primitives;
 using Uniject.Impl;
@@ -191,6 +194,60 @@ namespace Game.Tests
             RunUntil(() => again.All(l => l.CheckDownloadStatus()));
             Assert.Equal(0, second.GetBytesDownloaded());
             Assert.Equal(2, ((AudioElement)again[1].MediaElement).CuePoints.Count);
+        }
+    
+        private IMediaSet InitialMedia(DiContainer c)
+        {
+            c.Resolve<ISessionData>().MediaServerInfo.BestMediaServer = "http://" + _server.Address + "/media/";
+            var set = c.Resolve<IMediaSetFactory>().LookupMedia("Initial", 1, false);
+            RunUntil(() => set.IsCompleted);
+            return set.Result;
+        }
+
+        [Fact]
+        public void CuePointsAreReachedWhileTheInstructionPlays()
+        {
+            var c = Compose();
+            c.BindValue<int>().To(2).WhenConstructorArgument<AudioManager>("timesThrough");
+            c.Bind<IAudioManager>().ToSingle<AudioManager>();
+            var audio = c.Resolve<AudioFactory>().Create(InitialMedia(c), "Initial_Instruction", AudioType.spoken_sentence);
+            var heard = new System.Collections.Generic.List<string>();
+            audio.Started += (s, e) => heard.Add("started@" + Time.time);
+            audio.CuePointReached += (s, e) => heard.Add(e.CuePoint.Name + "@" + Time.time);
+            audio.Stopped += (s, e) => heard.Add("stopped@" + Time.time);
+            var manager = c.Resolve<IAudioManager>();
+            Assert.Equal(2, ((AudioManager)manager).TimesThrough);
+            var played = manager.PlayInstruction(audio, true);
+            RunUntil(() => played.IsComplete);
+            Assert.Equal(new[] { "started", "año", "b", "stopped" }, heard.Select(h => h.Split('@')[0]));
+            var at = heard.Select(h => float.Parse(h.Split('@')[1], System.Globalization.CultureInfo.InvariantCulture)).ToList();
+            Assert.InRange(at[1] - at[0], 0.5f, 0.6f);
+            Assert.InRange(at[2] - at[0], 1.25f, 1.3f);
+            Assert.InRange(at[3] - at[0], 2f, 2.05f);
+            Assert.False(audio.IsPlaying);
+
+            var again = manager.PlayInstruction(audio, false);
+            PlayerLoop.Step();
+            PlayerLoop.Run(0.3f);
+            manager.InterruptAllAudio();
+            Assert.True(again.IsComplete);
+            Assert.Equal("stopped", heard.Last().Split('@')[0]);
+        }
+
+        [Fact]
+        public void KeyedAudioSetWaitsForDownloads_AndKeepsTheFirstOfAKey()
+        {
+            var c = Compose();
+            var state = c.Resolve<StateManager>();
+            var audios = new AudioAssetManager(c.Resolve<AudioFactory>(), state, InitialMedia(c));
+            audios.Add("instruction", "Initial_Instruction");
+            Assert.True(state.IsWaiting);
+            RunUntil(() => !state.IsWaiting);
+            Assert.True(audios["instruction"].IsDownloaded);
+            Assert.False(audios.TryAdd("instruction", "Stub_Audio"));
+            Assert.Equal("Initial_Instruction", audios["instruction"].AudioName);
+            Assert.True(audios.TryAdd("nothing", "NoSuchAudio", AudioType.Sound, false));
+            Assert.Empty(audios["nothing"].AudioDownloaders);
         }
     }
 }

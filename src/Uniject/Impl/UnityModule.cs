@@ -31,6 +31,7 @@ namespace Uniject.Impl
             Container.Bind<IWebClientFactory>().ToSingle<UnityWebClientFactory>();
             Container.Bind<IResourceLoader>().ToSingle<UnityResourceLoader>();
             Container.Bind<ITarAnimationParser>().ToSingle<TarAnimationParser>();
+            Container.Bind<ISoundChannelFactory>().ToSingle<UnitySoundChannelFactory>();
         }
     }
 }

@@ -38,5 +38,12 @@ namespace Lanvania.Interface.Framework
                 pausable.OnStart();
             }
         }
+
+        /// <summary>The pausable has finished: it counts as not started again.</summary>
+        public static void Completed(this IPausable pausable)
+        {
+            pausable.HasStartBeenCalled = false;
+            pausable.HasOnStartedBeenCalled = false;
+        }
     }
 }

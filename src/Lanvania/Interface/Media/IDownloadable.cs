@@ -10,6 +10,5 @@ namespace Lanvania.Interface.Media
     {
         bool IsDownloaded { get; }
         DownloadWaitEvent Download();
-        IMediaElementLoader MediaElementLoader { get; }
     }
 }

@@ -1,0 +1,8 @@
+using System;
+
+namespace Lanvania.Interface.Event
+{
+	public class AudioEventArgs : EventArgs
+	{
+	}
+}

@@ -1,0 +1,4 @@
+namespace Lanvania.Interface.Event
+{
+	public delegate void AudioEventHandler(object sender, AudioEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Lanvania.Interface.Event
+{
+	public delegate void CuePointReachedEventHandler(object sender, CuePointReachedEventArgs e);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Lanvania.Interface.Media
+{
+	public interface ISoundChannel : IDisposable
+	{
+		IAudioSource AudioSource { get; }
+	}
+}
