@@ -6,11 +6,14 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Assets.Plugins.Uniject.Cloud;
+using Lanvania.Activities.Media;
 using Lanvania.Common.Tasks;
+using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Framework.WireEntities;
 using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Media;
 using Lanvania.Interface.Primitives;
 using Lanvania.Mercury;
 using Newtonsoft.Json;
@@ -186,6 +189,38 @@ namespace Game.Tests
                 Assert.Equal(new[] { 3, 7 }, purchases.GetValue<Dictionary<string, List<int>>>()["Hair"]);
                 Assert.Throws<JsonSerializationException>(() => purchases.GetValue<List<int>>());
             }
+        }
+
+        [Fact]
+        public void SupportedActivitiesReportTheSequenceActivitiesWithDownloadedDataSets()
+        {
+            var container = new DiContainer();
+            container.Install<UnityModule>();
+            container.Bind<ISessionData>().ToTransient<StaticSessionData>();
+            container.Bind<IMLFileReader>().ToInstance(new IMLFileReader(IMLFile.AudioCompressionType, IMLFile.VideoCompressionType, IMLFile.AssetBundleCompressionType));
+            container.Bind<IImlFileList>().ToSingle<IMLFileList>();
+            container.Bind<IDynamicDataProvider>().ToTransient<DynamicDataProvider>();
+            container.Bind<ISupportedActivitiesProvider>().ToSingle<SupportedActivitiesProvider>();
+            var imls = container.Resolve<MediaPathResolver>().GetImlsPath();
+            if (Directory.Exists(imls)) Directory.Delete(imls, true);
+            Directory.CreateDirectory(imls);
+            Action<string, string> iml = (name, sets) =>
+                File.WriteAllText(Path.Combine(imls, name + ".iml.bytes"), "{\"ActivityName\": \"" + name + "\", \"CompletedDatasets\": [" + sets + "], \"Media\": []}");
+            iml("Booster", "1, 2");
+            iml("Avatar", "");
+            iml("Initial", "0");
+
+            var provider = container.Resolve<ISupportedActivitiesProvider>();
+            var json = provider.ClientActivitiesSupportedJson.Result;
+            var report = JsonConvert.DeserializeObject<Lanvania.Interface.WireEntities.SupportedActivities.ClientActivitiesSupported>(json);
+            var booster = Assert.Single(report.SupportedActivities);
+            Assert.Equal(("Booster", "Booster", "1,2"), (booster.Activity, booster.ActivityDescription, string.Join(",", booster.SupportedDataSetNums)));
+            var hash = provider.SupportedActivitiesHash.Result;
+            Assert.Equal(report.ClientActivitySupport, hash);
+            iml("Game1", "3");
+            Assert.Equal(hash, provider.SupportedActivitiesHash.Result);
+            Assert.Contains("Game1", provider.ClientActivitiesSupportedJson.Result);
+            Assert.Equal((0, ""), (new NoopSupportedActivitiesProvider().SupportedActivitiesHash.Result, new NoopSupportedActivitiesProvider().ClientActivitiesSupportedJson.Result));
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace Lanvania.Interface.Framework
         public static readonly IEnumerable<string> AllKeys = new[]
         {
             "DebugLogging", "CachingMode", "EngineAddress", "CloudSiteCode", "EnableHttps", "SimpleSequenceEnabled",
-            "HeartbeatInterval", "ProductFeature"
+            "HeartbeatInterval", "ProductFeature", "CloudAddress"
         };
     }
 }
