@@ -173,6 +173,8 @@ namespace Game.Tests
             var gone = new GraphicRecord { Name = "Gone", Md5Url = "ffff.png" };
             var missing = factory.Create(gone);
             loaders.Add(missing);
+            var noAnimation = factory.Create(new AnimationRecord { Name = "GoneToo", Md5Url = "fffe.tar" });
+            loaders.Add(noAnimation);
             loaders.ForEach(l => l.Load());
             RunUntil(() => loaders.All(l => l.CheckDownloadStatus()));
 
@@ -183,6 +185,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "año@500", "b@1250" }, audio.CuePoints.Select(p => p.Name + "@" + p.Time));
             Assert.Contains("frames", ((AnimationElement)loaders[2].MediaElement).JsonText);
             Assert.Same(stub.GraphicElementLoader.MediaElement, missing.MediaElement);
+            Assert.Same(stub.AnimationElementLoader.MediaElement, noAnimation.MediaElement);
             Assert.True(factory.GetBytesDownloaded() > 0);
 
             factory.Remove(gone);

@@ -31,14 +31,15 @@ namespace Lanvania.Activities.Media
 		public override bool CheckDownloadStatus()
 		{
 			// Parsing finishes asynchronously, so the status stays false until the element reports
-			// IsReady as well as the base status.
-			if (JobNeedsFinishing && MediaElement == null)
+			// IsReady as well as the base status. A failed download has nothing to parse: the base
+			// then falls back to the stub's element.
+			if (JobNeedsFinishing && MediaElement == null && WebClient.Error == null)
 			{
 				MediaElement = new AnimationElement(_tarAnimationParser, WebClient.Bytes, Stub);
 			}
 
 			var animation = MediaElement as AnimationElement;
-			return animation != null && animation.IsReady && base.CheckDownloadStatus();
+			return (animation != null ? animation.IsReady : WebClient != null && WebClient.Error != null) && base.CheckDownloadStatus();
 		}
 	}
 }
