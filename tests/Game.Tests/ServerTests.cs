@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Assets.Plugins.Uniject.Cloud;
@@ -12,7 +13,9 @@ using Lanvania.Common;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Manager;
 using Lanvania.Interface.Media;
+using Lanvania.Interface.Primitives;
 using Lanvania.Interface.Static;
 using Lanvania.Services.RequestsAndResponses;
 using Newtonsoft.Json.Linq;
@@ -55,6 +58,18 @@ namespace Game.Tests
             _container.Bind<IMediaPathResolver>().ToTransient<MediaPathResolver>();
             _container.Bind<IProductFeatureInfo>().ToSingle<ProductConfigurator>();
             _container.Bind<IOAuthTokenInfo>().ToSingle<OAuthTokenInfo>();
+            _container.Bind<ISessionTimes>().ToSingle<SessionTimes>();
+            _container.Bind<IHeartbeat>().ToSingle<Heartbeat>();
+            _container.Bind<IPauseManager>().ToSingle<PauseManager>();
+            _container.Bind<ICloudUrlProvider>().ToSingle<CloudUrlProvider>();
+            _container.Bind<ICloudClientIdProvider>().ToTransient<CloudClientIdProvider>();
+            _container.Bind<ICloudSiteCodeProvider>().ToSingle<PreferencesCloudSiteCodeProvider>();
+            _container.Bind<UnityRestClientFactory>().ToTransient<UnityRestClientFactory>();
+            _container.Bind<IRestClientFactory>().ToTransient<JsonWrappingRestClientFactory>().WhenInjectedInto(typeof(TokenRefreshingRestClientFactory));
+            _container.Bind<IRestClientFactory>().ToTransient<TokenRefreshingRestClientFactory>().WhenInjectedInto(typeof(OAuthAuthenticatedRestClientFactory));
+            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudLogin), typeof(Heartbeat));
+            _container.Bind<IServerLogin>().ToSingleMethod(ctx => new EngineOrCloudDetector(_container.Resolve<EngineLoginAdapter>(), _container.Resolve<CloudLogin>(),
+                                                                                            _container.Resolve<IPreferences>(), _container.Resolve<ICloudSiteCodeProvider>()));
             _container.Bind<EngineAuthenticationInfo>().ToSingle();
             _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
                 _container.Resolve<ICloudDetector>(), _container.Resolve<EngineAuthenticationInfo>(), _container.Resolve<IOAuthTokenInfo>()));
@@ -134,7 +149,7 @@ namespace Game.Tests
         [Fact]
         public void EngineLoginStartsTheStudentsSessionUnderTheirName()
         {
-            var login = _container.Resolve<EngineLoginAdapter>();
+            var login = _container.Resolve<IServerLogin>();
             var who = _container.Resolve<IAuthenticationInfo>();
 
             Assert.False(login.Login("ana", "pear").Result);
@@ -143,6 +158,71 @@ namespace Game.Tests
             Assert.True(who.IsStudentLoggedIn);
             Assert.Equal("ana", who.LoggedInUser);
             Assert.Equal("ana", System.Text.Encoding.UTF8.GetString(((StartStudentResponse)Persistent.SessionVariables["StartStudentResponse"]).Token));
+            _preferences.DeleteKey("EngineAddress");
+            Assert.False(login.Login("ana", "apple").Result);
+        }
+
+        private class Clock : IDateTime
+        {
+            public DateTime Now { get; set; }
+        }
+
+        /// <summary>Frames run until the stand-in has that many heartbeats.</summary>
+        private JObject[] Heartbeats(int count)
+        {
+            var path = Path.Combine(_data, "heartbeats.jsonl");
+            Func<bool> arrived = () => File.Exists(path) && File.ReadAllLines(path).Length >= count;
+            for (var i = 0; i < 500 && !arrived(); i++)
+            {
+                PlayerLoop.Step();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(arrived());
+            return File.ReadAllLines(path).Select(JObject.Parse).ToArray();
+        }
+
+        [Fact]
+        public void SessionTimesLeaveOutPausesAndHeartbeatsReportTheSession()
+        {
+            var clock = new Clock { Now = new DateTime(2026, 3, 2, 9, 0, 0) };
+            _container.Rebind<IDateTime>().ToInstance(clock);
+            _preferences.SetString("CloudAddress", _server.Address);
+            _preferences.SetString("HeartbeatInterval", "30");
+            _preferences.SetString("ProductFeature", "Spanish");
+            var times = _container.Resolve<ISessionTimes>();
+            var pauses = _container.Resolve<IPauseManager>();
+            times.SessionPrescribedTime = TimeSpan.FromMinutes(10);
+
+            times.SessionStarted(true);
+            clock.Now = clock.Now.AddSeconds(30);
+            times.ActivityStarted();
+            clock.Now = clock.Now.AddSeconds(100);
+            pauses.Pause();
+            clock.Now = clock.Now.AddSeconds(40);
+            Assert.Equal(100, times.ActivityElapsedTime.TotalSeconds);
+            pauses.Resume();
+            clock.Now = clock.Now.AddSeconds(20);
+            Assert.Equal(150, times.SessionElapsedTime.TotalSeconds);
+            Assert.Equal(120, times.ActivityElapsedTime.TotalSeconds);
+            Assert.True(times.ShouldStartNextActivity);
+            Assert.False(times.ShouldForcefullyEndCurrentActivity);
+
+            // The activity's start put the first beat off to a full interval.
+            PlayerLoop.Run(31);
+            var first = Heartbeats(1)[0];
+            PlayerLoop.Run(30);
+            Heartbeats(2);
+            times.SessionEnded(SessionEndingStatus.LoggedOut);
+            PlayerLoop.Run(61);
+            var beats = Heartbeats(3);
+
+            Assert.Equal("spanish", (string)first["product"]);
+            Assert.Equal(600, (int)first["prescribedSeconds"]);
+            Assert.Equal(150, (int)first["elapsedSeconds"]);
+            Assert.Null(beats[1]["product"]);
+            Assert.Equal("LoggedOut", (string)beats[2]["status"]);
+            Assert.Equal(_container.Resolve<ISessionData>().SessionId.ToString(), (string)beats[2]["sessionId"]);
+            Assert.Equal(3, File.ReadAllLines(Path.Combine(_data, "heartbeats.jsonl")).Length);
         }
 
         [Fact]
