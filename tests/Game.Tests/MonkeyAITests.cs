@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
+using Lanvania.Common.Extensions;
 using Lanvania.Mercury;
 using Lanvania.Mercury.AI.BehaviorTree;
 using Lanvania.Mercury.JungleHabitat;
@@ -54,32 +55,56 @@ namespace Game.Tests
             public bool CurrentlyClimbable { get { return true; } }
         }
 
+        private class GameTimer : IRewardGameTimer
+        {
+            public event System.Action Warning;
+            public event System.Action OutOfTime;
+            public void Out() { OutOfTime(); }
+        }
+
+        private readonly ClimbableTreeManager _trees = new ClimbableTreeManager();
         private GameObject _monkey;
         private Animator _animator;
-        private JungleHabitatCharacterMover _mover;
-        private readonly Pathfinding _paths = new Pathfinding(PathfinderType.HexMap);
+        private GameObject _camera;
+        private EventBus _bus;
+        private JungleHabitatAssetLoader _assets;
 
-        /// <summary>The monkey as MonkeyBaseAIFactory sets it up.</summary>
-        private void Monkey(Vector3 at)
+        /// <summary>The habitat's monkey with the AI the jungle habitat's factory builds for it.</summary>
+        private IAI MonkeyAI(params Vector3[] roamTo)
         {
+            _camera = new GameObject("Main Camera");
+            _camera.transform.position = new Vector3(0f, 6.5f, 9.2f);
+            var positions = new GameObject("ValidPositions");
+            foreach (var position in roamTo)
+            {
+                Child(positions, "Position", position);
+            }
+            _bus = new GameObject("EventBus").AddComponent<EventBus>();
+            _assets = new GameObject("AssetLoader").AddComponent<JungleHabitatAssetLoader>();
+            _assets.PianoChopsticksInjection = AudioClip.Create("PianoChopsticks", 44100, 1, 44100, false);
+            _assets.TireSwingAudioClipInjection = AudioClip.Create("TireSwing", 44100, 1, 44100, false);
             _monkey = new GameObject("Monkey");
-            _monkey.transform.position = at;
+            _monkey.transform.position = new Vector3(5.34f, 0.1f, -2.72f);
             _animator = _monkey.AddComponent<Animator>();
-            var controller = _monkey.AddComponent<CharacterController>();
-            controller.center = new Vector3(0f, 0.23f, 0f);
-            controller.radius = 0.18f;
-            controller.height = 0.36f;
-            _mover = new JungleHabitatCharacterMover(_log, controller, _monkey.transform);
+            var factory = new MonkeyJungleHabitatAIFactory(_log, _random, _trees, _bus, new AudioSourceFactory(), _assets,
+                positions.AddComponent<ValidPositionProvider>(), _camera.AddComponent<Camera>());
+            return factory.Create(_monkey);
         }
 
-        private PlayAnimation Anim(MonkeyAnimations animation)
+        private bool State(string name)
         {
-            return new PlayAnimation(_log, animation + "Animation", _animator, animation.ToString(), null, 1, 0.9f, "Base Layer");
+            return _animator.GetCurrentAnimatorStateInfo(0).IsName(name);
         }
 
-        private RunToLocationViaWaypoints RunVia()
+        private List<GameObject> List(IAI ai, MonkeyContextKeys key)
         {
-            return new RunToLocationViaWaypoints(_log, "RunToLocationViaWayPoints", _animator, _mover, _paths);
+            return (List<GameObject>)ai.Context[key.ToString()];
+        }
+
+        private bool Facing(Vector3 point)
+        {
+            var to = new Vector2(point.x - _monkey.transform.position.x, point.z - _monkey.transform.position.z).normalized;
+            return Vector2.Dot(to, new Vector2(_monkey.transform.forward.x, _monkey.transform.forward.z).normalized) > 0.99f;
         }
 
         private static GameObject Child(GameObject parent, string name, Vector3 position)
@@ -90,9 +115,9 @@ namespace Game.Tests
             return child;
         }
 
-        private static float Flat(Vector3 a, Vector3 b)
+        private float Flat(Vector3 point)
         {
-            return new Vector2(a.x - b.x, a.z - b.z).magnitude;
+            return new Vector2(_monkey.transform.position.x - point.x, _monkey.transform.position.z - point.z).magnitude;
         }
 
         /// <summary>Runs frames until the condition holds (true) or the frames run out (false).</summary>
@@ -101,6 +126,16 @@ namespace Game.Tests
             for (int i = 0; i < frames && !condition(); i++)
             {
                 Frames(ai, 1);
+            }
+            return condition();
+        }
+
+        /// <summary>Runs the frame loop alone until the condition holds (true) or 300 frames have run (false).</summary>
+        private static bool Steps(System.Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++)
+            {
+                PlayerLoop.Step();
             }
             return condition();
         }
@@ -192,22 +227,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MonkeyRunsToAPointAlongHexWaypointsOnTheGround()
+        public void MonkeyRoamsToAValidPositionAlongHexWaypointsAndClaps()
         {
-            Monkey(new Vector3(0f, 0.1f, 0f));
-            var tree = new BehaviorTree(new Sequence(_log, "Run", new SetRunToLocation(_log, "Set", new Vector3(3f, 0f, 2f)), RunVia()));
-            Frames(tree, 1);
-            Assert.Equal(8, _paths.Path.Count);
-            Assert.True(Until(tree, () => _animator.GetCurrentAnimatorStateInfo(0).IsName("Running")));
-            Assert.True(Until(tree, () => _paths.Path.Count == 0));
-            Assert.True(Flat(_monkey.transform.position, new Vector3(3f, 0f, 2f)) < 0.05f);
+            var here = new Vector3(1f, 0f, 1f);
+            var there = new Vector3(-2f, 0f, 3f);
+            var ai = MonkeyAI(here, there);
+            Assert.True(Until(ai, () => State("Running")));
+            Assert.True(Until(ai, () => Flat(here) < 0.05f || Flat(there) < 0.05f));
             Assert.Equal(-0.05f, _monkey.transform.position.y, 3);
+            Assert.True(Until(ai, () => State("IdleHandClap")));
         }
 
         [Fact]
-        public void MonkeyPicksAClimbableTreeRunsToItAndClimbsToTheTop()
+        public void MonkeyRunsToAPickedTreeAndClimbsIt()
         {
-            Monkey(new Vector3(-2f, 0f, 0f));
             var trunk = new GameObject("Tree_2");
             trunk.transform.position = new Vector3(1f, 0f, 1f);
             var path = new List<Transform>();
@@ -215,64 +248,120 @@ namespace Game.Tests
             {
                 path.Add(Child(trunk, "Waypoint", new Vector3(1f, y, 1f)).transform);
             }
-            var trees = new ClimbableTreeManager();
-            trees.Register(new Tree { ClimbPath = new ClimbPath(path) });
-            var tree = new BehaviorTree(new Sequence(_log, "ClimbATree",
-                new PickATree(_log, "PickATree", trees, _random, _monkey.transform), RunVia(),
-                new Climb(_log, "Climb", _animator, _mover), Anim(MonkeyAnimations.IdleHandClap)));
-
-            Assert.True(Until(tree, () => tree.CurrentNode.BehaviorName == "Climb"));
-            Assert.True(Flat(_monkey.transform.position, trunk.transform.position) < 0.31f);
-            Assert.True(Until(tree, () => tree.CurrentNode.BehaviorName == "IdleHandClapAnimation"));
+            _trees.Register(new Tree { ClimbPath = new ClimbPath(path) });
+            var ai = MonkeyAI();
+            // The idle branch picks its second child: climbing a tree.
+            _random.Queued.Enqueue(1);
+            Assert.True(Until(ai, () => State("Climb")));
+            Assert.True(Flat(trunk.transform.position) < 0.4f);
+            Assert.True(Until(ai, () => State("IdleHandClap")));
             Assert.True(_monkey.transform.position.y > 1.6f);
-            // On top of the only tree, the monkey picks no tree to climb.
-            Assert.True(Until(tree, () => tree.CurrentNode.BehaviorName == "PickATree"));
         }
 
         [Fact]
-        public void MonkeyChasesTheClosestBananaAndEatsIt()
+        public void MonkeyChasesTheClosestBananaEatsItAndCelebrates()
         {
-            Monkey(new Vector3(0f, 0f, 0f));
+            var ai = MonkeyAI();
             var far = new GameObject("Banana");
             far.transform.position = new Vector3(-4f, 0f, 0f);
             var near = new GameObject("Banana");
-            near.transform.position = new Vector3(2f, 0f, 1f);
-            var tree = new BehaviorTree(new Sequence(_log, "EatBananas",
-                new PickClosestBanana(_log, "ChooseBanana", _monkey.transform),
-                new RepeatOnFailure(_log, "RepeatBananaChase", new FollowObjectViaWayPoints(_log, "FollowContextObject", _animator, _mover, _paths)),
-                Anim(MonkeyAnimations.Eat)));
-            tree.Context[MonkeyContextKeys.Bananas_ListGameObject.ToString()] = new List<GameObject> { far, near };
-
-            Frames(tree, 10);
-            Assert.Same(near, tree.Context[MonkeyContextKeys.ChosenBanana_GameObject.ToString()]);
+            near.transform.position = new Vector3(2f, 0f, -1f);
+            List(ai, MonkeyContextKeys.Bananas_ListGameObject).AddRange(new[] { far, near });
+            ai.Reevaluate();
             // The banana rolls on while the monkey runs after it.
             for (int i = 0; i < 10; i++)
             {
                 near.transform.position += new Vector3(0.05f, 0f, 0f);
-                Frames(tree, 1);
+                Frames(ai, 1);
             }
-            Assert.True(Until(tree, () => _animator.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Eat")));
-            Assert.True(Flat(_monkey.transform.position, near.transform.position) < 0.05f);
+            Assert.True(Until(ai, () => State("Eat")));
+            Assert.True(Flat(near.transform.position) < 0.05f);
+            Assert.True(Until(ai, () => near == null));
+            Assert.Equal(new[] { far }, List(ai, MonkeyContextKeys.Bananas_ListGameObject));
+            Assert.True(Until(ai, () => State("Flip")));
+            Assert.True(Until(ai, () => State("Splash")));
         }
 
         [Fact]
-        public void MonkeyTurnsTowardsAPointOnItsRightThenLooksAtTheCamera()
+        public void MonkeyRunsToAJustPurchasedPianoTurnsToItAndPlaysWithItsSound()
         {
-            Monkey(new Vector3(0f, 0f, 0f));
-            var camera = new GameObject("Camera");
-            camera.transform.position = new Vector3(-5f, 3f, -5f);
-            var point = new Vector3(3f, 0f, 0f);
-            var tree = new BehaviorTree(new Sequence(_log, "Turn",
-                new TurnToFace(_log, "TurnToFaceDestination", _mover, _animator),
-                new LookAt(_log, "LookAtTheCamera", _monkey.transform, camera.transform, 0.1f, 0.1f)));
-            tree.Context[MonkeyContextKeys.PositionToFace_Vector3.ToString()] = point;
+            var ai = MonkeyAI(new Vector3(-2f, 0f, 3f), new Vector3(1f, 0f, 1f));
+            var piano = new GameObject("Piano");
+            piano.transform.position = new Vector3(2f, 0f, 0f);
+            var seat = Child(piano, "PlayerPosition", new Vector3(2f, 0f, -1f));
+            List(ai, MonkeyContextKeys.Instruments_ListGameObjects).Add(piano);
+            ai.Context[MonkeyContextKeys.InstrumentJustPurchased_Bool.ToString()] = true;
+            var sound = _monkey.GetComponent<AudioSource>();
 
-            Assert.True(_mover.AngleBetween(point) > 180f);
-            Assert.True(Until(tree, () => _animator.GetCurrentAnimatorStateInfo(0).IsName("TurnRight")));
-            Assert.True(Until(tree, () => tree.CurrentNode.BehaviorName == "LookAtTheCamera"));
-            Assert.True(Until(tree, () => tree.CurrentNode.BehaviorName != "LookAtTheCamera"));
-            var toCamera = new Vector2(camera.transform.position.x, camera.transform.position.z).normalized;
-            Assert.True(Vector2.Dot(toCamera, new Vector2(_monkey.transform.forward.x, _monkey.transform.forward.z)) > 0.99f);
+            Assert.True(Until(ai, () => State("PianoChopsticks")));
+            Assert.True(Flat(seat.transform.position) < 0.05f);
+            Assert.True(Facing(piano.transform.position));
+            Assert.False((bool)ai.Context[MonkeyContextKeys.InstrumentJustPurchased_Bool.ToString()]);
+            Assert.True(Until(ai, () => sound.isPlaying));
+            Assert.Same(_assets.PianoChopsticks, sound.clip);
+            Assert.True(Until(ai, () => !State("PianoChopsticks")));
+            Assert.False(sound.isPlaying);
+        }
+
+        [Fact]
+        public void MonkeyJumpsOnAHutsTireSwingAndFinishesTheSwingBeforeCustomization()
+        {
+            var ai = MonkeyAI();
+            var hut = new GameObject("Hut");
+            var swing = hut.AddComponent<Animator>();
+            var jumpStart = Child(hut, "JumpStartPosition", new Vector3(2f, 0f, 2f));
+            var joint = Child(Child(Child(hut, "joint4", Vector3.zero), "joint5", Vector3.zero), "joint6", Vector3.zero);
+            var target = Child(joint, "SwingHandTarget", new Vector3(2f, 1f, 3f));
+            List(ai, MonkeyContextKeys.Huts_ListGameObjects).Add(hut);
+            int started = 0;
+            _bus.OnMonkeySwingStarted += (s, e) => started++;
+            var sound = _monkey.GetComponent<AudioSource>();
+
+            Assert.True(Until(ai, () => ((IBehaviorTree)ai).CurrentNode.BehaviorName == "TireSwingAnimation"));
+            Assert.True(Flat(jumpStart.transform.position) < 0.05f);
+            Assert.True(Until(ai, () => State("TireSwing")));
+            Assert.Equal(1, started);
+            Assert.True(Until(ai, () => swing.GetCurrentAnimatorStateInfo(0).IsName("Swing")));
+            Assert.Equal(target.transform.position, _monkey.transform.position);
+            Assert.True(sound.isPlaying && sound.loop);
+            Assert.Same(_assets.TireSwingAudioClip, sound.clip);
+
+            ai.Context[MonkeyContextKeys.IsBeingCustomized_Bool.ToString()] = true;
+            ai.Reevaluate();
+            Frames(ai, 5);
+            Assert.Equal(target.transform.position, _monkey.transform.position);
+            Assert.True(Until(ai, () => !sound.isPlaying));
+            Assert.True(Until(ai, () => Flat(new Vector3(-3.064f, 0f, -3.9285f)) < 0.05f));
+            Assert.True(Until(ai, () => Facing(_camera.transform.position)));
+        }
+
+        [Fact]
+        public void MonkeyLooksAtTheCameraWavesAndSleepsWhenTimeIsUp()
+        {
+            var ai = MonkeyAI();
+            ai.Context[MonkeyContextKeys.TimeToLeave_Bool.ToString()] = true;
+            Assert.True(Until(ai, () => State("Wave")));
+            Assert.True(Facing(_camera.transform.position));
+            Assert.True(Until(ai, () => State("Sleep")));
+        }
+
+        [Fact]
+        public void ControllerTicksTheAIEachFrameAndTurnsEventsIntoContext()
+        {
+            var ai = MonkeyAI();
+            var timer = new GameTimer();
+            var customizer = new GameObject("Customizer").AddComponent<ActivatableAction>();
+            var controller = new HabitatMonkeyController(_bus, timer, ai, new Material(), customizer);
+            new MonoBehaviourHookFactory().Create(controller, _monkey);
+            var banana = new GameObject("Banana");
+            banana.transform.position = new Vector3(3f, 0f, -2f);
+
+            _bus.OnBananaFired.RaiseEvent(null, new BananaFiredEventArgs(banana));
+            Assert.True(Steps(() => banana == null));
+            customizer.Activate();
+            Assert.True(Steps(() => Flat(new Vector3(-3.064f, 0f, -3.9285f)) < 0.05f));
+            timer.Out();
+            Assert.True(Steps(() => State("Wave")));
         }
     }
 }

@@ -16,6 +16,12 @@ namespace Lanvania.Unity3D.SimplyAStar
         private const float CELL_SIZE = 0.5f;
         private const int MAX_SEARCHED_CELLS = 20000;
 
+        /// <summary>
+        /// The grid is shifted so that no cell centre lies on the world origin, which the run behaviours take for
+        /// "no destination".
+        /// </summary>
+        private static readonly Vector3 GridOrigin = new Vector3(CELL_SIZE / 2f, 0f, CELL_SIZE / 2f);
+
         private static readonly int[,] Neighbours = { { 1, 0 }, { 1, -1 }, { 0, -1 }, { -1, 0 }, { -1, 1 }, { 0, 1 } };
 
         public Pathfinding(PathfinderType type)
@@ -74,6 +80,7 @@ namespace Lanvania.Unity3D.SimplyAStar
         /// </summary>
         private static Tuple<int, int> ToCell(Vector3 point)
         {
+            point -= GridOrigin;
             float q = (Mathf.Sqrt(3f) / 3f * point.x - point.z / 3f) / (CELL_SIZE / Mathf.Sqrt(3f));
             float r = (2f / 3f * point.z) / (CELL_SIZE / Mathf.Sqrt(3f));
             // Rounds the cube coordinates (q, r, -q-r) to the nearest cell.
@@ -94,7 +101,7 @@ namespace Lanvania.Unity3D.SimplyAStar
         private static Vector3 ToPosition(Tuple<int, int> cell, float y)
         {
             float size = CELL_SIZE / Mathf.Sqrt(3f);
-            return new Vector3(size * Mathf.Sqrt(3f) * (cell.Item1 + cell.Item2 / 2f), y, size * 1.5f * cell.Item2);
+            return GridOrigin + new Vector3(size * Mathf.Sqrt(3f) * (cell.Item1 + cell.Item2 / 2f), y, size * 1.5f * cell.Item2);
         }
 
         private static int Distance(Tuple<int, int> a, Tuple<int, int> b)
