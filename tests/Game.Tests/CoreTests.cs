@@ -8,9 +8,12 @@ using Lanvania.Common.Tasks;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Framework;
+using Lanvania.Mercury;
+using Lanvania.Mercury.Utility;
 using StandIn;
 using Uniject.Impl;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using Zenject;
 
@@ -142,6 +145,59 @@ namespace Game.Tests
             clock.Now = clock.Now.AddHours(2);
             Assert.False(prefs.GetBoolean("DebugLogging"));
             Assert.False(raw.GetBoolean("DebugLogging"));
+        }
+
+        [Fact]
+        public void HookedEventButtonAnswersAClickAndOutOfBoundsObjectsAreDestroyed()
+        {
+            var hooks = new MonoBehaviourHookFactory();
+            var clicks = 0;
+            var button = new GameObject("StoreButton");
+            hooks.Create(new EventButton(() => clicks++), button);
+            var banana = new GameObject("Banana");
+            hooks.Create(new DestroyIfOutOfBounds(banana), banana);
+            Host.Program.Perform("click StoreButton");
+            Assert.Equal(1, clicks);
+            Assert.True(banana != null);
+
+            banana.transform.position = new Vector3(0, -2.5f, 0);
+            Host.Program.Perform("wait 0.03");
+            Assert.True(banana == null);
+            Assert.True(button != null);
+        }
+
+        [Fact]
+        public void MousePointsAtTheHabitatAndScreenPositionsMapToThe800By600Space()
+        {
+            var container = new DiContainer();
+            container.Install<UnityModule>();
+            var utilities = container.Resolve<Utilities>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            var camera = new GameObject("Camera") { tag = "MainCamera" };
+            camera.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0, 1, -10);
+            var ground = new GameObject("Ground") { layer = Layers.HABITAT };
+            ground.AddComponent<BoxCollider>();
+            ground.transform.localScale = new Vector3(4, 4, 1);
+            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            PlayerLoop.Step();
+
+            Assert.Equal(-0.5f, utilities.WorldMousePoint.z, 3);
+            ground.layer = Layers.GUI;
+            Assert.Equal(Vector3.zero, utilities.WorldMousePoint);
+
+            var il = Utilities.ILScreenPosition(new Vector2(Screen.width / 4f, Screen.height / 4f));
+            Assert.Equal(new Lanvania.Common.Point(200, 450), il);
+            Assert.Equal(new Vector2(Screen.width / 4f, Screen.height / 4f), Utilities.ActualScreenPosition(il));
+            Assert.Equal(120f, RatioMapping.Map(2, 0, 10, 100, 200), 3);
+            Assert.Equal(180f, RatioMapping.InverseMap(2, 0, 10, 100, 200), 3);
+            Assert.Equal(new Vector2(400, 300), OriginPosition.OriginCenterToOriginLowerLeft(Vector2.zero, 800, 600));
+
+            var model = new GameObject("Model");
+            model.AddComponent<MeshFilter>().mesh.triangles = new int[12];
+            model.AddComponent<TriCounter>();
+            PlayerLoop.Step();
+            Assert.Contains(Debug.Lines, l => l.Contains("Tri count for Model: 4"));
         }
     }
 }
