@@ -519,6 +519,8 @@ public class InjectionRoot : MonoInstaller
                                                                                                              typeof(CloudLogin),
                                                                                                              typeof(CloudStudentDataProvider),
                                                                                                              typeof(Heartbeat));
+        // The privacy policy is a plain text file, fetched without the cloud's token or JSON headers.
+        Container.Bind<IRestClientFactory>().ToTransient<UnityRestClientFactory>().WhenInjectedInto(typeof(PrivacyScreen));
         Container.Bind<EngineCommunicationAdapter>().ToSingle<EngineCommunicationAdapter>();
         
 

@@ -1,6 +1,7 @@
 // Stands in for the cloud REST API: OAuth tokens (POST /token, form body, password or refresh_token grant) and the
-// calls under /manager/ made with "Authorization: Bearer <access token>". Student data is kept per user name under
-// students/<user>/cloud/. Token lifetime: "tokenSeconds" in cloud.json (default 3600).
+// calls under /manager/ made with "Authorization: Bearer <access token>". Kept per user name under students/<user>/cloud/:
+// student data (<key>.json), other posts as sent, one a line (<call>.jsonl), the place in sequence.json (position.txt).
+// GET /manager/settings answers settings.json. Token lifetime: "tokenSeconds" in cloud.json (default 3600).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -58,28 +59,49 @@ namespace StandIn
 
         private static string StudentDataFile(Exchange exchange, string user)
         {
-            var key = exchange.Path.Substring("/manager/studentdata/".Length);
-            var folder = exchange.Data(Path.Combine("students", user, "cloud"));
-            Directory.CreateDirectory(folder);
-            return Path.Combine(folder, Path.GetFileName(key) + ".json");
+            return Path.Combine(Folder(exchange, user), Path.GetFileName(exchange.Path.Substring("/manager/studentdata/".Length)) + ".json");
         }
 
-        /// <summary>GET /manager/studentdata/&lt;key&gt;: the value stored, or nothing.</summary>
+        private static string Folder(Exchange exchange, string user)
+        {
+            var folder = exchange.Data(Path.Combine("students", user, "cloud"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>GET /manager/studentdata/&lt;key&gt; (the value stored, or nothing), nextactivity (the sequence's
+        /// activities in turn), settings.</summary>
         public static void Get(Exchange exchange)
         {
             var user = User(exchange);
-            if (user != null && exchange.Path.StartsWith("/manager/studentdata/"))
+            if (user == null)
+            {
+                return;
+            }
+            if (exchange.Path.StartsWith("/manager/studentdata/"))
             {
                 var file = StudentDataFile(exchange, user);
                 exchange.Text(File.Exists(file) ? File.ReadAllText(file) : "", "application/json");
             }
-            else if (user != null)
+            else if (exchange.Path == "/manager/nextactivity")
+            {
+                var sequence = JArray.Parse(exchange.ReadData("sequence.json"));
+                var position = Path.Combine(Folder(exchange, user), "position.txt");
+                var at = File.Exists(position) ? int.Parse(File.ReadAllText(position)) : 0;
+                File.WriteAllText(position, ((at + 1) % sequence.Count).ToString());
+                exchange.Json(sequence[at]);
+            }
+            else if (exchange.Path == "/manager/settings" && File.Exists(exchange.Data("settings.json")))
+            {
+                exchange.Text(exchange.ReadData("settings.json"), "application/json");
+            }
+            else
             {
                 exchange.Status = 404;
             }
         }
 
-        /// <summary>POST /manager/studentdata/&lt;key&gt;: stores the body as sent.</summary>
+        /// <summary>POST /manager/studentdata/&lt;key&gt; stores the body as sent; other posts are added to &lt;call&gt;.jsonl.</summary>
         public static void Post(Exchange exchange)
         {
             var user = User(exchange);
@@ -89,7 +111,8 @@ namespace StandIn
             }
             else if (user != null)
             {
-                exchange.Status = 404;
+                var call = Path.GetFileName(exchange.Path.Substring("/manager/".Length));
+                File.AppendAllText(Path.Combine(Folder(exchange, user), call + ".jsonl"), exchange.BodyText + Environment.NewLine);
             }
         }
     }

@@ -17,6 +17,7 @@ using Lanvania.Interface.Media;
 using Lanvania.Interface.Primitives;
 using Lanvania.Mercury;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using StandIn;
 using Uniject.Impl;
 using UnityEngine;
@@ -68,7 +69,11 @@ namespace Game.Tests
             _container.Bind<UnityRestClientFactory>().ToTransient<UnityRestClientFactory>();
             _container.Bind<IRestClientFactory>().ToTransient<JsonWrappingRestClientFactory>().WhenInjectedInto(typeof(TokenRefreshingRestClientFactory));
             _container.Bind<IRestClientFactory>().ToTransient<TokenRefreshingRestClientFactory>().WhenInjectedInto(typeof(OAuthAuthenticatedRestClientFactory));
-            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudLogin), typeof(CloudStudentDataProvider));
+            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudCommunication), typeof(CloudLogin), typeof(CloudStudentDataProvider));
+            _container.Bind<ISequenceDataProvider>().ToSingle<SequenceDataProvider>();
+            _container.Bind<ICompletedActivityDataBuilder>().ToTransient<CompletedActivityDataBuilder>();
+            _container.Bind<IDynamicDataProvider>().ToTransient<DynamicDataProvider>();
+            _container.Bind<CloudCommunication>().ToSingle<CloudCommunication>();
             _container.Resolve<IPreferences>().SetString("CloudAddress", _server.Address);
             _container.Resolve<IPreferences>().SetString("CloudSiteCode", "abc@qa");
         }
@@ -140,6 +145,30 @@ namespace Game.Tests
             var expired = CloudRead("Note");
             Assert.True(expired.Item2);
             Assert.NotEqual(second, expired.Item1);
+        }
+
+        [Fact]
+        public void CloudCommunicationReportsTheActivityAndHandsOutTheNextOne()
+        {
+            StartCloud();
+            File.WriteAllText(Path.Combine(_data, "sequence.json"), "[{\"Activity\": \"Booster\", \"DataSet\": 1}, {\"Activity\": \"Avatar\"}]");
+            var cloud = _container.Resolve<CloudCommunication>();
+            Assert.False(cloud.IsStudentLoggedIn());
+            Assert.True(Login());
+            Assert.True(cloud.IsStudentLoggedIn());
+
+            _container.Resolve<ISequenceDataProvider>().PercentageScores["reading"] = new PercentageScore { NumCorrect = 3, NumPossible = 4 };
+            var sent = Await(cloud.SendActivityCompleted(new ActivityEndedEventArgs { Activity = "Booster", DataSet = 1 }));
+            Assert.True(sent.Success);
+            var completed = JObject.Parse(File.ReadAllLines(Path.Combine(_data, "students", "ana", "cloud", "activitycompleted.jsonl")).Single());
+            Assert.Equal(3, (int) completed["CompletedActivityData"]["ScoringData"]["PercentageDataCollection"][0]["NumCorrect"]);
+
+            var next = (ActivityRequestResult) Await(cloud.RequestActivityFromEngine());
+            Assert.Equal((true, "Booster", 1), (next.Success, next.Activity, next.DataSet));
+            next = (ActivityRequestResult) Await(cloud.RequestActivityFromEngine());
+            Assert.Equal(("Avatar", 0), (next.Activity, next.DataSet));
+            Assert.False(Await(cloud.GetSettingsBundle()).Success);
+            Assert.True(cloud.StoreRecordingsAsync(new[] { new RecordingInfo { RecordingName = "none", RawAudioData = new byte[0] } }).IsCompleted);
         }
 
         [Fact]
