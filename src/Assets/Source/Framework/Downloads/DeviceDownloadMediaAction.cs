@@ -1,0 +1,11 @@
+using Lanvania.Interface.Framework;
+
+namespace Assets.Source.Framework.Downloads
+{
+	/// <summary>
+	/// Before the activity starts, downloads the device's media in bulk.
+	/// </summary>
+	public class DeviceDownloadMediaAction : IPreGameAction
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Framework
+{
+	/// <summary>
+	/// Something done before the activity starts.
+	/// </summary>
+	public interface IPreGameAction
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Media
+{
+	/// <summary>
+	/// Creates the downloaders of the bulk media download.
+	/// </summary>
+	public interface IFileDownloaderFactory
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Media
+{
+	/// <summary>
+	/// Unpacks downloaded media archives into the local media folder.
+	/// </summary>
+	public interface IMediaUnarchiver
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Media
+{
+	/// <summary>
+	/// Creates readers of downloaded media archives.
+	/// </summary>
+	public interface IReaderFactory
+	{
+	}
+}
