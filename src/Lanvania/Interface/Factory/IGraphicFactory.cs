@@ -10,6 +10,7 @@ namespace Lanvania.Interface.Factory
         IGraphic Create(IMediaSet mediaSet, string mediaName, ISprite parent = null, bool readable = false);
         IGraphic Create(IMediaSet mediaSet, string mediaName, string resourcePath, ISprite parent = null);
         IDrawableGraphic CreateDrawable(IMediaSet mediaSet, string mediaName, bool invert, Point drawOffset, ISprite parent = null);
+        IPointer CreatePointer(IMediaSet mediaSet, string mediaName, ISprite parent = null);
         IPageSprite CreatePage(IMediaSet mediaSet, string mediaName, ISprite parent = null);
         IGraphicalCounter CreateGraphicalCounter(IMediaSet mediaSet, string mediaName, Point startLocation, int number = 0, int digitOffset = 16,
                                                  int minimumNumberOfDigits = 0, bool visibility = true, bool waitForDownload = true);
