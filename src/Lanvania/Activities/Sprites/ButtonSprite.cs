@@ -159,10 +159,5 @@ namespace Lanvania.Activities.Sprites
         {
             return new DownloadWaitEvent(this);
         }
-
-        public IMediaElementLoader MediaElementLoader
-        {
-            get { return _normal.MediaElementLoader; }
-        }
     }
 }
