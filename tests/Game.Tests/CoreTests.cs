@@ -14,6 +14,8 @@ using StandIn;
 using Uniject.Impl;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Lanvania.Interface.Enum;
 using Xunit;
 using Zenject;
 
@@ -198,6 +200,25 @@ namespace Game.Tests
             model.AddComponent<TriCounter>();
             PlayerLoop.Step();
             Assert.Contains(Debug.Lines, l => l.Contains("Tri count for Model: 4"));
+        }
+
+        [Fact]
+        public void RightClickSwitchesToTheNextSceneAndBackHomeKeepingOneSwitcher()
+        {
+            SceneManager.Register("Home", () => new GameObject("Switcher").AddComponent<SwitchSceneOnRightClick>().NextScene = UnityScene.MouseTutorial);
+            SceneManager.Register(UnityScene.MouseTutorial.ToString(), () => new GameObject("Tutorial"));
+            SceneManager.LoadScene("Home");
+            PlayerLoop.Step();
+            Input.Press(KeyCode.Mouse1);
+            PlayerLoop.Step();
+            Assert.Equal("MouseTutorial", Application.loadedLevelName);
+            Assert.NotNull(GameObject.Find("Switcher"));
+
+            Input.Press(KeyCode.Mouse1);
+            PlayerLoop.Step();
+            PlayerLoop.Step();
+            Assert.Equal("Home", Application.loadedLevelName);
+            Assert.Single(PlayerLoop.AllGameObjects(), g => g.name == "Switcher");
         }
     }
 }
