@@ -74,6 +74,15 @@ namespace Game.Tests
             _container.Bind<ICompletedActivityDataBuilder>().ToTransient<CompletedActivityDataBuilder>();
             _container.Bind<IDynamicDataProvider>().ToTransient<DynamicDataProvider>();
             _container.Bind<CloudCommunication>().ToSingle<CloudCommunication>();
+            _container.Bind<ISessionData>().ToTransient<StaticSessionData>();
+            _container.Bind<EngineAuthenticationInfo>().ToSingle();
+            _container.Bind<ICloudDetector>().ToTransient<CloudDetector>();
+            _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
+                _container.Resolve<ICloudDetector>(), _container.Resolve<EngineAuthenticationInfo>(), _container.Resolve<IOAuthTokenInfo>()));
+            _container.Bind<IStudentDataProvider>().ToMethod(ctx =>
+                _container.Resolve<ICloudDetector>().UseCloud && _container.Resolve<IAuthenticationInfo>().IsStudentLoggedIn ?
+                (IStudentDataProvider) _container.Resolve<CloudStudentDataProvider>() :
+                (IStudentDataProvider) _container.Resolve<LocalStudentDataProvider>());
             _container.Resolve<IPreferences>().SetString("CloudAddress", _server.Address);
             _container.Resolve<IPreferences>().SetString("CloudSiteCode", "abc@qa");
         }
@@ -169,6 +178,31 @@ namespace Game.Tests
             Assert.Equal(("Avatar", 0), (next.Activity, next.DataSet));
             Assert.False(Await(cloud.GetSettingsBundle()).Success);
             Assert.True(cloud.StoreRecordingsAsync(new[] { new RecordingInfo { RecordingName = "none", RawAudioData = new byte[0] } }).IsCompleted);
+        }
+
+        [Fact]
+        public void StudentDataComesFromTheCloudOnlyForALoggedInStudentOfACloudSite()
+        {
+            StartCloud();
+            Assert.IsType<LocalStudentDataProvider>(_container.Resolve<IStudentDataProvider>());
+            Assert.True(Login());
+            Assert.IsType<CloudStudentDataProvider>(_container.Resolve<IStudentDataProvider>());
+            _container.Resolve<IPreferences>().SetString("CloudSiteCode", "@qa");
+            Assert.IsType<LocalStudentDataProvider>(_container.Resolve<IStudentDataProvider>());
+        }
+
+        [Fact]
+        public void ARefusedRefreshKeepsTheTokenAndStillSendsTheCall()
+        {
+            StartCloud();
+            Assert.True(Login());
+            var token = _container.Resolve<IOAuthTokenInfo>();
+            var access = token.AccessToken;
+            token.ParseJson("{\"access_token\": \"" + access + "\", \"refresh_token\": \"unknown\", \"expires_in\": 1}");
+            Thread.Sleep(1100);
+            var answer = CloudRead("Note");
+            Assert.Equal(Tuple.Create(access, true, (string) null), answer);
+            Assert.Equal("unknown", token.RefreshToken);
         }
 
         [Fact]
