@@ -136,6 +136,13 @@ namespace Game.Tests
                 chooser.GetBestMediaServer("Missing.iml.bytes", u => chosen = u);
                 RunUntil(() => chosen != null);
                 Assert.Equal(MediaPathResolver.UMediaUrl, chosen.ToString());
+
+                chooser.ClearBestMediaServer();
+                info.MediaServers.Clear();
+                info.MediaServers.Add(new MediaServer { Url = "not a server", Priority = 1 });
+                chosen = null;
+                chooser.GetBestMediaServer("Global.iml.bytes", u => chosen = u);
+                Assert.Equal(MediaPathResolver.UMediaUrl, chosen.ToString());
             }
         }
 

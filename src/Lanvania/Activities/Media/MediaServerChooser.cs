@@ -186,8 +186,8 @@ namespace Lanvania.Activities.Media
                         _logger.Warning("Couldn't automatically convert http media server url to https for url: " + mediaServer.Url);
                     }
                 }
-                // Clear runs even if every conversion failed, leaving an empty list so the Update
-                // check finds no requests.
+                // Clear runs even if every conversion failed, leaving an empty list: no server is
+                // probed and the default is used.
                 _sessionData.MediaServerInfo.MediaServers.Clear();
                 _sessionData.MediaServerInfo.MediaServers.AddRange(httpsMediaServers);
             }
@@ -224,7 +224,15 @@ namespace Lanvania.Activities.Media
                 catch (FormatException)
                 {
                     _logger.WarnFormat("Invalid media server returned: {0} -- ignoring", mediaServer.Url);
+                    webClient.Dispose();
                 }
+            }
+
+            // With no server left to probe, Update would wait for ever: the default is used at once.
+            if (!_requests.Any())
+            {
+                SetBestMediaServer(new Uri(_mediaPathResolver.DefaultRemoteMediaPrefix));
+                DoneFindingBestMediaServer();
             }
         }
 
