@@ -12,6 +12,7 @@ using Assets.Source.Framework.ServerCommunication;
 using Lanvania.Common;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
+using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Manager;
 using Lanvania.Interface.Media;
@@ -34,6 +35,7 @@ namespace Game.Tests
         private readonly StandInServer _server;
         private readonly DiContainer _container = new DiContainer();
         private readonly IPreferences _preferences;
+        private readonly Loader _loader = new Loader();
         private readonly string _playerData = Application.persistentDataPath;
 
         public ServerTests()
@@ -43,6 +45,7 @@ namespace Game.Tests
             PlayerPrefs.DeleteAll();
             Persistent.SessionVariables.Clear();
             Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
+            Application.absoluteURL = "";
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), _data);
             _server = new StandInServer(FreePort(), _data);
             _server.Start();
@@ -73,6 +76,15 @@ namespace Game.Tests
             _container.Bind<EngineAuthenticationInfo>().ToSingle();
             _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
                 _container.Resolve<ICloudDetector>(), _container.Resolve<EngineAuthenticationInfo>(), _container.Resolve<IOAuthTokenInfo>()));
+            _container.Bind<CloudCommunication>().ToSingle<CloudCommunication>();
+            _container.Bind<IServerCommunication>().ToSingleMethod(ctx => new EngineOrCloudCommunicationSwitcher(_container.Resolve<ICloudDetector>(),
+                _container.Resolve<EngineCommunicationAdapter>(), _container.Resolve<CloudCommunication>()));
+            _container.Bind<IActivityLoader>().ToInstance(_loader);
+            _container.Bind<IUrlHandler>().ToTransient<ActivityLaunchingUrlParser>();
+            _container.Bind<IUrlHandler>().ToTransient<SingleSignOnURLParser>();
+            _container.Bind<IUrlHandler>().ToTransient<TokenLoginURLParser>();
+            _container.Bind<List<IUrlUpdateNotifier>>().ToInstance(new List<IUrlUpdateNotifier>());
+            _container.Bind<ISingleSignOnLoginDetails>().ToTransient<StaticSingleSignOn>();
             _preferences = _container.Resolve<IPreferences>();
             _preferences.SetString("EngineAddress", _server.Address);
         }
@@ -80,6 +92,7 @@ namespace Game.Tests
         public void Dispose()
         {
             Application.persistentDataPath = _playerData;
+            Application.absoluteURL = "";
             _server.Dispose();
             Directory.Delete(_data, true);
         }
@@ -160,6 +173,58 @@ namespace Game.Tests
             Assert.Equal("ana", System.Text.Encoding.UTF8.GetString(((StartStudentResponse)Persistent.SessionVariables["StartStudentResponse"]).Token));
             _preferences.DeleteKey("EngineAddress");
             Assert.False(login.Login("ana", "apple").Result);
+        }
+
+        /// <summary>The activities asked for (the activity loader is another part's).</summary>
+        private class Loader : IActivityLoader
+        {
+            public readonly List<string> Asked = new List<string>();
+
+            public void GetNextActivity(string activity = null, int dataSet = 0, Dictionary<string, string> activitySpecific = null)
+            {
+                Asked.Add(activity + " " + dataSet);
+            }
+        }
+
+        [Fact]
+        public void LaunchUrlWithAllKeysLogsTheStudentOutOfTheOldEngineThenSignsOn()
+        {
+            Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse { Token = new byte[] { 1, 2 } };
+            var old = FreePort();
+            Application.absoluteURL = "https://portal.example/launch?ResponseDetails=VE9LRU4%3D&signature=U0lH&role=Teacher"
+                                      + "&engineaddress=HTTP://127.0.0.1:" + old + "&enablehttps=TRUE&sitecode=abc@qa";
+
+            _container.Resolve<UrlDelegator>().Start();
+
+            Assert.Contains("ended: LoggedOut", File.ReadAllText(Student("sessions.txt")));
+            Assert.Equal("127.0.0.1:" + old, _preferences.GetString("EngineAddress"));
+            Assert.True(_preferences.GetBoolean("EnableHttps"));
+            Assert.Equal("abc@qa", _preferences.GetString("CloudSiteCode"));
+            Assert.True(_container.Resolve<ICloudDetector>().UseCloud);
+            var details = _container.Resolve<ISingleSignOnLoginDetails>();
+            Assert.Equal(LoginType.User, details.LoginType);
+            Assert.Equal("VE9LRU4=", details.Token);
+            Assert.Equal("U0lH", details.Signature);
+            Assert.Equal(new[] { "Initial 0" }, _loader.Asked);
+        }
+
+        [Fact]
+        public void LaunchUrlsHandedOverLaterGoToTheirHandlers()
+        {
+            Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse { Token = new byte[] { 1, 2 } };
+            Host.LaunchUrl.Join(_container);
+            _container.Resolve<UrlDelegator>().Start();
+
+            Host.LaunchUrl.Open("https://portal.example/launch?responsedetails=VE9LRU4%3D&engineaddress=elsewhere&sitecode=abc");
+            Assert.Equal(_server.Address, _preferences.GetString("EngineAddress"));
+            Assert.False(_preferences.HasKey("CloudSiteCode"));
+            Assert.True(_container.Resolve<IAuthenticationInfo>().IsStudentLoggedIn);
+            Assert.Empty(_loader.Asked);
+
+            Host.LaunchUrl.Open("https://portal.example/launch?activity=Booster&dataset=2");
+            Host.LaunchUrl.Open("https://portal.example/launch?token=CQk%3D");
+            Assert.Equal(new[] { "Booster 2", "Initial 0" }, _loader.Asked);
+            Assert.Equal(new byte[] { 9, 9 }, _container.Resolve<ITeacherSessionData>().Token);
         }
 
         private class Clock : IDateTime

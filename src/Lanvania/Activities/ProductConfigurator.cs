@@ -1,3 +1,4 @@
+using Lanvania.Common;
 using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
 
@@ -5,7 +6,7 @@ namespace Lanvania.Activities
 {
     /// <summary>
     /// The product edition, from the ProductFeature preference ("Spanish" in any case gives the
-    /// Spanish edition, anything else the English one).
+    /// Spanish edition, anything else the English one) and the language it teaches.
     /// </summary>
     public class ProductConfigurator : IProductFeatureInfo
     {
@@ -19,6 +20,12 @@ namespace Lanvania.Activities
         public ProductFeature ProductFeature
         {
             get { return _preferences.GetString("ProductFeature").ToLower() == "spanish" ? ProductFeature.Espanol : ProductFeature.EngineV30; }
+        }
+
+        /// <summary>The language the product teaches.</summary>
+        public Language L2
+        {
+            get { return ProductFeature == ProductFeature.EngineV30 ? Language.English : Language.Español; }
         }
 
         /// <summary>The art of the troubleshooting screen's send button, in the edition's language.</summary>

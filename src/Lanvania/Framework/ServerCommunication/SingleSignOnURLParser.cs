@@ -51,15 +51,7 @@ namespace Lanvania.Framework.ServerCommunication
             
             if (SsoDetailsAreValid(signature, responseDetails)) //we assume that all the details needed are available. if the server does not they will have to handle the situation.
             {
-                _logger.Debug("setting engine preferences.");
-                SetEnginePrefences(url);
-                _logger.Debug("finished setting engine preferneces.");
-
-                _logger.Debug("Persisting single sign on details.");
-                PersistSingleSignOnDetails(responseDetails, signature, role);
-                _logger.Debug("Finsihed Persisting single sign on details.");
-
-                // if we have a loggedin user, lets logout first and finish that initialization before processing the login.
+                // if we have a loggedin user, lets logout first (from the server of the old settings) and finish that before processing the login.
                 if (_authenticationInfo.LoggedInUser != null ||_authenticationInfo.IsStudentLoggedIn)
                 {
                     _logger.Debug("User is logged in logging out.");
@@ -67,19 +59,32 @@ namespace Lanvania.Framework.ServerCommunication
                         .ContinueWith(task =>
                         {
                             _logger.Debug("logout successful.");
-                            BeginLogin();
+                            SetDetailsAndBeginLogin(url, responseDetails, signature, role);
 
                         }, TaskContinuationOptions.OnlyOnRanToCompletion);
                 }
                 else
                 {
-                    BeginLogin();
+                    SetDetailsAndBeginLogin(url, responseDetails, signature, role);
                 }
             }
             else
             {
                 _logger.Info("Ignoring Single sign on request since it is missing either the signature or the token.");
             }
+        }
+
+        private void SetDetailsAndBeginLogin(string url, string responseDetails, string signature, string role)
+        {
+            _logger.Debug("setting engine preferences.");
+            SetEnginePrefences(url);
+            _logger.Debug("finished setting engine preferneces.");
+
+            _logger.Debug("Persisting single sign on details.");
+            PersistSingleSignOnDetails(responseDetails, signature, role);
+            _logger.Debug("Finsihed Persisting single sign on details.");
+
+            BeginLogin();
         }
 
         public void BeginLogin()
