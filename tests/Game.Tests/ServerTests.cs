@@ -70,7 +70,9 @@ namespace Game.Tests
             _container.Bind<UnityRestClientFactory>().ToTransient<UnityRestClientFactory>();
             _container.Bind<IRestClientFactory>().ToTransient<JsonWrappingRestClientFactory>().WhenInjectedInto(typeof(TokenRefreshingRestClientFactory));
             _container.Bind<IRestClientFactory>().ToTransient<TokenRefreshingRestClientFactory>().WhenInjectedInto(typeof(OAuthAuthenticatedRestClientFactory));
-            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudLogin), typeof(Heartbeat));
+            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudCommunication), typeof(CloudLogin), typeof(Heartbeat));
+            _container.Bind<ISequenceDataProvider>().ToSingle<SequenceDataProvider>();
+            _container.Bind<ICompletedActivityDataBuilder>().ToTransient<CompletedActivityDataBuilder>();
             _container.Bind<IServerLogin>().ToSingleMethod(ctx => new EngineOrCloudDetector(_container.Resolve<EngineLoginAdapter>(), _container.Resolve<CloudLogin>(),
                                                                                             _container.Resolve<IPreferences>(), _container.Resolve<ICloudSiteCodeProvider>()));
             _container.Bind<EngineAuthenticationInfo>().ToSingle();
