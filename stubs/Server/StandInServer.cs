@@ -17,6 +17,8 @@ namespace StandIn
             // Heartbeats of the sessions, kept as sent, one a line.
             { "POST /manager/heartbeat", x => File.AppendAllText(x.Data("heartbeats.jsonl"), x.BodyText + Environment.NewLine) },
             { "GET /media/", Media.Handle },
+            // The privacy policy the pause screen's privacy overlay shows.
+            { "GET /privacypolicy.txt", x => x.Text(x.ReadData("privacypolicy.txt")) },
             { "POST /token", Cloud.Token },
             { "GET /manager/", Cloud.Get },
             { "POST /manager/", Cloud.Post },

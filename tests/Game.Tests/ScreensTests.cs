@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -17,6 +18,7 @@ using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Manager;
 using Lanvania.Interface.Media;
+using Lanvania.Interface.Primitives;
 using Lanvania.Interface.Sprites;
 using Uniject.Impl;
 using UnityEngine;
@@ -32,6 +34,29 @@ namespace Game.Tests
     /// </summary>
     public class ScreensTests : IDisposable
     {
+        /// <summary>Sends the calls for content.example to the stand-in server, under a path prefix.</summary>
+        private class LoopbackRestClientFactory : IRestClientFactory
+        {
+            private readonly IRestClientFactory _inner;
+            private readonly string _address;
+
+            public LoopbackRestClientFactory(IRestClientFactory inner, string address)
+            {
+                _inner = inner;
+                _address = address;
+            }
+
+            public IRestClient Create(HttpVerb httpVerb, string uri, byte[] requestBody = null, Dictionary<string, string> headers = null)
+            {
+                return _inner.Create(httpVerb, uri.Replace("content.example", _address), requestBody, headers);
+            }
+        }
+
+        private class FixedInfo : ITroubleshootingInfo
+        {
+            public string Info { get; set; }
+        }
+
         private readonly StandIn.StandInServer _server;
         private readonly DiContainer _c;
         private readonly RecordingLogger _log = new RecordingLogger();
@@ -158,6 +183,41 @@ namespace Game.Tests
             Assert.Equal(5, collected.Value);
             Assert.Equal(Lanvania.Interface.Enum.BoosterBitColor.ORANGE, collected.Color);
             Assert.False(orange.Sprite.Visible);
+        }
+    
+        [Theory]
+        [InlineData("", "Privacy policy")]
+        [InlineData("/gone", "The privacy policy is currently unavailable")]
+        public void ThePrivacyOverlayShowsThePolicyFetchedElseTheFallback(string prefix, string shown)
+        {
+            _c.Bind<IRestClientFactory>().ToInstance(new LoopbackRestClientFactory(_c.Resolve<UnityRestClientFactory>(), _server.Address + prefix));
+            var privacy = _c.Resolve<PrivacyScreen>();
+            privacy.ShowWindow();
+            var mask = GameObject.Find("Privacy Policy Window Mask");
+            Assert.True(mask.activeInHierarchy);
+            RunUntil(() => mask.GetComponentsInChildren<UnityTextController>().Single().Text != "Loading...");
+            Assert.StartsWith(shown, mask.GetComponentsInChildren<UnityTextController>().Single().Text);
+            RunUntil(() => privacy.ExitButton.IsDownloaded);
+            Program.Perform("click Privacy Policy Window Mask/Privacy Policy Window/PauseScreen_exit_icon");
+            Assert.False(mask.activeInHierarchy);
+        }
+
+        [Fact]
+        public void TheTroubleshootingOverlaySendsItsTextToTheLogOnceAndOnEveryCaughtException()
+        {
+            var info = new FixedInfo { Info = "<b>Server:</b> 127.0.0.1" };
+            _c.Bind<ITroubleshootingInfo>().ToInstance(info);
+            var screen = _c.Resolve<TroubleshootingScreen>();
+            screen.ShowWindow();
+            RunUntil(() => screen.SendButton.IsDownloaded);
+            var window = ((UnitySpriteController)screen.SendButton.ParentSprite.SpriteController).name;
+            Program.Perform("click " + window + "/PauseScreen_send");
+            Program.Perform("click " + window + "/PauseScreen_send");
+            Assert.Single(_log.Lines, l => l == "Error \n\n****** Troubleshooting info ******\nServer: 127.0.0.1");
+            Assert.NotNull(((UnitySpriteController)screen.SendButton.SpriteController).GetComponentsInChildren<UnitySpriteController>().First(g => g != screen.SendButton.SpriteController).Tint);
+            info.Info = "later";
+            _c.Resolve<StateManager>().Execute(() => { throw new InvalidOperationException(); });
+            Assert.Contains("Error \n\n****** Troubleshooting info ******\nlater", _log.Lines);
         }
     }
 }

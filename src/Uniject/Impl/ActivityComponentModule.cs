@@ -1,5 +1,7 @@
 using Lanvania.Activities;
 using Lanvania.Activities.Sprites;
+using Lanvania.Framework.Components;
+using Lanvania.Interface.Components;
 using Lanvania.Interface.Factory;
 using Lanvania.Mercury;
 using Uniject.ActivityFramework;
@@ -41,6 +43,7 @@ namespace Uniject.Impl
             Container.Bind<IMicVisualizerFactory>().ToSingle<MicVisualizerFactory>();
             Container.Bind<ILevelBarFactory>().ToSingle<LevelBarFactory>();
             Container.Bind<IProgressDotsFactory>().ToSingle<ProgressDotsFactory>();
+            Container.Bind<IVerticalScrollPaneFactory>().ToSingle<VerticalScrollPaneFactory>();
         }
     }
 }
