@@ -5,7 +5,5 @@ namespace Lanvania.Common
     /// </summary>
     public interface IDirectory
     {
-        bool Exists(string path);
-        void CreateDirectory(string path);
     }
 }

@@ -1,5 +1,3 @@
-using System.IO;
-
 namespace Lanvania.Common
 {
     /// <summary>
@@ -7,7 +5,5 @@ namespace Lanvania.Common
     /// </summary>
     public class SystemDirectory : IDirectory
     {
-        public bool Exists(string path) { return Directory.Exists(path); }
-        public void CreateDirectory(string path) { Directory.CreateDirectory(path); }
     }
 }

@@ -44,7 +44,7 @@ namespace Lanvania.Common.Tasks
         }
 
         /// <summary>Blocks until the task completes (returns at once on the completing thread).</summary>
-        public void Wait()
+        internal void Wait()
         {
             lock (_lock)
             {
