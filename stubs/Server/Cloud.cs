@@ -1,4 +1,5 @@
-// Stands in for the cloud REST API: OAuth tokens (POST /token, form body, password or refresh_token grant) and the
+// Stands in for the cloud REST API: OAuth tokens (POST /token, form body; password grant for the students of
+// students.json, or refresh_token grant) and the
 // calls under /manager/ made with "Authorization: Bearer <access token>". Kept per user name under students/<user>/cloud/:
 // student data (<key>.json), other posts as sent, one a line (<call>.jsonl), the place in sequence.json (position.txt).
 // GET /manager/settings answers settings.json. Token lifetime: "tokenSeconds" in cloud.json (default 3600).
@@ -22,7 +23,8 @@ namespace StandIn
                                .ToDictionary(p => p[0], p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "");
             string user, grant;
             form.TryGetValue("grant_type", out grant);
-            if (grant == "password" && form.ContainsKey("username") && form["username"] != "" && form.ContainsKey("password") && form["password"] != "")
+            if (grant == "password" && File.Exists(exchange.Data("students.json")) && JArray.Parse(exchange.ReadData("students.json"))
+                    .Any(s => (string)s["UserName"] == Field(form, "username") && (string)s["Password"] == Field(form, "password")))
             {
                 user = form["username"];
             }
@@ -42,6 +44,12 @@ namespace StandIn
                 { "access_token", access }, { "refresh_token", refresh }, { "token_type", "bearer" },
                 { "expires_in", (int?)settings["tokenSeconds"] ?? 3600 }, { "userName", user }
             });
+        }
+
+        private static string Field(System.Collections.Generic.Dictionary<string, string> form, string name)
+        {
+            string value;
+            return form.TryGetValue(name, out value) ? value : null;
         }
 
         /// <summary>The user the bearer token was issued to; null (and 401) when it is unknown.</summary>

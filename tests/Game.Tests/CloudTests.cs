@@ -51,6 +51,7 @@ namespace Game.Tests
             var data = _data = Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(data);
             File.WriteAllText(Path.Combine(data, "cloud.json"), "{\"tokenSeconds\": " + tokenSeconds + "}");
+            File.WriteAllText(Path.Combine(data, "students.json"), "[{\"UserName\": \"ana\", \"Password\": \"apple\"}]");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint) listener.LocalEndpoint).Port;
@@ -117,7 +118,7 @@ namespace Game.Tests
 
         private bool Login(string user = "ana")
         {
-            return Await(_container.Resolve<CloudLogin>().Login(user, "secret"));
+            return Await(_container.Resolve<CloudLogin>().Login(user, "apple"));
         }
 
         /// <summary>Reads a key through a new cloud provider; answers (token when answered, success, text).</summary>
@@ -160,11 +161,12 @@ namespace Game.Tests
         public void CloudCommunicationReportsTheActivityAndHandsOutTheNextOne()
         {
             StartCloud();
-            File.WriteAllText(Path.Combine(_data, "sequence.json"), "[{\"Activity\": \"Booster\", \"DataSet\": 1}, {\"Activity\": \"Avatar\"}]");
             var cloud = _container.Resolve<CloudCommunication>();
             Assert.False(cloud.IsStudentLoggedIn());
             Assert.True(Login());
             Assert.True(cloud.IsStudentLoggedIn());
+            Assert.False(Await(cloud.RequestActivityFromEngine()).Success);
+            File.WriteAllText(Path.Combine(_data, "sequence.json"), "[{\"Activity\": \"Booster\", \"DataSet\": 1}, {\"Activity\": \"Avatar\"}]");
 
             _container.Resolve<ISequenceDataProvider>().PercentageScores["reading"] = new PercentageScore { NumCorrect = 3, NumPossible = 4 };
             var sent = Await(cloud.SendActivityCompleted(new ActivityEndedEventArgs { Activity = "Booster", DataSet = 1 }));
@@ -209,7 +211,7 @@ namespace Game.Tests
         public void CloudRefusesAWrongLoginAndAnUnknownToken()
         {
             StartCloud();
-            Assert.False(Await(_container.Resolve<CloudLogin>().Login("ana", "")));
+            Assert.False(Await(_container.Resolve<CloudLogin>().Login("ana", "pear")));
             var studentData = new StudentData(_container.Resolve<CloudStudentDataProvider>(), new UnityLogger());
             var downloaded = new List<bool>();
             studentData.OnDownloadComplete += (s, e) => downloaded.Add(e.Success);
