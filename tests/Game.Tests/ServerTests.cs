@@ -133,6 +133,7 @@ namespace Game.Tests
                 new RecordingInfo { RecordingName = "silent.wav", RawAudioData = new byte[0] },
                 new RecordingInfo { RecordingName = "word.wav", RawAudioData = new byte[] { 7, 8 } }
             });
+            _container.Resolve<ISequenceDataProvider>().MasteryScores["vowels"] = true;
             server.SendActivityCompleted(new ActivityEndedEventArgs { Activity = "Avatar", DataSet = 2 });
             var next = (ActivityRequestResult)server.RequestActivityFromEngine().Result;
             Assert.True(server.IsStudentLoggedIn());
@@ -145,7 +146,9 @@ namespace Game.Tests
             Assert.Equal("3", (string)JObject.Parse(File.ReadAllText(Student("progress.json")))["level"]);
             Assert.Equal(new byte[] { 7, 8 }, File.ReadAllBytes(Student("recordings/word.wav")));
             Assert.False(File.Exists(Student("recordings/silent.wav")));
-            Assert.Equal("Avatar", (string)JObject.Parse(File.ReadAllText(Student("completed.jsonl")))["Activity"]);
+            var completed = JObject.Parse(File.ReadAllText(Student("completed.jsonl")));
+            Assert.Equal("Avatar", (string)completed["Activity"]);
+            Assert.Equal("vowels", (string)completed["CompletedActivityData"]["ScoringData"]["MasteryDataCollection"][0]["SkillName"]);
             Assert.Contains("ended: LoggedOut", File.ReadAllText(Student("sessions.txt")));
         }
 

@@ -15,11 +15,13 @@ namespace Lanvania.Business.Receiving
     public class EngineFunctions
     {
         private readonly IEngineProxy _engineProxy;
+        private readonly ICompletedActivityDataBuilder _completedActivityDataBuilder;
         private readonly ILogger _logger;
 
-        public EngineFunctions(IEngineProxy engineProxy, ILogger logger)
+        public EngineFunctions(IEngineProxy engineProxy, ICompletedActivityDataBuilder completedActivityDataBuilder, ILogger logger)
         {
             _engineProxy = engineProxy;
+            _completedActivityDataBuilder = completedActivityDataBuilder;
             _logger = logger;
         }
 
@@ -71,8 +73,8 @@ namespace Lanvania.Business.Receiving
         }
 
         /// <summary>
-        /// Sends what the finished activity chose (null when there is none) and reports the
-        /// engine's next activity, or a failed result.
+        /// Sends what the finished activity chose and the sequence's scores (neither when no activity
+        /// has finished) and reports the engine's next activity, or a failed result.
         /// </summary>
         public void RequestActivityFromEngine(ActivityEndedEventArgs activityEndedEventArgs)
         {
@@ -82,6 +84,7 @@ namespace Lanvania.Business.Receiving
                 request.Activity = activityEndedEventArgs.Activity;
                 request.DataSet = activityEndedEventArgs.DataSet;
                 request.ActivitySpecific = activityEndedEventArgs.ActivitySpecific;
+                request.CompletedActivityData = _completedActivityDataBuilder.Build();
             }
             _engineProxy.ProcessRequest(request,
                 responses =>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Agatha.Common;
+using Lanvania.Business.Model;
 
 namespace Lanvania.Services.RequestsAndResponses
 {
@@ -10,5 +11,6 @@ namespace Lanvania.Services.RequestsAndResponses
         public string Activity { get; set; }
         public int DataSet { get; set; }
         public Dictionary<string, string> ActivitySpecific { get; set; }
+        public CompletedActivityData CompletedActivityData { get; set; }
     }
 }
