@@ -71,6 +71,12 @@ namespace UnityEngine
             return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var found = GetComponentsInChildren<T>(includeInactive);
+            return found.Length > 0 ? found[0] : default(T);
+        }
+
         public T GetComponentInParent<T>()
         {
             return _gameObject.GetComponentInParent<T>();
@@ -113,6 +119,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal float waitUntil;
         internal bool done;
+        internal string methodName;
     }
 
     public class YieldInstruction
@@ -161,6 +168,20 @@ namespace UnityEngine
         {
             var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
             return StartCoroutine((IEnumerator)method.Invoke(this, null));
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            var co = StartCoroutine((IEnumerator)method.Invoke(this, new[] { value }));
+            co.methodName = methodName;
+            return co;
+        }
+
+        /// <summary>Stops the coroutines started by that method's name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var co in coroutines.FindAll(c => c.methodName == methodName)) StopCoroutine(co);
         }
 
         public void StopCoroutine(Coroutine routine)

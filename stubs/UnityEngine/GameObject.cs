@@ -23,6 +23,15 @@ namespace UnityEngine
         {
             foreach (var type in components)
             {
+                if (type == typeof(RectTransform))
+                {
+                    // A UI object: its transform is a RectTransform.
+                    this.components.Remove(_transform);
+                    _transform = new RectTransform();
+                    _transform.Attach(this);
+                    this.components.Insert(0, _transform);
+                    continue;
+                }
                 AddComponent(type);
             }
         }

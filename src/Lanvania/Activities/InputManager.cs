@@ -3,6 +3,7 @@ using Lanvania.Common;
 using Lanvania.Interface.Manager;
 using Uniject.Impl;
 using UnityEngine;
+using Sprite = Lanvania.Activities.Sprites.Sprite;
 
 namespace Lanvania.Activities
 {

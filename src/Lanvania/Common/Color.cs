@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Lanvania.Common
 {
     /// <summary>
@@ -9,6 +11,7 @@ namespace Lanvania.Common
         {
         }
 
+        [JsonConstructor]
         public Color(int r, int g, int b, int a) : this()
         {
             R = r;
@@ -21,6 +24,26 @@ namespace Lanvania.Common
         public int G { get; private set; }
         public int B { get; private set; }
         public int A { get; private set; }
+
+        public static bool operator ==(Color left, Color right)
+        {
+            return left.R == right.R && left.G == right.G && left.B == right.B && left.A == right.A;
+        }
+
+        public static bool operator !=(Color left, Color right)
+        {
+            return !(left == right);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Color && this == (Color)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return ((R * 256 + G) * 256 + B) * 256 + A;
+        }
 
         public override string ToString()
         {

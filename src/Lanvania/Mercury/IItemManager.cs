@@ -1,8 +1,10 @@
-using Lanvania.Mercury.JungleHabitat;
 namespace Lanvania.Mercury
 {
     public interface IItemManager
     {
+        /// <summary>The item with the id, or null.</summary>
         ItemData FetchData(int id);
+
+        ItemData FetchRandomData();
     }
 }

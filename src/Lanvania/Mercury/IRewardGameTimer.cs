@@ -1,4 +1,5 @@
 using System;
+
 namespace Lanvania.Mercury
 {
     /// <summary>
@@ -9,5 +10,8 @@ namespace Lanvania.Mercury
         event Action Warning;
 
         event Action OutOfTime;
+
+        /// <summary>Stops the clock for good: it neither warns nor runs out.</summary>
+        void Pause();
     }
 }

@@ -1,0 +1,8 @@
+using System;
+
+namespace Lanvania.Interface.Manager
+{
+    public class ProtectedKeysEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using Zenject;
+
+namespace Lanvania.Mercury
+{
+    /// <summary>
+    /// Undoes the last change of the avatar. Its history starts from the avatar as loaded.
+    /// </summary>
+    public class AvatarCustomizationUndoButton : uNavMenuButton
+    {
+        [Inject] private IAvatarCustomizer _avatarCustomizer;
+        [Inject("CustomizerButton")] private ActivatableAction _customizerButton;
+        [Inject("GalleryButton")] private ActivatableAction _galleryButton;
+
+        public override void Start()
+        {
+            base.Start();
+            _avatarCustomizer.ClearHistory();
+            _button.onClick.AddListener(_avatarCustomizer.Undo);
+            _customizerButton.Activated += EnableControl;
+            _galleryButton.Activated += () => DisableControl(false, true);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Mercury
+{
+    public enum HistoryFlags
+    {
+        Save,
+        Clear,
+        Ignore
+    }
+}

@@ -1,0 +1,8 @@
+namespace Lanvania.Mercury
+{
+    public interface IUITreeNode
+    {
+        void Activate();
+        void Deactivate();
+    }
+}

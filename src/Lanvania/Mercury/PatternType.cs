@@ -1,0 +1,8 @@
+namespace Lanvania.Mercury
+{
+    public enum PatternType
+    {
+        Shirt,
+        Pants
+    }
+}

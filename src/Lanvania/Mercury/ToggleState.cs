@@ -1,0 +1,8 @@
+namespace Lanvania.Mercury
+{
+    public enum ToggleState
+    {
+        A,
+        B
+    }
+}

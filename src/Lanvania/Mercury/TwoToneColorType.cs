@@ -1,0 +1,8 @@
+namespace Lanvania.Mercury
+{
+    public enum TwoToneColorType
+    {
+        Color1,
+        Color2
+    }
+}
