@@ -1,7 +1,8 @@
 // The host: does Unity's part for the game's scripts. It builds the named scene, lets its installers bind and inject,
 // then runs the frame loop and hands the player's input (lines on standard input) to the game.
 //   click <object path>   the player clicks that object
-//   key <key>             the player presses a key (a UnityEngine.KeyCode name)
+//   key <key>[+<key>...]  the player presses keys together (UnityEngine.KeyCode names)
+//   set <object path> <v> the player drags that slider to v, or types v into that input field
 //   wait <seconds>        frames run for that much game time; each second of it prints the objects that moved,
 //                         turned, appeared (+), were deactivated or destroyed (-)
 //   dump                  prints every object: path, position, rotation
@@ -62,11 +63,25 @@ namespace Host
                         Console.WriteLine("no object " + arg);
                         return;
                     }
-                    Input.Press(KeyCode.Mouse0);
-                    Scenes.Click(target);
+                    // A UI object takes the click when the button is released; others on the press.
+                    if (!Scenes.PointerClick(target))
+                    {
+                        Input.Press(KeyCode.Mouse0);
+                        Scenes.Click(target);
+                    }
                     break;
                 case "key":
-                    Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+                    foreach (var key in arg.Split('+')) Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
+                    break;
+                case "set":
+                    var setArgs = arg.Split(new[] { ' ' }, 2);
+                    var control = GameObject.Find(setArgs[0]);
+                    if (control == null)
+                    {
+                        Console.WriteLine("no object " + setArgs[0]);
+                        return;
+                    }
+                    Scenes.Set(control, setArgs.Length > 1 ? setArgs[1] : "");
                     break;
                 case "url":
                     LaunchUrl.Open(arg);
@@ -87,7 +102,7 @@ namespace Host
         private static void Report(bool all, bool silent)
         {
             var now = PlayerLoop.AllGameObjects().ToDictionary(go => go, go => new KeyValuePair<string, string>(Path(go.transform),
-                "pos " + go.transform.position + " rot " + go.transform.eulerAngles + (go.activeInHierarchy ? "" : " inactive")));
+                "pos " + go.transform.position + " rot " + go.transform.eulerAngles + (go.activeInHierarchy ? "" : " inactive") + Scenes.State(go)));
             var lines = new List<string>();
             foreach (var p in now)
             {

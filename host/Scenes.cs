@@ -1,7 +1,12 @@
 // The host's scenes: each builds the named objects a scene of the game holds, with the game's scripts on them.
 // Art (meshes, textures, clips) is not built: the objects are blank placeholders.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Zenject;
 
@@ -16,6 +21,7 @@ namespace Host
             SceneManager.sceneLoaded += Compose;
             SceneManager.Register("Effects", EffectsScene.Build);
             SceneManager.Register("ErrorScreen", ErrorScreenScene.Build);
+            SceneManager.Register("AvatarCustomization", AvatarCustomizationScene.Build);
         }
 
         private static void Compose(Scene scene, LoadSceneMode mode)
@@ -28,6 +34,53 @@ namespace Host
         {
             target.SendMessage("OnMouseDown");
             target.SendMessage("OnMouseUpAsButton");
+        }
+
+        /// <summary>Hands a click on a UI object to its pointer handlers; false when it has none.</summary>
+        public static bool PointerClick(GameObject target)
+        {
+            var handlers = target.GetComponents<IPointerClickHandler>();
+            foreach (var handler in handlers) handler.OnPointerClick(new PointerEventData());
+            return handlers.Length > 0;
+        }
+
+        /// <summary>The player drags a slider to the value, or types the text into an input field.</summary>
+        public static void Set(GameObject target, string value)
+        {
+            var slider = target.GetComponent<Slider>();
+            if (slider != null) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+            var field = target.GetComponent<InputField>();
+            if (field != null) field.text = value;
+        }
+
+        /// <summary>What the player sees or hears of the object: texts, controls, animation, sound, materials.</summary>
+        public static string State(GameObject go)
+        {
+            var parts = new List<string>();
+            foreach (var c in go.GetComponents<Component>())
+            {
+                if (c is Text text) parts.Add("text \"" + text.text + "\" " + text.color);
+                else if (c is Graphic graphic && !graphic.enabled) parts.Add("hidden");
+                else if (c is Graphic tinted && tinted.color != Color.white) parts.Add("color " + tinted.color);
+                if (c is Selectable control && !control.interactable) parts.Add("disabled");
+                if (c is Image image && image.overrideSprite != null) parts.Add("pressed");
+                if (c is Toggle toggle) parts.Add(toggle.isOn ? "on" : "off");
+                if (c is Slider slider) parts.Add("value " + slider.value.ToString("F2", CultureInfo.InvariantCulture));
+                if (c is InputField field) parts.Add("field \"" + field.text + "\"");
+                if (c is Animation animation && animation.playing != null) parts.Add("anim " + animation.playing);
+                if (c is AudioSource audio && audio.isPlaying) parts.Add("sound " + audio.clip.name + " vol " + audio.volume.ToString("F2", CultureInfo.InvariantCulture));
+                if (c is SkinnedMeshRenderer skin)
+                {
+                    parts.Add("blend " + string.Join(",", Enumerable.Range(0, 32).Where(i => skin.GetBlendShapeWeight(i) != 0f)
+                        .Select(i => i + ":" + skin.GetBlendShapeWeight(i).ToString("F0", CultureInfo.InvariantCulture))));
+                    if (!skin.enabled) parts.Add("off");
+                }
+                if (c is Renderer renderer && renderer.sharedMaterials.Length > 1)
+                {
+                    parts.Add("materials " + string.Join(",", renderer.sharedMaterials.Select(m => m.name + (m.GetTexture("_ColorMap") != null ? ":" + m.GetTexture("_ColorMap").name : ""))));
+                }
+            }
+            return parts.Count == 0 ? "" : " " + string.Join(" ", parts);
         }
 
         /// <summary>What the engine does when the application quits.</summary>

@@ -22,8 +22,6 @@ namespace UnityEngine
     {
         private Material[] _otherMaterials = new Material[0];
 
-        public bool enabled { get; set; } = true;
-
         /// <summary>The material slots; the first is sharedMaterial. Each get is a new array, as in the engine.</summary>
         public Material[] sharedMaterials
         {

@@ -24,13 +24,13 @@ namespace Lanvania.Mercury
         // called at the start by unity
         public void Start()
         {
-            // subscribe to the body thickness set event
-            _avatarData.BodyThicknessSet += BodyThicknessChanged;
             // find the slider component and subscribe to its on value changed event
             _slider = GetComponent<Slider>();
             // Slider reports float values only, so only the float overload of Select does any
             // work.
             _slider.onValueChanged.AddListener(Select);
+            // subscribe to the body thickness set event
+            _avatarData.BodyThicknessSet += BodyThicknessChanged;
         }
 
         // this does nothing since we only have one

@@ -84,7 +84,7 @@ namespace Lanvania.Mercury
 			_animation = GetComponent<Animation>();
 		}
 
-		void SceneReady()
+		void Start()
 		{
 			// Every pants or shirt event maps to one reaction type, so type, colour, second colour
 			// and pattern changes each roll the reaction chance separately.
@@ -98,6 +98,7 @@ namespace Lanvania.Mercury
 			_avatarData.ShirtPatternSet += (s, e) => ShirtChanged();
 			_avatarData.GlassesSet += (s, e) => GlassesChanged();
 			_avatarData.LogoSet += (s, e) => LogoChanged();
+			_galleryButton.Activated += GalleryButtonPressed;
 			// Starts the idle cycle. From here the WaitForAnim coroutine keeps a timer running, so
 			// something is always playing.
 			PickNormalIdle();

@@ -18,10 +18,10 @@ namespace Lanvania.Mercury
 
         public void Start()
         {
-			_avatarData.PantsThicknessSet += PantsThicknessSet;
-			_avatarData.PantsTypeSet += PantsTypeSet;
 			_slider = GetComponent<Slider>();
             _slider.onValueChanged.AddListener(Select);
+			_avatarData.PantsThicknessSet += PantsThicknessSet;
+			_avatarData.PantsTypeSet += PantsTypeSet;
         }
 
         public override void Select(float value)

@@ -27,7 +27,8 @@ namespace Lanvania.Mercury
             Container.Bind<IAnalytics>().ToSingle<AnalyticsProxy>();
             Container.Bind<IInputController>().ToSingle<UnityInputController>();
             Container.Bind<IPauseScreen>().ToMethod(x => GameObject.Find("PauseScreen").GetComponent<uPauseScreen>());
-            Container.Bind<Activity>().ToSingle<Activity>();
+            // A reward scene runs between activities: no activity is loaded in it.
+            Container.Bind<Activity>().ToMethod(x => null);
             Container.Bind<ITwoStateToggle>("Gallery").ToMethod(x => GameObject.Find("GalleryToggle").GetComponent<TwoStateToggle>());
         }
     }

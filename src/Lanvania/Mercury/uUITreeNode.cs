@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Lanvania.Mercury
 {
     /// <summary>
-    /// A panel of the UI tree: activating it shows its contents (its children) and deactivates the panels beside it.
+    /// A panel of the UI tree: activating it shows its contents (its children), activates the elements on it
+    /// (actions, tweens) and deactivates the panels beside it; deactivating does the opposite.
     /// </summary>
     public class uUITreeNode : MonoBehaviour, IUITreeNode
     {
@@ -31,6 +32,11 @@ namespace Lanvania.Mercury
         {
             IsActive = active;
             foreach (Transform child in transform) child.gameObject.SetActive(active);
+            foreach (var element in GetComponents<IActivatableUIElement>())
+            {
+                if (active) element.Activate();
+                else element.Deactivate();
+            }
         }
     }
 }

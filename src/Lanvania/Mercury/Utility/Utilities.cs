@@ -106,7 +106,7 @@ namespace Lanvania.Mercury.Utility
 			return hits.Length != 0 ? hits[0].point : Vector3.zero;
 		}
 
-		public static bool ApproximatelyEqual(float value1, float value2, float acceptableDifference)
+		public static bool ApproximatelyEqual(float value1, float value2, float acceptableDifference = 0.0001f)
 		{
 			// The bound is inclusive: a difference exactly equal to acceptableDifference counts as
 			// equal.
