@@ -60,6 +60,7 @@ namespace Game.Tests
             public event System.Action Warning;
             public event System.Action OutOfTime;
             public void Out() { OutOfTime(); }
+            public void Pause() { }
         }
 
         private readonly ClimbableTreeManager _trees = new ClimbableTreeManager();
