@@ -219,5 +219,75 @@ namespace Game.Tests
             _c.Resolve<StateManager>().Execute(() => { throw new InvalidOperationException(); });
             Assert.Contains("Error \n\n****** Troubleshooting info ******\nlater", _log.Lines);
         }
+    
+        private static PathInfo Line(double x1, double y1, double x2, double y2, int group)
+        {
+            return new PathInfo
+            {
+                StartPoint = new Point(x1, y1), EndPoint = new Point(x2, y2), Group = group,
+                MidPoint1 = new Point(x1 + (x2 - x1) / 3, y1 + (y2 - y1) / 3), MidPoint2 = new Point(x1 + (x2 - x1) * 2 / 3, y1 + (y2 - y1) * 2 / 3)
+            };
+        }
+
+        [Fact]
+        public void TheTutorialPointerPlaysItsSequencesAlongThePathAndHoldsWhilePaused()
+        {
+            var parent = _c.Resolve<IRectangleFactory>().Create(new Lanvania.Common.Rect(50, 50, 10, 10));
+            var pointer = _c.Resolve<IGraphicFactory>().CreatePointer(Global, "NavBar_Pause", parent);
+            pointer.SetPathSequence(Line(0, 0, 100, 0, -1), Line(100, 0, 100, 100, 1), Line(100, 100, 200, 100, 1));
+            var controller = (UnityPointerController)pointer.SpriteController;
+            var first = pointer.PlayFirstSequence();
+            Assert.False(first.IsComplete);
+            RunUntil(() => first.IsComplete);
+            Assert.Equal(new Point(150, 50), controller.Position);
+            Assert.True(pointer.IsNextPathConnected);
+            var next = pointer.PlayNextSequence();
+            PlayerLoop.Run(0.3f);
+            var pauseManager = _c.Resolve<PauseManager>();
+            pauseManager.Pause();
+            var held = controller.Position;
+            PlayerLoop.Run(0.5f);
+            Assert.Equal(held, controller.Position);
+            Assert.False(next.IsComplete);
+            pauseManager.Resume();
+            RunUntil(() => next.IsComplete);
+            Assert.Equal(new Point(250, 150), controller.Position);
+            Assert.True(pointer.AllSequencesPlayed);
+            Assert.Equal(new Point(200, 100), pointer.LastPathRan.Last().EndPoint);
+            Assert.Equal(0, pointer.GetDistanceToClosestPoint(new Point(150, 100)), 1);
+        }
+
+        [Fact]
+        public void TheKeyboardHandsOnItsPressedAndTypedKeys()
+        {
+            var keyboard = _c.Resolve<IKeyboardFactory>().Create(Global, "NavBar_Background", "NavBar_Pause", "NavBar_Pause_Rollover", "NavBar_Pause_Depressed",
+                                                                   "NavBar_Listen", null, null);
+            var keys = new List<string>();
+            keyboard.KeyPressed += keys.Add;
+            RunUntil(() => keyboard.IsDownloaded && GameObject.Find("NavBar_Background/Space") != null);
+            PlayerLoop.Run(0.5f);
+            Program.Perform("click NavBar_Background/Q");
+            Program.Perform("click NavBar_Background/Space");
+            Program.Perform("key M");
+            Assert.Equal(new[] { "Q", " ", "M" }, keys);
+        }
+
+        [Theory]
+        [InlineData("", false)]
+        [InlineData("school1", true)]
+        public void TheLevelBarShowsTheStudentsLevelAndBoosterBitsInCloudModeOnly(string siteCode, bool shown)
+        {
+            PlayerPrefs.SetString("CloudSiteCode", siteCode);
+            _c.Bind<ICloudDetector>().ToSingle<CloudDetector>();
+            _c.Bind<IStudentDataProvider>().ToSingle<LocalStudentDataProvider>();
+            _c.Bind<IStudentData>().ToSingle<StudentData>();
+            _c.Resolve<ILevelBarFactory>().Create();
+            var bar = GameObject.Find("LevelBar");
+            Assert.Equal(shown, bar != null);
+            _c.Resolve<IStudentData>().OverwriteBoosterBitsAndXP(7, 30);
+            var texts = PlayerLoop.AllGameObjects().SelectMany(g => g.GetComponents<UnityTextController>()).Select(t => t.Text).ToList();
+            Assert.Contains("30 XP", texts);
+            Assert.Contains("7", texts);
+        }
     }
 }

@@ -3,8 +3,7 @@ using Lanvania.Common;
 namespace Lanvania.Activities.Primitives
 {
     /// <summary>
-    /// One segment of a pointer path: a cubic curve from StartPoint to EndPoint through the two mid points (a straight line when
-    /// neither is set). Group -1
+    /// One segment of a pointer path: a cubic curve from StartPoint to EndPoint through the two mid points. Group -1
     /// starts a new sequence; consecutive segments of one group form a sequence.
     /// </summary>
     public class PathInfo
@@ -23,10 +22,6 @@ namespace Lanvania.Activities.Primitives
         /// <summary>The point of the curve at t from 0 to 1.</summary>
         public Point PointAt(double t)
         {
-            if (MidPoint1 == default(Point) && MidPoint2 == default(Point))
-            {
-                return StartPoint + new Point((EndPoint.X - StartPoint.X) * t, (EndPoint.Y - StartPoint.Y) * t);
-            }
             var u = 1 - t;
             return new Point(
                 u * u * u * StartPoint.X + 3 * u * u * t * MidPoint1.X + 3 * u * t * t * MidPoint2.X + t * t * t * EndPoint.X,

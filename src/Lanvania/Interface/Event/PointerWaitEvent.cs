@@ -3,7 +3,7 @@ using Lanvania.Activities.Sprites;
 namespace Lanvania.Interface.Event
 {
     /// <summary>
-    /// Complete once the pointer has stopped playing.
+    /// Complete once the pointer has stopped playing (a paused pointer has not).
     /// </summary>
     public class PointerWaitEvent : WaitEvent
     {
@@ -16,7 +16,7 @@ namespace Lanvania.Interface.Event
 
         public override bool IsComplete
         {
-            get { return !_pointer.IsPlaying; }
+            get { return !_pointer.IsPaused && !_pointer.IsPlaying; }
         }
     }
 }
