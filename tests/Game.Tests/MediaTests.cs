@@ -10,6 +10,7 @@ using Lanvania.Activities.Media;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Enum;
+using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Manager;
 using Lanvania.Interface.Event;
@@ -63,6 +64,7 @@ namespace Game.Tests
         {
             var c = new DiContainer();
             c.Install<UnityModule>();
+            c.Install<ActivityComponentModule>();
             c.Bind<ILogger>().ToSingle<UnityLogger>();
             c.Bind<IAnalytics>().ToSingle<AnalyticsProxy>();
             c.Bind<INetworkEvents>().ToInstance<NetworkEventsAggregate>(new NetworkEventsAggregate());
@@ -79,7 +81,6 @@ namespace Game.Tests
             c.Bind<IMediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
             c.Bind<MediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
             c.Bind<MediaSetFactory>().ToSingle<MediaSetFactory>();
-            c.Bind<IMediaSetFactory>().ToSingle<MediaSetFactory>();
             c.Bind<GlobalMediaContainer>().ToSingle<GlobalMediaContainer>();
             c.Bind<IStub>().ToSingle<Stub>();
             c.Bind<Stub>().ToSingle<Stub>();
@@ -220,7 +221,7 @@ namespace Game.Tests
             var c = Compose();
             c.BindValue<int>().To(2).WhenConstructorArgument<AudioManager>("timesThrough");
             c.Bind<IAudioManager>().ToSingle<AudioManager>();
-            var audio = c.Resolve<AudioFactory>().Create(InitialMedia(c), "Initial_Instruction", AudioType.spoken_sentence);
+            var audio = c.Resolve<IAudioFactory>().Create(InitialMedia(c), "Initial_Instruction", AudioType.spoken_sentence);
             var heard = new System.Collections.Generic.List<string>();
             audio.Started += (s, e) => heard.Add("started@" + Time.time);
             audio.CuePointReached += (s, e) => heard.Add(e.CuePoint.Name + "@" + Time.time);
@@ -249,7 +250,7 @@ namespace Game.Tests
         {
             var c = Compose();
             var state = c.Resolve<StateManager>();
-            var audios = new AudioAssetManager(c.Resolve<AudioFactory>(), state, InitialMedia(c));
+            var audios = new AudioAssetManager(c.Resolve<IAudioFactory>(), state, InitialMedia(c));
             audios.Add("instruction", "Initial_Instruction");
             Assert.True(state.IsWaiting);
             RunUntil(() => !state.IsWaiting);

@@ -1,8 +1,10 @@
 using Lanvania.Activities;
+using Lanvania.Activities.Media;
 using Lanvania.Activities.Sprites;
 using Lanvania.Framework.Components;
 using Lanvania.Interface.Components;
 using Lanvania.Interface.Factory;
+using Lanvania.Interface.Media;
 using Lanvania.Mercury;
 using Uniject.ActivityFramework;
 using Zenject;
@@ -44,6 +46,9 @@ namespace Uniject.Impl
             Container.Bind<ILevelBarFactory>().ToSingle<LevelBarFactory>();
             Container.Bind<IProgressDotsFactory>().ToSingle<ProgressDotsFactory>();
             Container.Bind<IVerticalScrollPaneFactory>().ToSingle<VerticalScrollPaneFactory>();
+
+            Container.Bind<IMediaSetFactory>().ToSingle<MediaSetFactory>();
+            Container.Bind<IAudioFactory>().ToSingle<AudioFactory>();
         }
     }
 }
