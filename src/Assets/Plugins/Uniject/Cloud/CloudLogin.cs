@@ -10,7 +10,7 @@ namespace Assets.Plugins.Uniject.Cloud
     /// Logs a user in to the cloud: an OAuth password grant to &lt;ManagerApi root&gt;/token for
     /// this client and site; the token answered is kept in IOAuthTokenInfo.
     /// </summary>
-    public class CloudLogin
+    public class CloudLogin : IServerLogin
     {
         private readonly IRestClientFactory _restClientFactory;
         private readonly ICloudUrlProvider _cloudUrlProvider;
