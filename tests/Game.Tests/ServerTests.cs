@@ -73,6 +73,7 @@ namespace Game.Tests
             _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudCommunication), typeof(CloudLogin), typeof(Heartbeat));
             _container.Bind<ISequenceDataProvider>().ToSingle<SequenceDataProvider>();
             _container.Bind<ICompletedActivityDataBuilder>().ToTransient<CompletedActivityDataBuilder>();
+            _container.Bind<ISettingsProcessor>().ToTransient<SettingsProcessor>();
             _container.Bind<IServerLogin>().ToSingleMethod(ctx => new EngineOrCloudDetector(_container.Resolve<EngineLoginAdapter>(), _container.Resolve<CloudLogin>(),
                                                                                             _container.Resolve<IPreferences>(), _container.Resolve<ICloudSiteCodeProvider>()));
             _container.Bind<EngineAuthenticationInfo>().ToSingle();
@@ -330,6 +331,25 @@ namespace Game.Tests
             var server = Assert.Single(_container.Resolve<ISessionData>().MediaServerInfo.MediaServers);
             Assert.Equal("http://127.0.0.1:8990/media/", server.Url);
             Assert.Equal(1, server.Priority);
+        }
+
+        [Fact]
+        public void InTheCloudTheSitesSettingsComeFirstThenTheLocalFile()
+        {
+            _preferences.SetString("CloudSiteCode", "abc");
+            _preferences.SetString("CloudAddress", _server.Address);
+            File.WriteAllText(Path.Combine(_data, "settings.json"), "{ \"DebugLogging\": true, \"EngineAddress\": \"engine.site\" }");
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "client_settings.json"), "{ \"EngineAddress\": \"127.0.0.1:8990\" }");
+            var login = _container.Resolve<IServerLogin>().Login("ana", "apple");
+            for (var i = 0; i < 500 && !login.IsCompleted; i++) { PlayerLoop.Step(); System.Threading.Thread.Sleep(5); }
+            Assert.True(login.Result);
+
+            var processed = _container.Resolve<ISettingsProcessor>().GetAndProcessSettingsBundle();
+            for (var i = 0; i < 500 && !processed.IsCompleted; i++) { PlayerLoop.Step(); System.Threading.Thread.Sleep(5); }
+
+            Assert.True(processed.IsCompleted);
+            Assert.True(_preferences.GetBoolean("DebugLogging"));
+            Assert.Equal("127.0.0.1:8990", _preferences.GetString("EngineAddress"));
         }
 
         [Fact]
