@@ -260,5 +260,42 @@ namespace Game.Tests
             Assert.True(audios.TryAdd("nothing", "NoSuchAudio", AudioType.Sound, false));
             Assert.Empty(audios["nothing"].AudioDownloaders);
         }
+    
+        [Fact]
+        public void MediaListsKeepTheClientsEncodingAndTheDataSet_AMissingListFaults()
+        {
+            var c = Compose();
+            var iml = c.Resolve<IMLFileReader>().Read("{'ActivityName':'A','CompletedDatasets':[2],'Media':[" +
+                "{'Name':'s','MediaType':'Audio','Md5Url':'a1.ogg','Compression':'OGG'},{'Name':'s','MediaType':'Audio','Md5Url':'a2.mp3','Compression':'MP3'}," +
+                "{'Name':'g','MediaType':'Graphic','Md5Url':'g1.png','DataSets':[2]}]}");
+            Assert.Equal(new[] { "a1.ogg", "g1.png" }, iml.GetMediaRecords(2).Select(r => r.Md5Url));
+            Assert.Equal(new[] { "a1.ogg" }, iml.GetMediaRecords(1).Select(r => r.Md5Url));
+            Assert.IsType<GraphicRecord>(iml.GetMediaRecords(2).Last());
+
+            c.Resolve<ISessionData>().MediaServerInfo.BestMediaServer = "http://" + _server.Address + "/media/";
+            var lookup = c.Resolve<IMediaSetFactory>().LookupMedia("NoSuchActivity", 1, true);
+            RunUntil(() => lookup.IsCompleted);
+            Assert.True(lookup.IsFaulted);
+        }
+
+        [Fact]
+        public void AssetBundleIsCachedRawThenLoadedFromTheCacheAsABundle()
+        {
+            var data = Path.Combine(Application.persistentDataPath, "bundles");
+            Directory.CreateDirectory(Path.Combine(data, "media", "bb"));
+            File.WriteAllBytes(Path.Combine(data, "media", "bb", "bb01.unity3d"), new byte[] { 1, 2, 3 });
+            using (var bundles = Serve(data))
+            {
+                var c = Compose();
+                c.Resolve<ISessionData>().MediaServerInfo.BestMediaServer = "http://" + bundles.Address + "/media/";
+                var record = new AssetBundleRecord { Name = "Bundle", Md5Url = "bb01.unity3d" };
+                var loader = c.Resolve<IMediaElementLoaderFactory>().Create(record, MediaElementCreationFlags.None);
+                loader.Load();
+                RunUntil(() => loader.CheckDownloadStatus());
+                Assert.NotNull(((AssetBundleElement)loader.MediaElement).AssetBundle);
+                Assert.True(c.Resolve<IMediaPathResolver>().FileExistsLocally("bb01.unity3d"));
+                Assert.Equal(3, loader.DownloadedSize);
+            }
+        }
     }
 }
