@@ -63,6 +63,7 @@ namespace Game.Tests
             public void Pause() { }
         }
 
+        private IRandomFactory _randomFactory;
         private readonly ClimbableTreeManager _trees = new ClimbableTreeManager();
         private GameObject _monkey;
         private Animator _animator;
@@ -87,7 +88,7 @@ namespace Game.Tests
             _monkey = new GameObject("Monkey");
             _monkey.transform.position = new Vector3(5.34f, 0.1f, -2.72f);
             _animator = _monkey.AddComponent<Animator>();
-            var factory = new MonkeyJungleHabitatAIFactory(_log, _random, _trees, _bus, new AudioSourceFactory(), _assets,
+            var factory = new MonkeyJungleHabitatAIFactory(_log, _randomFactory ?? _random, _trees, _bus, new AudioSourceFactory(), _assets,
                 positions.AddComponent<ValidPositionProvider>(), _camera.AddComponent<Camera>());
             return factory.Create(_monkey);
         }
@@ -349,10 +350,12 @@ namespace Game.Tests
         [Fact]
         public void ControllerTicksTheAIEachFrameAndTurnsEventsIntoContext()
         {
-            var ai = MonkeyAI();
+            _randomFactory = new Lanvania.Common.RandomFactory();
+            var ai = MonkeyAI(new Vector3(1f, 0f, 1f), new Vector3(-2f, 0f, 3f));
             var timer = new GameTimer();
             var customizer = new GameObject("Customizer").AddComponent<ActivatableAction>();
-            var controller = new HabitatMonkeyController(_bus, timer, ai, new Material(), customizer);
+            var material = new Material();
+            var controller = new HabitatMonkeyController(_bus, timer, ai, material, customizer);
             new MonoBehaviourHookFactory().Create(controller, _monkey);
             var banana = new GameObject("Banana");
             banana.transform.position = new Vector3(3f, 0f, -2f);
@@ -361,6 +364,11 @@ namespace Game.Tests
             Assert.True(Steps(() => banana == null));
             customizer.Activate();
             Assert.True(Steps(() => Flat(new Vector3(-3.064f, 0f, -3.9285f)) < 0.05f));
+            _bus.OnSetMonkeyColorRequested.RaiseEvent(null, new MonkeyColorSelectedArgs(Color.red));
+            Assert.Equal(Color.red, material.color);
+            // The customization is celebrated once, then the flag is cleared.
+            Assert.True((bool)ai.Context[MonkeyContextKeys.CustomizationOccured_Bool.ToString()]);
+            Assert.True(Steps(() => !(bool)ai.Context[MonkeyContextKeys.CustomizationOccured_Bool.ToString()]));
             timer.Out();
             Assert.True(Steps(() => State("Wave")));
         }
