@@ -168,6 +168,9 @@ namespace Game.Tests
         [Fact]
         public void EngineLoginStartsTheStudentsSessionUnderTheirName()
         {
+            // A bare environment names no cloud site.
+            _preferences.SetString("CloudSiteCode", "@qa");
+            Assert.False(_container.Resolve<ICloudDetector>().UseCloud);
             var login = _container.Resolve<IServerLogin>();
             var who = _container.Resolve<IAuthenticationInfo>();
 
