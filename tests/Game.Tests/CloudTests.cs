@@ -139,14 +139,14 @@ namespace Game.Tests
             var token = _container.Resolve<IOAuthTokenInfo>();
             Assert.True(Login());
             var first = token.AccessToken;
+            var fresh = CloudRead("Note");
+            Assert.Equal(Tuple.Create(first, true, (string) null), fresh);
             _container.Resolve<CloudStudentDataProvider>().SetValueAsync("Note", "hello");
             SavedInCloud(1);
-            var fresh = CloudRead("Note");
-            Assert.Equal(Tuple.Create(first, true, "hello"), fresh);
 
             Thread.Sleep(1200);
             var half = CloudRead("Note");
-            Assert.True(half.Item2);
+            Assert.Equal((true, "hello"), (half.Item2, half.Item3));
             StepUntil(() => token.AccessToken != first);
             Assert.Equal("ana", token.UserName);
 
