@@ -14,12 +14,14 @@ using Lanvania.Activities.Sprites;
 using Lanvania.Common;
 using Lanvania.Framework;
 using Lanvania.Framework.ServerCommunication;
+using Lanvania.Interface.Enum;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Manager;
 using Lanvania.Interface.Media;
 using Lanvania.Interface.Primitives;
 using Lanvania.Interface.Sprites;
+using Lanvania.Interface.UI;
 using Uniject.Impl;
 using UnityEngine;
 using Xunit;
@@ -288,6 +290,103 @@ namespace Game.Tests
             var texts = PlayerLoop.AllGameObjects().SelectMany(g => g.GetComponents<UnityTextController>()).Select(t => t.Text).ToList();
             Assert.Contains("30 XP", texts);
             Assert.Contains("7", texts);
+        }
+    
+        /// <summary>The nav bar as InjectionRoot sets it up, its media downloaded.</summary>
+        private NavBar SetUpNavBar()
+        {
+            var navBar = new NavBar(_c.Resolve<GraphicFactory>(), _c.Resolve<ButtonFactory>(), _c.Resolve<GlobalMediaContainer>(), NavBar.StandardNavBarButtons, true);
+            _c.Bind<NavBar>().ToInstance(navBar);
+            _c.Bind<INavBar>().ToLookup<NavBar>();
+            RunUntil(() => navBar.GetSpritesUsed().All(d => d.IsDownloaded));
+            return navBar;
+        }
+
+        [Fact]
+        public void TheNavBarSlidesInAndOutAndHandsOnItsButtonsPresses()
+        {
+            var navBar = SetUpNavBar();
+            var pressed = new List<string>();
+            navBar.PauseButtonPressed += (s, e) => pressed.Add("Pause");
+            navBar.ListenButtonPressed += (s, e) => pressed.Add("Listen");
+            Assert.Null(navBar.IsShowing);
+            navBar.HandlePlayInstruction(new AudioSequence());
+            PlayerLoop.Run(0.7f);
+            Assert.Equal(new Point(606, 525), navBar.Location);
+            Program.Perform("click NavBar_Background/NavBar_Pause");
+            Program.Perform("click NavBar_Background/NavBar_Listen");
+            navBar.LegacyHide(true);
+            PlayerLoop.Run(0.6f);
+            Assert.Equal(new Point(770, 525), navBar.Location);
+            Assert.False(navBar.IsButtonEnabled(NavBarButton.Listen));
+            Program.Perform("click NavBar_Background/NavBar_Pause");
+            // Asked to show minimized, a minimized bar stays on its tab.
+            navBar.LegacyShow(true);
+            Assert.Equal(false, navBar.IsShowing);
+            navBar.DisableButton(NavBarButton.Listen);
+            Program.Perform("click NavBar_Background/NavBar_Listen");
+            // A press on the tab opens the bar again.
+            Program.Perform("click NavBar_Background");
+            PlayerLoop.Run(0.7f);
+            Assert.Equal(true, navBar.IsShowing);
+            Assert.Equal(new Point(606, 525), navBar.Location);
+            navBar.LegacyHide(true);
+            PlayerLoop.Run(0.6f);
+            // Hidden from the tab, it slides from the tab, not from the shown place.
+            navBar.LegacyHide();
+            PlayerLoop.Step();
+            Assert.InRange(navBar.Location.X, 696, 770);
+            PlayerLoop.Run(0.6f);
+            Assert.Equal(new Point(696, 525), navBar.Location);
+            Assert.Equal(new[] { "Pause", "Listen", "Pause" }, pressed);
+            navBar.Resize(1.5);
+            Assert.Equal(487.5, navBar.Location.Y);
+        }
+
+        [Fact]
+        public void ThePauseButtonOpensThePauseScreenWhichPausesUntilContinue()
+        {
+            SetUpNavBar();
+            _c.Bind<ITroubleshootingInfo>().ToInstance(new FixedInfo { Info = "fine" });
+            _c.Bind<IRestClientFactory>().ToInstance(new LoopbackRestClientFactory(_c.Resolve<UnityRestClientFactory>(), _server.Address));
+            _c.Bind<IPauseScreen>().ToSingle<PauseScreen>();
+            var pauseScreen = _c.Resolve<IPauseScreen>();
+            var events = new List<string>();
+            pauseScreen.ContinuePressed += (s, e) => events.Add("Continue");
+            pauseScreen.ExitPressed += (s, e) => events.Add("Exit");
+            var pauseManager = _c.Resolve<PauseManager>();
+            RunUntil(() => GameObject.Find("NavBar_Background/NavBar_Pause") != null);
+            Program.Perform("click NavBar_Background/NavBar_Pause");
+            Assert.True(pauseManager.IsPaused);
+            RunUntil(() => GameObject.Find("PauseScreen").GetComponentsInChildren<UnityImageController>().All(g => g.Width > 0));
+            Program.Perform("click PauseScreen/PauseScreen_troubleshooting");
+            Assert.Contains(PlayerLoop.AllGameObjects().SelectMany(g => g.GetComponents<UnityTextController>()), t => t.Text == "fine");
+            Program.Perform("click PauseScreen/PauseScreen_exit_icon");
+            Program.Perform("click PauseScreen/PauseScreen_continue");
+            Assert.False(pauseManager.IsPaused);
+            Assert.Null(GameObject.Find("PauseScreen"));
+            Assert.Equal(new[] { "Exit", "Continue" }, events);
+        }
+
+        [Fact]
+        public void ProgressDotsShowEachQuestionsStatusCentredOnTheirParent()
+        {
+            var navBar = SetUpNavBar();
+            var dots = _c.Resolve<IProgressDotsFactory>().Create(5, 4);
+            RunUntil(() => dots.IsDownloaded);
+            dots.Initialize();
+            Assert.Equal(25, dots.Width);
+            dots.NumDots = 3;
+            dots.SetStatus(ProgressDotStatus.Correct, 1);
+            dots.SetStatus(ProgressDotStatus.Incorrect, 9);
+            var shown = PlayerLoop.AllGameObjects().Where(g => g.name.StartsWith("ProgressDot_") && g.activeInHierarchy)
+                                  .Select(g => g.name + "@" + g.transform.position.x).ToList();
+            Assert.Equal(new[] { "ProgressDot_Neutral@7", "ProgressDot_Correct@12", "ProgressDot_Neutral@17" }, shown.OrderBy(n => n.Split('@')[1].Length).ThenBy(n => n.Split('@')[1]));
+            Assert.Equal(ProgressDotStatus.Correct, dots.GetStatus(1));
+            dots.NumDots = 13;
+            Assert.Equal(3, dots.NumDots);
+            Assert.True(dots.AttachToNavBar(navBar.GetButtonSprite(NavBarButton.Pause)));
+            Assert.Equal(new Point(-12, 0), dots.Location);
         }
     }
 }

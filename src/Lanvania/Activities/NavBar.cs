@@ -4,8 +4,6 @@ using System.Linq;
 using Lanvania.Activities.Sprites;
 using Lanvania.Common;
 using Lanvania.Common.Extensions;
-using Lanvania.Common.serialization.barretwrapper.Data;
-using Lanvania.Common.Support;
 using Lanvania.Interface.Enum;
 using Lanvania.Interface.Event;
 using Lanvania.Interface.Manager;
@@ -552,9 +550,9 @@ namespace Lanvania.Activities
             }
             else if (_showing == false)
             {
-                _showing = true;
                 if (!minimized)
                 {
+                    _showing = true;
                     MoveNavBar(AnimationType.ShowFromMinimized);
                 }
             }
@@ -587,7 +585,7 @@ namespace Lanvania.Activities
             else if (_showing.HasValue && !minimized)
             {
                 _showing = null;
-                MoveNavBar(AnimationType.Hide);
+                MoveNavBar(AnimationType.HideFromMinimized);
             }
         }
 

@@ -124,8 +124,8 @@ namespace Lanvania.Activities.Sprites {
 
 		private void CenterDots() {
 			// Hidden dots are the rightmost ones, so the visible ones shift right by half the
-			// hidden span; 4 hidden with natural width 20 and gap 4 gives 4*24/2=48.
-			_centerPane.Location = new Point(NumHidden*(_dots[0].NaturalWidth + _dotGap)/2.0, 0);
+			// hidden span; 4 hidden with width 20 and gap 4 gives 4*24/2=48.
+			_centerPane.Location = new Point(NumHidden*(_dots[0].Width + _dotGap)/2.0, 0);
 		}
 
 		/// <summary>

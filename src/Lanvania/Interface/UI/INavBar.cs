@@ -38,6 +38,7 @@ namespace Lanvania.Interface.UI
         void StartFlashing(NavBarButton navBarButton);
         void StopFlashing(NavBarButton navBarButton);
         WaitEvent CreateCustomButton(IMediaSet mediaSet, string buttonMediaName, EventHandler<PressEventArgs> handler);
+        void HandlePlayInstruction(AudioSequence audioSequence);
         bool IsIntersectingButton(Point point, NavBarButton button);
         bool IsOverBar(Point point);
         void Resize(double scaleFactor, bool resizeChildren = true);
