@@ -176,6 +176,8 @@ namespace Game.Tests
             Assert.NotNull(set.Result.GetMediaRecord("NavBar_Pause"));
             var factory = c.Resolve<MediaElementLoaderFactory>();
             Assert.Same(factory, c.Resolve<IMediaElementLoaderFactory>());
+            var network = new NetworkLog();
+            ((NetworkEventsAggregate)c.Resolve<INetworkEvents>()).Consumers.Add(network);
             var names = new[] { "Initial_Background", "Initial_Instruction", "Initial_Wave" };
             var loaders = names.Select(n => factory.Create(set.Result.GetMediaRecord(n))).ToList();
             var gone = new GraphicRecord { Name = "Gone", Md5Url = "ffff.png" };
@@ -195,6 +197,8 @@ namespace Game.Tests
             Assert.Same(stub.GraphicElementLoader.MediaElement, missing.MediaElement);
             Assert.Same(stub.AnimationElementLoader.MediaElement, noAnimation.MediaElement);
             Assert.True(factory.GetBytesDownloaded() > 0);
+            Assert.Equal(5, network.Started.Count);
+            Assert.Equal(new[] { "/media/ff/ffff.png", "/media/ff/fffe.tar" }, network.Failed.Select(u => new Uri(u).AbsolutePath).OrderByDescending(u => u));
 
             factory.Remove(gone);
             Assert.NotNull(((GraphicElement)stub.GraphicElementLoader.MediaElement).Texture);
@@ -207,6 +211,22 @@ namespace Game.Tests
             Assert.Equal(2, ((AudioElement)again[1].MediaElement).CuePoints.Count);
         }
     
+        private class NetworkLog : INetworkEvents
+        {
+            public readonly System.Collections.Generic.List<string> Started = new System.Collections.Generic.List<string>();
+            public readonly System.Collections.Generic.List<string> Failed = new System.Collections.Generic.List<string>();
+
+            public void RequestStarted(string url)
+            {
+                Started.Add(url);
+            }
+
+            public void RequestCompleted(string url, string error)
+            {
+                if (error != null) Failed.Add(url);
+            }
+        }
+
         private IMediaSet InitialMedia(DiContainer c)
         {
             c.Resolve<ISessionData>().MediaServerInfo.BestMediaServer = "http://" + _server.Address + "/media/";

@@ -14,5 +14,21 @@ namespace Lanvania.Framework
 		}
 
 		public List<INetworkEvents> Consumers { get; private set; }
+
+		public void RequestStarted(string url)
+		{
+			foreach (var consumer in Consumers)
+			{
+				consumer.RequestStarted(url);
+			}
+		}
+
+		public void RequestCompleted(string url, string error)
+		{
+			foreach (var consumer in Consumers)
+			{
+				consumer.RequestCompleted(url, error);
+			}
+		}
 	}
 }

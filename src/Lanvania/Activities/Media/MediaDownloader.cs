@@ -74,6 +74,7 @@ namespace Lanvania.Activities.Media
 		{
 			MediaPath = mediaPath;
 			WebClient = CreateWebClient();
+			_dependencies.NetworkEvents.RequestStarted(MediaPath);
 		}
 
 		public override bool CheckDownloadStatus()
@@ -136,6 +137,7 @@ namespace Lanvania.Activities.Media
 		protected virtual void HandleDownloadResult()
 		{
 			_isDownloaded = true;
+			_dependencies.NetworkEvents.RequestCompleted(MediaPath, WebClient.Error);
 			if (WebClient.Error == null)
 			{
 				if (!MediaPathResolver.IsLocalPath(MediaPath) && WebClient.Bytes != null)

@@ -5,5 +5,9 @@ namespace Lanvania.Interface.Framework
 	/// </summary>
 	public interface INetworkEvents
 	{
+		void RequestStarted(string url);
+
+		/// <summary>The request has ended; error is null when it succeeded.</summary>
+		void RequestCompleted(string url, string error);
 	}
 }
