@@ -252,6 +252,7 @@ namespace Game.Tests
                 System.Threading.Thread.Sleep(5);
             }
             Assert.True(arrived());
+            System.Threading.Thread.Sleep(50);
             return File.ReadAllLines(path).Select(JObject.Parse).ToArray();
         }
 

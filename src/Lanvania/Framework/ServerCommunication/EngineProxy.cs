@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Text;
 using Agatha.Common;
 using Lanvania.Interface.Framework;
-using Lanvania.Interface.Primitives;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
@@ -37,6 +36,9 @@ namespace Lanvania.Framework.ServerCommunication
             set { _serverName = value; }
         }
 
+        /// <summary>
+        /// Fixes the engine to the one the EngineAddress preference names now.
+        /// </summary>
         public void StartInitialization()
         {
             ServerName = _preferences.GetString("EngineAddress");
