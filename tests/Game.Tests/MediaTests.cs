@@ -174,6 +174,8 @@ namespace Game.Tests
             var set = c.Resolve<IMediaSetFactory>().LookupMedia("Initial", 1, true);
             RunUntil(() => set.IsCompleted);
             Assert.NotNull(set.Result.GetMediaRecord("NavBar_Pause"));
+            var kept = c.Resolve<IImlFileList>().GetIMLFileList().Result.ToList();
+            Assert.Equal(new[] { "Global", "Initial" }, kept.Select(i => i.ActivityName).OrderBy(n => n));
             var factory = c.Resolve<MediaElementLoaderFactory>();
             Assert.Same(factory, c.Resolve<IMediaElementLoaderFactory>());
             var network = new NetworkLog();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Lanvania.Common;
 using Lanvania.Common.Tasks;
 using Lanvania.Interface.Media;
@@ -8,7 +9,8 @@ namespace Lanvania.Activities.Media
 {
 	/// <summary>
 	/// Gives an activity's media list: the processed list in the local media lists folder if it is
-	/// there, otherwise "<activity>.iml.bytes" from the best media server.
+	/// there, otherwise "<activity>.iml.bytes" from the best media server, which is then kept
+	/// in that folder.
 	/// </summary>
 	public class IMLFileFactory
 	{
@@ -48,7 +50,13 @@ namespace Lanvania.Activities.Media
 						{
 							throw new Exception("Media list of " + activityName + " not found: " + webClient.Error);
 						}
-						tcs.SetResult(_reader.Read(webClient.Text));
+						var iml = _reader.Read(webClient.Text);
+						Directory.CreateDirectory(Path.GetDirectoryName(localPath));
+						using (var stream = _file.OpenWrite(localPath))
+						{
+							stream.Write(webClient.Bytes, 0, webClient.Bytes.Length);
+						}
+						tcs.SetResult(iml);
 					}
 					catch (Exception e)
 					{
