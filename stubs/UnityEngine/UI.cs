@@ -13,6 +13,12 @@ namespace UnityEngine
     public partial class RectTransform : Transform
     {
     }
+
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Color color;
+    }
 }
 
 namespace UnityEngine.UI
@@ -27,6 +33,11 @@ namespace UnityEngine.UI
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
             crossFadeAlpha = alpha;
+        }
+
+        /// <summary>Fills the vertices the graphic draws with (nothing is drawn here).</summary>
+        protected virtual void OnFillVBO(List<UIVertex> vbo)
+        {
         }
     }
 
