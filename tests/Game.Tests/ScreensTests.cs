@@ -388,5 +388,44 @@ namespace Game.Tests
             Assert.True(dots.AttachToNavBar(navBar.GetButtonSprite(NavBarButton.Pause)));
             Assert.Equal(new Point(-12, 0), dots.Location);
         }
+    
+        private class FixedProgress : IProgress
+        {
+            public double Progress { get; set; }
+        }
+
+        [Fact]
+        public void TheLoadingOverlayAndPreferenceScreensCoverTheActivityWhileShown()
+        {
+            _c.Bind<IProgress>().ToInstance(new FixedProgress { Progress = 0.25 });
+            _c.Bind<ILoadingScreen>().ToSingle<LoadingScreen>();
+            _c.Bind<IPreferenceScreen>().ToSingle<PreferenceScreen>();
+            var under = _c.Resolve<IRectangleFactory>().Create(new Lanvania.Common.Rect(0, 0, 100, 100));
+            under.Enable();
+            var presses = 0;
+            under.Pressed += (s, e) => presses++;
+            var input = _c.Resolve<IInputManager>();
+            var loading = _c.Resolve<ILoadingScreen>();
+            loading.Show();
+            input.PressBegan(new Point(10, 10));
+            input.PressEnded(new Point(10, 10));
+            loading.Hide();
+            input.PressBegan(new Point(10, 10));
+            input.PressEnded(new Point(10, 10));
+            Assert.Equal(1, presses);
+            var overlay = _c.Resolve<OverlayScreen>();
+            overlay.Show();
+            PlayerLoop.Step();
+            Func<string, bool> shows = text => PlayerLoop.AllGameObjects().SelectMany(g => g.GetComponents<UnityTextController>())
+                                                        .Any(t => t.gameObject.activeInHierarchy && t.Text.Contains(text));
+            Assert.True(shows("25%"));
+            overlay.Hide();
+            var preferences = _c.Resolve<IPreferenceScreen>();
+            preferences.Show();
+            Assert.True(shows("EngineAddress: " + _server.Address));
+            RunUntil(() => GameObject.Find("PreferenceScreen/PauseScreen_exit_icon").GetComponentInChildren<UnityImageController>().Width > 0);
+            Program.Perform("click PreferenceScreen/PauseScreen_exit_icon");
+            Assert.False(preferences.IsShowing);
+        }
     }
 }

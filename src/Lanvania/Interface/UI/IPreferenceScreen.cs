@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.UI
+{
+    public interface IPreferenceScreen
+    {
+        bool IsShowing { get; }
+        void Show();
+        void Hide();
+    }
+}

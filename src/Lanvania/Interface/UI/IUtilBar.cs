@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.UI
+{
+    public interface IUtilBar
+    {
+        bool IsShowing { get; }
+        void Show();
+        void Hide();
+    }
+}
