@@ -43,6 +43,7 @@ namespace Game.Tests
         public void Dispose()
         {
             if (_server != null) _server.Dispose();
+            if (_data != null) Directory.Delete(_data, true);
         }
 
         /// <summary>The stand-in server on a free loopback port, and a container with InjectionRoot's cloud bindings.</summary>
