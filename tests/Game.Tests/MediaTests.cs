@@ -319,5 +319,23 @@ namespace Game.Tests
                 Assert.Equal(3, loader.DownloadedSize);
             }
         }
+    
+        [Fact]
+        public void EmbeddedMediaIsLoadedFromTheShippedResources()
+        {
+            var logo = new Texture2D(8, 4);
+            var chime = AudioClip.Create("Chime", 22050, 1, 22050, false);
+            Resources.Register("EmbeddedMedia/Logo", logo);
+            Resources.Register("EmbeddedMedia/Chime", chime);
+            var factory = Compose().Resolve<IMediaElementLoaderFactory>();
+            var graphic = factory.Create(new GraphicRecord { Name = "Logo", Md5Url = "ab01.png" }, MediaElementCreationFlags.Embedded);
+            var audio = factory.Create(new AudioRecord { Name = "Chime", Md5Url = "ab02.ogg" }, MediaElementCreationFlags.Embedded);
+            graphic.Load();
+            audio.Load();
+            Assert.True(graphic.CheckDownloadStatus() && audio.CheckDownloadStatus());
+            Assert.Same(logo, ((UnityTexture2D)((GraphicElement)graphic.MediaElement).Texture).Texture);
+            Assert.Same(chime, ((UnityAudioClip)((AudioElement)audio.MediaElement).Clip).Clip);
+            Assert.Equal(0, factory.GetBytesDownloaded());
+        }
     }
 }
