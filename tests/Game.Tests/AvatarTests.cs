@@ -142,6 +142,8 @@ namespace Game.Tests
             Assert.Equal(Quaternion.identity, avatar.transform.localRotation);
             Assert.False(Get<Button>(Nav + "RandomizeButton").interactable);
             Assert.True(GameObject.Find("uGUISoundSource").GetComponent<AudioSource>().isPlaying);
+            Do("wait 3");
+            Assert.Equal("Idle1", avatar.GetComponent<Animation>().playing);
             Do("click GalleryToggle");
             Assert.True(Get<Button>(Nav + "RandomizeButton").interactable);
         }
