@@ -73,6 +73,12 @@ namespace UnityEngine
             _fadeEnd = Time.time + transitionDuration * StateLength;
         }
 
+        /// <summary>Leaves playback mode: the state machine runs on as it is.</summary>
+        public void StopPlayback()
+        {
+            Settle();
+        }
+
         /// <summary>The placeholder controller moves to the state named after the trigger.</summary>
         public void SetTrigger(string name)
         {

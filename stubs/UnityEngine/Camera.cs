@@ -13,6 +13,7 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public float fieldOfView = 60f;
+        public float depth;
 
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main

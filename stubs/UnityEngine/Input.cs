@@ -28,6 +28,7 @@ namespace UnityEngine
         private static int _frame = -1;
 
         public static Vector3 mousePosition;
+        private static Vector3 _lastMousePosition;
 
         public static int touchCount;
 
@@ -51,11 +52,19 @@ namespace UnityEngine
         /// <summary>Ends the frame's presses: what went down this frame is released in the next.</summary>
         public static void EndFrame()
         {
+            _lastMousePosition = mousePosition;
             _up.Clear();
             foreach (var key in _held) if (!_down.Contains(key)) _up.Add(key);
             _held.ExceptWith(_up);
             _down.Clear();
             inputString = "";
+        }
+
+        /// <summary>"Mouse X"/"Mouse Y": how far the mouse moved this frame, at the default sensitivity 0.1.</summary>
+        public static float GetAxis(string axisName)
+        {
+            var delta = mousePosition - _lastMousePosition;
+            return 0.1f * (axisName == "Mouse X" ? delta.x : axisName == "Mouse Y" ? delta.y : 0f);
         }
 
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }

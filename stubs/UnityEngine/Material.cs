@@ -14,10 +14,13 @@ namespace UnityEngine
             name = source.name;
             color = source.color;
             mainTexture = source.mainTexture;
+            mainTextureOffset = source.mainTextureOffset;
         }
 
         public Color color { get; set; }
 
         public Texture mainTexture { get; set; }
+
+        public Vector2 mainTextureOffset { get; set; }
     }
 }

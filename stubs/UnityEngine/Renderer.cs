@@ -37,4 +37,8 @@ namespace UnityEngine
     public partial class MeshRenderer : Renderer
     {
     }
+
+    public partial class ParticleSystemRenderer : Renderer
+    {
+    }
 }

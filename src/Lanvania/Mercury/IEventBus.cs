@@ -19,5 +19,13 @@ namespace Lanvania.Mercury
         EventHandler<MonkeyTextureSelectedArgs> OnSetMonkeyTextureRequested { get; set; }
         EventHandler<MonkeyColorSelectedArgs> OnSetMonkeyColorRequested { get; set; }
         EventHandler<BananaFiredEventArgs> OnBananaFired { get; set; }
+        EventHandler<VolcanoAboutToEruptArgs> OnVolcanoAboutToErupt { get; set; }
+        EventHandler<PlaceableTypeVacancyArgs> OnPlaceableTypeMaxed { get; set; }
+        EventHandler<PlaceableTypeVacancyArgs> OnPlaceableTypeVacancy { get; set; }
+        EventHandler OnItemSellRequested { get; set; }
+        EventHandler<HatPurchasedArgs> OnHatPurchased { get; set; }
+        EventHandler<MonkeyTextureSelectedArgs> OnMonkeySkinColorSelected { get; set; }
+        EventHandler<MonkeyColorSelectedArgs> OnMonkeyFurColorSelected { get; set; }
+        EventHandler OnBananasLoaded { get; set; }
     }
 }

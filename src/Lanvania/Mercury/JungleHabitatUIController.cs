@@ -124,7 +124,7 @@ namespace Lanvania.Mercury
 			_customizerAction.Activated += MonkeyCustomizerOpenPressed;
 			_eventBus.OnMonkeySkinColorSelected += MonkeySkinColorSelected;
 			_eventBus.OnMonkeyFurColorSelected += MonkeyFurColorSelected;
-			rewardGameTimer.OutOfTime += OutOfTime;
+			rewardGameTimer.OutOfTime += () => OutOfTime(null, EventArgs.Empty);
 		}
 
 		/// <summary>

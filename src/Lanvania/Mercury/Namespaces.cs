@@ -15,3 +15,6 @@ namespace Lanvania.Services.RequestsAndResponses.Unity { }
 namespace Lanvania.Services.Implementation { }
 namespace Lanvania.Business.Model.Unity { }
 namespace Lanvania.Activities3D { }
+namespace Lanvania.Interface.GameInstall { }
+namespace Lanvania.Mercury.Constants { }
+namespace Lanvania.Mercury.Customize { }

@@ -26,6 +26,13 @@ namespace Lanvania.Mercury
             _text.text = "";
         }
 
+        public void ShowTutorial(bool show)
+        {
+            _text = GetComponentInChildren<Text>(true);
+            _text.gameObject.SetActive(show);
+            if (!show) _message = null;
+        }
+
         public void Update()
         {
             if (_message == null) return;

@@ -3,6 +3,10 @@ namespace Lanvania.Interface.Framework
     public enum MuseumRewardsAnalyticsEventAction
     {
         ItemMoved,
-        ItemSold
+        ItemSold,
+        StoreButtonPressed,
+        MonkeyCustomizerButtonPressed,
+        SkinColorSelected,
+        FurColorSelected
     }
 }

@@ -2,6 +2,7 @@ namespace Lanvania.Interface.Framework
 {
     public enum MuseumRewardsAnalyticsEventCategory
     {
-        JungleHabitatStore
+        JungleHabitatStore,
+        MonkeyCustomizer
     }
 }

@@ -352,6 +352,7 @@ namespace Lanvania.Mercury.JungleHabitat
 		
 		public void Dispose()
 		{
+			OnDestroy();
 		}
 		
 		public void OnClick()

@@ -163,6 +163,7 @@ namespace Lanvania.Mercury.JungleHabitat
 			
 			DestroyStatic();
 			DestroyDynamic();
+			_placeableItemsManager.ItemDestroyed(this);
 			
 			Dispose();
 		}

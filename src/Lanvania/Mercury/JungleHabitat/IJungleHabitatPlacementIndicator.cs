@@ -10,5 +10,8 @@ namespace Lanvania.Mercury.JungleHabitat
         GameObject StaticObject { get; }
 
         void EnableCollider();
+
+        /// <summary>Names the spot by where its static object stands.</summary>
+        string PositionKey { get; }
     }
 }

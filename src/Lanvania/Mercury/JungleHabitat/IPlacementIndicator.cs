@@ -16,5 +16,8 @@ namespace Lanvania.Mercury.JungleHabitat
         void UnOccupied();
 
         void Hide();
+
+        /// <summary>Keeps the spot's collider on after placing ends.</summary>
+        void PreserveCollider(bool preserveCollider);
     }
 }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Lanvania.Mercury
+{
+    public interface ILaunchableBananaFactory
+    {
+        GameObject Create();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Lanvania.Mercury
+{
+    public interface ILoadingScreenCamera
+    {
+        void Enable();
+        void Disable();
+    }
+}

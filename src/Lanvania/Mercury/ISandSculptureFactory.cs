@@ -1,0 +1,7 @@
+namespace Lanvania.Mercury
+{
+    public interface ISandSculptureFactory
+    {
+        void Create();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Lanvania.Mercury
+{
+    public interface IUIController : IDisposable
+    {
+        void Start();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Uniject
+{
+    /// <summary>
+    /// A camera of the scene.
+    /// </summary>
+    public interface ICamera
+    {
+    }
+}
