@@ -427,5 +427,23 @@ namespace Game.Tests
             Program.Perform("click PreferenceScreen/PauseScreen_exit_icon");
             Assert.False(preferences.IsShowing);
         }
+    
+        [Fact]
+        public void AnimationsWaitForTheirMediaAndStartWhenTheGameResumes()
+        {
+            var animation = _c.Resolve<IAnimationFactory>().Create(Global, "Stub_Animation");
+            var controller = (UnityAnimationController)animation.SpriteController;
+            RunUntil(() => ((IDownloadable)animation).IsDownloaded);
+            var pauseManager = _c.Resolve<PauseManager>();
+            pauseManager.Pause();
+            animation.Play();
+            PlayerLoop.Step();
+            Assert.False(controller.IsPlaying);
+            pauseManager.Resume();
+            Assert.True(controller.IsPlaying);
+            RunUntil(() => !controller.IsPlaying);
+            animation.Dispose();
+            pauseManager.Pause();
+        }
     }
 }

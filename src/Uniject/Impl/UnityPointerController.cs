@@ -49,7 +49,8 @@ namespace Uniject.Impl
                 .Min(p => p.DistanceFrom(point));
         }
 
-        public void Start()
+        /// <summary>Explicit, so that the engine's Start message does not set the pointer off.</summary>
+        void IPointerController.Start()
         {
             _segment = 0;
             _t = 0;
