@@ -22,6 +22,8 @@ namespace Host
             SceneManager.Register("Effects", EffectsScene.Build);
             SceneManager.Register("ErrorScreen", ErrorScreenScene.Build);
             SceneManager.Register("AvatarCustomization", AvatarCustomizationScene.Build);
+            SceneManager.Register("MouseTutorial", MouseTutorialScene.Build);
+            SceneManager.Register("MazelCoaster", MazelCoasterScene.Build);
         }
 
         private static void Compose(Scene scene, LoadSceneMode mode)

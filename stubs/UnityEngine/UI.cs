@@ -45,6 +45,7 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public Sprite overrideSprite;
+        public float fillAmount = 1f;
     }
 
     public partial class RawImage : Graphic

@@ -47,7 +47,10 @@ namespace Lanvania.Mercury.MazelCannon {
 		{
 			// Rank rises before Cost is read, so buying rank 1 charges Prices[0].
 			Rank++;
-						
+			// A load restores a saved rank: it is not charged or saved again.
+			if(loading){
+				return;
+			}
 			_studentData.RemoveBoosterBits(Cost);
 			Save();
 		}

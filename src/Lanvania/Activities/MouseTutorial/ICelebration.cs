@@ -1,0 +1,7 @@
+namespace Lanvania.Activities.MouseTutorial
+{
+	public interface ICelebration
+	{
+		void Celebrate();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Lanvania.Activities.MouseTutorial
+{
+	public interface IReloadButton
+	{
+		event System.Action ReloadRepromptNeeded;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Lanvania.Activities.MouseTutorial
+{
+	public interface IRevealHiddenObjectSprite
+	{
+		GameObject GetHiddenObject();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Lanvania.Mercury
+{
+    public class ClickThroughDetector : MonoBehaviour, IClickThroughDetector
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvania.Mercury
+{
+    public class MazelCoasterBoosterMessages : BoosterMessages
+    {
+    }
+}
