@@ -205,6 +205,7 @@ namespace Game.Tests
         [Fact]
         public void RightClickSwitchesToTheNextSceneAndBackHomeKeepingOneSwitcher()
         {
+            typeof(SwitchSceneOnRightClick).GetField("_created", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             SceneManager.Register("Home", () => new GameObject("Switcher").AddComponent<SwitchSceneOnRightClick>().NextScene = UnityScene.MouseTutorial);
             SceneManager.Register(UnityScene.MouseTutorial.ToString(), () => new GameObject("Tutorial"));
             SceneManager.LoadScene("Home");
