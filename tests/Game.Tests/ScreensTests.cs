@@ -445,5 +445,19 @@ namespace Game.Tests
             animation.Dispose();
             pauseManager.Pause();
         }
+    
+        [Fact]
+        public void CountersShowTheirDigitsAndClocksCountTheActivitysSeconds()
+        {
+            var graphics = _c.Resolve<IGraphicFactory>();
+            graphics.CreateGraphicalCounter(Global, "Digit", new Point(100, 10), 42, minimumNumberOfDigits: 4);
+            var digits = PlayerLoop.AllGameObjects().Where(g => g.name.StartsWith("Digit")).Select(g => g.name + "@" + g.transform.position.x);
+            Assert.Equal(new[] { "Digit0@100", "Digit0@116", "Digit4@132", "Digit2@148" }, digits);
+            graphics.CreateGraphicalClock(Global);
+            PlayerLoop.Run(61.05f);
+            PlayerLoop.Step();
+            var clock = PlayerLoop.AllGameObjects().Where(g => g.name.StartsWith("Clock_")).OrderBy(g => g.transform.position.x).Select(g => g.name.Substring(6));
+            Assert.Equal("01Colon01", string.Concat(clock));
+        }
     }
 }
