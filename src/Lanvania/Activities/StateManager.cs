@@ -31,12 +31,10 @@ namespace Lanvania.Activities
             get { return _waits.Count > 0; }
         }
 
+        /// <summary>The wait is checked from the next frame on.</summary>
         public void WaitFor(WaitEvent waitEvent)
         {
-            if (!waitEvent.IsComplete)
-            {
-                _waits.Add(waitEvent);
-            }
+            _waits.Add(waitEvent);
         }
 
         private void CheckWaits()
