@@ -66,6 +66,7 @@ namespace Host
                 else if (c is Graphic tinted && tinted.color != Color.white) parts.Add("color " + tinted.color);
                 if (c is Selectable control && !control.interactable) parts.Add("disabled");
                 if (c is Image image && image.overrideSprite != null) parts.Add("pressed");
+                if (c is Image bar && bar.fillAmount < 1f) parts.Add("fill " + bar.fillAmount.ToString("F2", CultureInfo.InvariantCulture));
                 if (c is Toggle toggle) parts.Add(toggle.isOn ? "on" : "off");
                 if (c is Slider slider) parts.Add("value " + slider.value.ToString("F2", CultureInfo.InvariantCulture));
                 if (c is InputField field) parts.Add("field \"" + field.text + "\"");
