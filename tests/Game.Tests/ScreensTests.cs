@@ -459,5 +459,24 @@ namespace Game.Tests
             var clock = PlayerLoop.AllGameObjects().Where(g => g.name.StartsWith("Clock_")).OrderBy(g => g.transform.position.x).Select(g => g.name.Substring(6));
             Assert.Equal("01Colon01", string.Concat(clock));
         }
+    
+        [Fact]
+        public void SpriteAssetManagersBuildTheKindOfSpriteAskedForAndWaitForItsMedia()
+        {
+            _c.BindValue<int>().To(0).WhenConstructorArgument<AudioManager>("timesThrough");
+            _c.Bind<IAudioManager>().ToSingle<AudioManager>();
+            var managers = _c.Resolve<IAssetManagerFactory>();
+            var graphics = managers.CreateSpriteManager<IGraphic>(Global);
+            graphics.Add("background", "NavBar_Background");
+            var state = _c.Resolve<StateManager>();
+            Assert.True(state.IsWaiting);
+            RunUntil(() => !state.IsWaiting);
+            Assert.True(graphics["background"].IsDownloaded);
+            Assert.False(graphics.TryAdd("background", "NavBar_Pause"));
+            var texts = managers.CreateSpriteManager<IText>(Global);
+            texts.Add("title", "Hello", null, null, false);
+            Assert.Equal("Hello", texts["title"].GetText());
+            Assert.Throws<Lanvania.Common.Error.UnsupportedSpriteTypeException>(() => managers.CreateSpriteManager<IButtonSprite>(Global).Add("b", "NavBar_Pause"));
+        }
     }
 }

@@ -2,6 +2,7 @@ using Lanvania.Activities;
 using Lanvania.Activities.Media;
 using Lanvania.Activities.Sprites;
 using Lanvania.Framework.Components;
+using Lanvania.Framework.Sprites.Factories;
 using Lanvania.Interface.Components;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Media;
@@ -25,6 +26,7 @@ namespace Uniject.Impl
             Container.Bind<ITextControllerFactory>().ToSingle<UnityControllerFactory>();
             Container.Bind<IAnimationControllerFactory>().ToSingle<UnityControllerFactory>();
             Container.Bind<IKeyboardControllerFactory>().ToSingle<UnityControllerFactory>();
+            Container.Bind<IVideoControllerFactory>().ToSingle<UnityControllerFactory>();
             Container.Bind<TweenFactory>().ToSingle();
             Container.Bind<SpriteDependencies>().ToSingle();
             Container.Bind<ITimerFactory>().ToSingle<TimerFactory>();
@@ -42,6 +44,9 @@ namespace Uniject.Impl
             Container.Bind<IAnimationFactory>().ToSingle<AnimationFactory>();
             Container.Bind<AnimationFactory>().ToSingle();
             Container.Bind<IKeyboardFactory>().ToSingle<KeyboardFactory>();
+            Container.Bind<IVideoFactory>().ToSingle<VideoFactory>();
+            Container.Bind<VideoFactory>().ToSingle();
+            Container.Bind<IAssetManagerFactory>().ToSingle<AssetManagerFactory>();
             Container.Bind<IMicVisualizerFactory>().ToSingle<MicVisualizerFactory>();
             Container.Bind<ILevelBarFactory>().ToSingle<LevelBarFactory>();
             Container.Bind<IProgressDotsFactory>().ToSingle<ProgressDotsFactory>();

@@ -9,7 +9,8 @@ namespace Uniject.Impl
     /// Builds the scene objects of sprites, each wired to the input manager for clicks.
     /// </summary>
     public class UnityControllerFactory : IRectangleControllerFactory, IImageControllerFactory, IParticleSystemControllerFactory,
-                                          ITextControllerFactory, IAnimationControllerFactory, IKeyboardControllerFactory
+                                          ITextControllerFactory, IAnimationControllerFactory, IKeyboardControllerFactory,
+                                          IVideoControllerFactory
     {
         private readonly IInputManager _inputManager;
 
@@ -73,6 +74,11 @@ namespace Uniject.Impl
         IKeyboardController IKeyboardControllerFactory.Create()
         {
             return Create<UnityKeyboardController>("Keyboard");
+        }
+
+        public IVideoController CreateVideo()
+        {
+            return Create<UnityVideoController>("Video");
         }
 
         public ITextController CreateText()
