@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using Assets.Source.Framework;
 using Assets.Source.Framework.Downloads;
+using Assets.Plugins.Uniject.Layout;
 using Host;
 using Lanvania.Activities;
 using Lanvania.Activities.Media;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lanvania.Activities;
+using Assets.Plugins.Uniject.Layout;
 using Lanvania.Activities.Sprites;
 using Lanvania.Common;
 using Lanvania.Interface.Framework;

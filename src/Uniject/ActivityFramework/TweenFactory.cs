@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Lanvania.Common.Extensions;
+using Assets.Source.Framework.Tweens;
 using Lanvania.Interface.Tween;
 using Uniject.Impl;
 using UnityEngine;
@@ -43,42 +43,6 @@ namespace Uniject.ActivityFramework
             {
                 tween.Advance(Time.deltaTime);
                 if (tween.IsComplete) _running.Remove(tween);
-            }
-        }
-
-        private class Tween : ITween
-        {
-            private readonly float _duration;
-            private readonly Action<double> _apply;
-            private readonly Func<double, double> _ease;
-            private float _elapsed;
-
-            public Tween(float duration, Action<double> apply, Func<double, double> ease)
-            {
-                _duration = duration;
-                _apply = apply;
-                _ease = ease;
-            }
-
-            public event EventHandler Completed;
-            public bool IsComplete { get; private set; }
-
-            public void Advance(float seconds)
-            {
-                if (IsComplete) return;
-                _elapsed += seconds;
-                var t = _duration <= 0 ? 1 : Math.Min(1.0, _elapsed / _duration);
-                _apply(t >= 1 ? 1 : _ease(t));
-                if (t >= 1)
-                {
-                    IsComplete = true;
-                    Completed.RaiseEvent(this, EventArgs.Empty);
-                }
-            }
-
-            public void Stop()
-            {
-                IsComplete = true;
             }
         }
     }

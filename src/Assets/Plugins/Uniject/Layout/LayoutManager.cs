@@ -5,7 +5,7 @@ using Lanvania.Common;
 using Lanvania.Interface.Manager;
 using Lanvania.Interface.Sprites;
 
-namespace Lanvania.Activities
+namespace Assets.Plugins.Uniject.Layout
 {
     /// <summary>
     /// Keeps the sprites in drawing order: by layer, then by z-index from the root sprite down, a child over its
