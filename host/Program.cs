@@ -2,6 +2,9 @@
 // then runs the frame loop and hands the player's input (lines on standard input) to the game.
 //   click <object path>   the player clicks that object
 //   key <key>[+<key>...]  the player presses keys together (UnityEngine.KeyCode names)
+//   press <object path>   the player presses the mouse on that object and holds it
+//   drag <x> <y> <z>      the held mouse moves over that point of the world; the pressed object is dragged
+//   release               the held mouse is let go over the pressed object
 //   set <object path> <v> the player drags that slider to v, or types v into that input field
 //   wait <seconds>        frames run for that much game time; each second of it prints the objects that moved,
 //                         turned, appeared (+), were deactivated or destroyed (-)
@@ -70,6 +73,27 @@ namespace Host
                         Scenes.Click(target);
                     }
                     break;
+                case "press":
+                    _pressed = GameObject.Find(arg);
+                    if (_pressed == null)
+                    {
+                        Console.WriteLine("no object " + arg);
+                        return;
+                    }
+                    Input.mousePosition = ScreenPoint(_pressed.transform.position);
+                    Input.Hold(KeyCode.Mouse0);
+                    _pressed.SendMessage("OnMouseDown");
+                    break;
+                case "drag":
+                    var p = arg.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                    Input.mousePosition = ScreenPoint(new Vector3(p[0], p[1], p[2]));
+                    if (_pressed != null) _pressed.SendMessage("OnMouseDrag");
+                    break;
+                case "release":
+                    Input.Release(KeyCode.Mouse0);
+                    if (_pressed != null) _pressed.SendMessage("OnMouseUp");
+                    _pressed = null;
+                    break;
                 case "key":
                     foreach (var key in arg.Split('+')) Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
                     break;
@@ -94,6 +118,18 @@ namespace Host
                     return;
             }
             PlayerLoop.Step();
+        }
+
+        private static GameObject _pressed;
+
+        /// <summary>Where the main camera shows the point on the screen.</summary>
+        private static Vector3 ScreenPoint(Vector3 world)
+        {
+            var camera = Camera.main;
+            var local = Quaternion.Inverse(camera.transform.rotation) * (world - camera.transform.position);
+            float tan = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector3((local.x / local.z / (tan * Screen.width / Screen.height) + 1f) * Screen.width / 2f,
+                (local.y / local.z / tan + 1f) * Screen.height / 2f, 0f);
         }
 
         private static Dictionary<GameObject, KeyValuePair<string, string>> _seen = new Dictionary<GameObject, KeyValuePair<string, string>>();

@@ -214,5 +214,13 @@ namespace UnityEngine
                 PlayerLoop.Send(mb, methodName);
             }
         }
+
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (var mb in GetComponents<MonoBehaviour>())
+            {
+                PlayerLoop.Send(mb, methodName, value);
+            }
+        }
     }
 }

@@ -25,6 +25,7 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> _holding = new HashSet<KeyCode>();
         private static int _frame = -1;
 
         public static Vector3 mousePosition;
@@ -43,6 +44,19 @@ namespace UnityEngine
             if (key >= KeyCode.Space && key <= KeyCode.Z) inputString += ((char)key).ToString();
         }
 
+        /// <summary>Presses a key (or mouse button) and keeps it held until <see cref="Release"/>.</summary>
+        public static void Hold(KeyCode key)
+        {
+            Press(key);
+            _holding.Add(key);
+        }
+
+        /// <summary>Lets a held key go: it comes up at the end of the frame.</summary>
+        public static void Release(KeyCode key)
+        {
+            _holding.Remove(key);
+        }
+
         private static void Sync()
         {
             if (_frame == Time.frameCount) return;
@@ -54,7 +68,7 @@ namespace UnityEngine
         {
             _lastMousePosition = mousePosition;
             _up.Clear();
-            foreach (var key in _held) if (!_down.Contains(key)) _up.Add(key);
+            foreach (var key in _held) if (!_down.Contains(key) && !_holding.Contains(key)) _up.Add(key);
             _held.ExceptWith(_up);
             _down.Clear();
             inputString = "";

@@ -46,6 +46,7 @@ namespace Lanvania.Mercury
             IMonkeyAIFactory monkeyAIFactory,
             IMonkeyData monkeyData, IHatData hatData, [Inject("Customizer")] ActivatableAction customizerAction, ILogger logger)
         {
+            _logger = logger;
             _assetLoader = assetLoader;
             _hookFactory = hookFactory;
             _eventBus = eventBus;
@@ -57,7 +58,6 @@ namespace Lanvania.Mercury
             _hatData.Downloaded += HatDataDownloaded;
             _hatData.HatSelected += HatSelected;
             _customizerAction = customizerAction;
-            _logger = logger;
         }
 
         /// <summary>

@@ -15,6 +15,8 @@ namespace Lanvania.Interface.Enum
         BoosterBitsSpent,
         BoosterBitsRefunded,
         BananasLoaded,
-        JungleHabitatTutorialFinished
+        JungleHabitatTutorialFinished,
+        TutorialStateData,
+        JungleHabitatPlacedItems
     }
 }
