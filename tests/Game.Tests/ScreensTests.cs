@@ -479,5 +479,16 @@ namespace Game.Tests
             Assert.Equal("Hello", texts["title"].GetText());
             Assert.Throws<Lanvania.Common.Error.UnsupportedSpriteTypeException>(() => managers.CreateSpriteManager<IButtonSprite>(Global).Add("b", "NavBar_Pause"));
         }
+    
+        [Fact]
+        public void MicVisualizersLayTheirBarsOutFromTheGivenGraphic()
+        {
+            var meter = _c.Resolve<IGraphicFactory>().Create(Global, "NavBar_Listen");
+            var visualizer = _c.Resolve<IMicVisualizerFactory>().Create(meter, Global, "ProgressDot_Neutral", numberOfGraphics: 3, xOffset: 10, yOffset: 2);
+            visualizer.Location = new Point(100, 100);
+            Assert.Same(visualizer, meter.ParentSprite);
+            var bars = PlayerLoop.AllGameObjects().Where(g => g.name == "ProgressDot_Neutral" && g.transform.parent != null).Select(g => g.transform.position).ToList();
+            Assert.Equal(new[] { new Vector3(110, 102, 0), new Vector3(120, 104, 0), new Vector3(130, 106, 0) }, bars);
+        }
     }
 }
