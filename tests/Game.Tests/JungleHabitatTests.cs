@@ -107,5 +107,116 @@ namespace Game.Tests
             // 15 bits back at half: 7.5, rounded to the even 8.
             Assert.Equal(493, Resolve<IStudentData>().BoosterBits);
         }
+
+        [Fact]
+        public void MonkeyComesWithItsSavedColourSkinAndHatAndSpinsWhenDragged()
+        {
+            Load(true, "MonkeyData", "{\"PatternName\":\"MonkeySkinSpots\",\"LanvaniaColor\":{\"R\":60,\"G\":40,\"B\":30,\"A\":255}}",
+                "MonkeyHatData", "{\"CurrentlyEquippedHatType\":1,\"CurrentlyEquippedHatPrefabName\":\"PirateHat\",\"PurchasedHats\":{\"None\":true,\"1\":true}}");
+            var monkey = Find("Monkey(Clone)");
+            var material = monkey.transform.Find("MESH/Mesh").GetComponent<Renderer>().material;
+            Assert.Equal("MonkeySkinSpots", material.mainTexture.name);
+            Assert.Equal(new Color(60f / 255f, 40f / 255f, 30f / 255f, 1f), material.color);
+            Assert.NotNull(monkey.transform.Find("BND/monkey14:Neck_BND/monkey14:Head_BND/PirateHat(Clone)"));
+
+            var turned = monkey.transform.eulerAngles.y;
+            Do("press Monkey(Clone)", "drag 7 0 -2", "release");
+            Assert.NotEqual(turned, monkey.transform.eulerAngles.y);
+        }
+
+        [Fact]
+        public void BananapultIsLoadedFromABananaBunchAndFiresABananaTheMonkeyEats()
+        {
+            Load();
+            Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/Bananapult", "wait 0.1");
+            var pult = Find("Bananapult(Clone)").transform;
+            Assert.False(pult.Find("Banana_1").gameObject.activeSelf);
+            BuyAndPlace("Banana_Bunch", pult.Find("BananaBunchPlacementIndicator").position);
+            Assert.True(pult.Find("Banana_12").gameObject.activeSelf);
+            Assert.Equal("12", PlayerPrefs.GetString("StudentData.BananasLoaded"));
+
+            Do("press Bananapult(Clone)", "wait 0.5", "release", "wait 0.1");
+            var banana = Find("ThrowableBanana(Clone)");
+            Assert.True(banana.transform.position.y > 0f);
+            Assert.False(pult.Find("Banana_12").gameObject.activeSelf);
+            Assert.Equal("11", PlayerPrefs.GetString("StudentData.BananasLoaded"));
+            Do("wait 2");
+            Assert.Equal(0f, banana.transform.position.y);
+            Assert.True(Vector3.Distance(pult.position, banana.transform.position) > 3f);
+            for (int i = 0; i < 30 && banana != null; i++) Do("wait 1");
+            Assert.True(banana == null);
+        }
+    
+        [Fact]
+        public void SavedVolcanoAndFlytrapComeBackTheVolcanoErupts()
+        {
+            Load();
+            BuyAndPlace("Volcano", new Vector3(-7f, 0f, 2f));
+            BuyAndPlace("VenusFlyTrap", new Vector3(3f, 0f, -3f));
+            Load(true, "JungleHabitatPlacedItems", PlayerPrefs.GetString("StudentData.JungleHabitatPlacedItems"));
+            var volcano = Find("PlacementIndicators/VolcanoSpot/Volcano");
+            var trap = Find("PlacementIndicators/VenusFlyTrapSpot/VenusFlyTrap");
+            Assert.True(volcano.activeSelf && trap.activeSelf);
+            var camera = Find("Main Camera").transform;
+            var eruption = volcano.transform.Find("Eruption").GetComponent<ParticleSystem>();
+            var rumble = volcano.GetComponent<AudioSource>();
+            var shore = Find("ShoreBreak").transform;
+
+            // The monkey comes near the flytrap (checked four times a second): it snaps.
+            Do("wait 0.3");
+            Find("Monkey(Clone)").transform.position = trap.transform.position + Vector3.right;
+            Do("wait 0.3");
+            Assert.True(trap.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Snapping"));
+            Assert.Equal("VenusFlytrapAudioClip", trap.GetComponent<AudioSource>().lastOneShot.name);
+
+            // Dormant for 30 s; 3 s before the eruption it rumbles and the camera shakes.
+            var waves = shore.position.y;
+            Do("wait 26");
+            Assert.NotEqual(waves, shore.position.y);
+            Assert.InRange(shore.position.y, -0.1f, 0.1f);
+            Assert.False(eruption.IsAlive() || rumble.isPlaying);
+            Assert.True(Vector3.Distance(camera.position, new Vector3(0f, 6.5f, 9.2f)) < 0.01f);
+            Do("wait 1.5");
+            Assert.True(rumble.isPlaying);
+            Assert.InRange(Vector3.Distance(camera.position, new Vector3(0f, 6.5f, 9.2f)), 0.001f, 0.08f);
+            Do("wait 2");
+            Assert.True(eruption.IsAlive());
+            Do("wait 4");
+            Assert.True(Vector3.Distance(camera.position, new Vector3(0f, 6.5f, 9.2f)) < 0.01f);
+        }
+    
+        [Fact]
+        public void FirstVisitTutorialPlaysThenTheLightsGoOutWhenTheTimeRunsOut()
+        {
+            Load(false);
+            var arrows = Find("TutorialArrows").transform;
+            var music = Find("MusicAudioSource").GetComponent<AudioSource>();
+            Do("wait 1");
+            Assert.StartsWith("Welcome", Find("JungleHabitatNavMenu/LeftPanel/MessageBox/Text").GetComponent<Text>().text);
+            Do("wait 3");
+            Assert.True(arrows.Find("Customizer").gameObject.activeSelf);
+            Assert.Equal("MonkeyTutorialAudioClip", Find("DialogAudioSource").GetComponent<AudioSource>().clip.name);
+            Assert.Equal(0.3f, music.volume);
+            Do("wait 3");
+            Assert.False(arrows.Find("Customizer").gameObject.activeSelf);
+            Assert.True(arrows.Find("Store").gameObject.activeSelf);
+            Do("click " + Nav + "StoreButton");
+            Assert.Equal("1", PlayerPrefs.GetString("StudentData.JungleHabitatTutorialFinished"));
+            Do("wait 4");
+            Assert.False(arrows.Find("Store").gameObject.activeSelf);
+            Assert.Equal(1f, music.volume);
+
+            // An item still being placed when the time runs out is sold back; the lights go out one after the other.
+            Do("wait 286", "click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/FlintRock", "wait 3.5");
+            Assert.Null(Find("FlintRock(Clone)"));
+            var lights = Find("JungleHabitatLights").transform;
+            Assert.False(lights.Find("DirectionalLight").GetComponent<Light>().enabled);
+            Assert.True(lights.Find("SpotlightCenter").GetComponent<Light>().enabled && lights.Find("SpotlightLeft").GetComponent<Light>().enabled);
+            Do("wait 1");
+            Assert.False(lights.Find("SpotlightLeft").GetComponent<Light>().enabled);
+            Assert.True(lights.Find("SpotlightCenter").GetComponent<Light>().enabled);
+            Do("wait 1");
+            Assert.False(lights.Find("SpotlightCenter").GetComponent<Light>().enabled);
+        }
     }
 }
