@@ -25,6 +25,7 @@ namespace Host
             SceneManager.Register("MouseTutorial", MouseTutorialScene.Build);
             SceneManager.Register("MazelCoaster", MazelCoasterScene.Build);
             SceneManager.Register("JungleHabitat", JungleHabitatScene.Build);
+            SceneManager.Register("Activity", ActivityScene.Build);
         }
 
         private static void Compose(Scene scene, LoadSceneMode mode)

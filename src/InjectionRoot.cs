@@ -53,20 +53,26 @@ public class InjectionRoot : MonoInstaller
     public void Start()
     {
         // Each stage runs only when the one before it ran to completion. If reading settings, the
-        // media download or the activity lookup faults or is cancelled, the later stages never run
-        // and nothing here reports it.
-        ReadSettings()
-            .ContinueWith(_ => SetupGlobalMedia().ContinueWith(globalMediaTask =>		// Need to finish setting up bindings and reading settings file first since media setup needs dependencies from both tasks
+        // media download, the nav bar, the activity lookup or the activity's start faults, the
+        // later stages do not run and LogFault reports the fault.
+        LogFault(ReadSettings(), "Reading settings")
+            .ContinueWith(_ => LogFault(LogFault(SetupGlobalMedia(), "Global media download").ContinueWith(globalMediaTask =>		// Need to finish setting up bindings and reading settings file first since media setup needs dependencies from both tasks
             {
                 SetupNavBar();
                 var activityTask = SetupTheActivity();
-                activityTask.ContinueWith(__ =>
+                LogFault(activityTask.ContinueWith(__ =>
                 {
                     FinalizeActivity();	// needs to happen after SetupNavBar and  SetupTheActivity so things are registered to respond to user input
                     StartApplication();
-                }, TaskContinuationOptions.OnlyOnRanToCompletion);
-            }, TaskContinuationOptions.OnlyOnRanToCompletion),
+                }, TaskContinuationOptions.OnlyOnRanToCompletion), "Starting the activity");
+            }, TaskContinuationOptions.OnlyOnRanToCompletion), "Setting up the nav bar and the activity"),
              TaskContinuationOptions.OnlyOnRanToCompletion);
+    }
+
+    private T LogFault<T>(T task, string stage) where T : Task
+    {
+        task.ContinueWith(t => Container.Resolve<ILogger>().ErrorFormat("{0} failed: {1}", stage, t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+        return task;
     }
 
     public void SetupBindings()
@@ -393,15 +399,16 @@ public class InjectionRoot : MonoInstaller
     }
 
     /// <summary>
-    /// The returned task completes only when the media lookup succeeds. If the lookup faults or is
-    /// cancelled, it never completes, so FinalizeActivity and StartApplication are never reached.
+    /// The returned task completes only when the media lookup succeeds. If the lookup faults (the
+    /// fault is logged) or is cancelled, it never completes, so FinalizeActivity and
+    /// StartApplication are never reached.
     /// </summary>
     private Task SetupTheActivity()
     {
         var mediaSetFactory = Container.Resolve<IMediaSetFactory>();
 
         var tcs = new TaskCompletionSource<object>();
-        mediaSetFactory.LookupMedia(Static.Persistent.NextActivity, Static.Persistent.DataSet, true).ContinueWith(task =>
+        LogFault(mediaSetFactory.LookupMedia(Static.Persistent.NextActivity, Static.Persistent.DataSet, true), "Finding the activity's media").ContinueWith(task =>
         {
             Container.Bind<IMediaSet>().ToInstance(task.Result);
             tcs.SetResult(null);

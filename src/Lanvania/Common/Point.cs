@@ -13,6 +13,8 @@ namespace Lanvania.Common
             Y = y;
         }
 
+        public static readonly Point Origin = new Point(0, 0);
+
         public double X { get; set; }
         public double Y { get; set; }
 

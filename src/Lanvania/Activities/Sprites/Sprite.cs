@@ -219,6 +219,12 @@ namespace Lanvania.Activities.Sprites
             }
         }
 
+        /// <summary>Shows or hides the sprite; its children are shown with it.</summary>
+        public void HideOrShowChildWithParent(bool show)
+        {
+            Visible = show;
+        }
+
         /// <summary>Shown when it and all its parents are visible.</summary>
         public bool IsShown
         {

@@ -7,6 +7,8 @@ namespace Lanvania.Interface.Framework
         StoreButtonPressed,
         MonkeyCustomizerButtonPressed,
         SkinColorSelected,
-        FurColorSelected
+        FurColorSelected,
+        MuseumMenuTimer,
+        MuseumMenuButtonPressed
     }
 }

@@ -3,6 +3,7 @@ namespace Lanvania.Interface.Framework
     public enum MuseumRewardsAnalyticsEventCategory
     {
         JungleHabitatStore,
-        MonkeyCustomizer
+        MonkeyCustomizer,
+        MuseumMenu
     }
 }

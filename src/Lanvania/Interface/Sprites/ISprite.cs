@@ -29,6 +29,7 @@ namespace Lanvania.Interface.Sprites
         void Disable();
         void SetLayer(int layer);
         void ChangeParentTo(ISprite parent, bool keepScreenLocation);
+        void HideOrShowChildWithParent(bool show);
         bool HitTest(Point point);
         void Resize(double scaleFactor, bool resizeChildren = true);
         void Resize(double newWidth, double newHeight);

@@ -1,0 +1,15 @@
+// The activity scene: its composition root holds the InjectionRoot installer, which binds the client's services
+// and, on Start, reads the settings, downloads the global media, builds the nav bar, creates the activity named in
+// Persistent and starts its orchestrator and the launch-URL handling.
+using UnityEngine;
+
+namespace Host
+{
+    public static class ActivityScene
+    {
+        public static void Build()
+        {
+            new GameObject("InjectionRoot").AddComponent<InjectionRoot>();
+        }
+    }
+}

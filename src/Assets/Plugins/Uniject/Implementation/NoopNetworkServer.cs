@@ -1,0 +1,11 @@
+using Lanvania.Interface.Framework;
+
+namespace Assets.Plugins.Uniject.Implementation
+{
+    /// <summary>
+    /// The client runs no network server.
+    /// </summary>
+    public class NoopNetworkServer : INetworkServer
+    {
+    }
+}

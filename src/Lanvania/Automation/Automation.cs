@@ -1,0 +1,8 @@
+using Lanvania.Automation.Interface;
+
+namespace Lanvania.Automation
+{
+    public class Automation : IAutomation
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Lanvania.Interface.Primitives;
+
+namespace Lanvania.Automation
+{
+    public class AutomationKeyboard : IKeyboard
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvania.Automation.Interface
+{
+    public interface IAutomationControl
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Framework
+{
+    /// <summary>
+    /// Manages the student's authentication.
+    /// </summary>
+    public class AuthenticationManager
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Lanvania.Interface.Framework;
+
+namespace Lanvania.Framework
+{
+    /// <summary>
+    /// Tells the end user of a problem.
+    /// </summary>
+    public class EndUserProblemNotifier : IProblemNotifier
+    {
+    }
+}

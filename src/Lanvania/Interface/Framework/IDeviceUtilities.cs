@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Framework
+{
+    /// <summary>
+    /// Device-specific utilities.
+    /// </summary>
+    public interface IDeviceUtilities
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Framework
+{
+    /// <summary>
+    /// Reports measurements.
+    /// </summary>
+    public interface IMeasurementReporter
+    {
+    }
+}

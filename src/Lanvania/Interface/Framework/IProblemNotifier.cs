@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Framework
+{
+    /// <summary>
+    /// Tells the user of a problem.
+    /// </summary>
+    public interface IProblemNotifier
+    {
+    }
+}

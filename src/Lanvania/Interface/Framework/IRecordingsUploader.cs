@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Framework
+{
+    /// <summary>
+    /// Uploads the student's recordings.
+    /// </summary>
+    public interface IRecordingsUploader
+    {
+    }
+}

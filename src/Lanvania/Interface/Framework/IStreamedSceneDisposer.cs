@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Framework
+{
+    /// <summary>
+    /// Disposes streamed scenes.
+    /// </summary>
+    public interface IStreamedSceneDisposer
+    {
+    }
+}

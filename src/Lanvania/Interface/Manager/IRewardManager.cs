@@ -1,0 +1,9 @@
+namespace Lanvania.Interface.Manager
+{
+    /// <summary>
+    /// Keeps the student's rewards.
+    /// </summary>
+    public interface IRewardManager
+    {
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Host;
+using Lanvania.Activities;
+using Lanvania.Common;
+using Lanvania.Framework;
+using Lanvania.Interface.Enum;
+using Lanvania.Interface.Framework;
+using Lanvania.Interface.Manager;
+using Lanvania.Interface.Static;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Zenject;
+
+namespace Game.Tests
+{
+    /// <summary>The whole start through the host's activity scene, against the stand-in server on a free loopback port.</summary>
+    public class FlowTests : IDisposable
+    {
+        private readonly string _data = Path.Combine(Path.GetTempPath(), "flow-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string _playerData = Application.persistentDataPath;
+        private readonly StandInServer _server;
+
+        public FlowTests()
+        {
+            PlayerLoop.Reset();
+            Debug.Lines.Clear();
+            Application.persistentDataPath = Path.Combine(_data, "player");
+            Directory.CreateDirectory(Application.persistentDataPath);
+            PlayerPrefs.DeleteAll();
+            Application.absoluteURL = "";
+            Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
+            Persistent.NextActivity = "Initial";
+            Persistent.DataSet = 0;
+            Persistent.ActivitySpecific = new Dictionary<string, string>();
+            Persistent.QueuedActivites.Clear();
+            Persistent.SessionVariables.Clear();
+            CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(_data, "server"));
+            // A menu activity: the initial activity's media under another name.
+            var media = Path.Combine(_data, "server", "media");
+            File.WriteAllText(Path.Combine(media, "Quiz.iml.bytes"), File.ReadAllText(Path.Combine(media, "Initial.iml.bytes")).Replace("Initial", "Quiz"));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _server = new StandInServer(port, Path.Combine(_data, "server"));
+            _server.Start();
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "client_settings.json"),
+                "{ \"EngineAddress\": \"" + _server.Address + "\", \"HeartbeatInterval\": \"30\", \"ProductFeature\": \"English\", " +
+                "\"MediaServers\": [ { \"Priority\": 1, \"Urls\": [ \"http://" + _server.Address + "/media\" ] } ] }");
+            Scenes.RegisterAll();
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            Application.persistentDataPath = _playerData;
+            Persistent.NextActivity = "Initial";
+            Persistent.ActivitySpecific = new Dictionary<string, string>();
+            Directory.Delete(_data, true);
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (var folder in Directory.GetDirectories(from)) CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
+        }
+
+        private static void RunUntil(Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < 30)
+            {
+                PlayerLoop.Step();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(done(), string.Join("\n", Debug.Lines.Where(l => !l.Contains("Preference")).TakeLast(25)));
+        }
+
+        private static bool Logged(string text)
+        {
+            lock (Debug.Lines) return Debug.Lines.Any(l => l.Contains(text));
+        }
+
+        /// <summary>Loads the activity scene and runs frames until its orchestrator is bound.</summary>
+        private static DiContainer Start(string activity)
+        {
+            Persistent.NextActivity = activity;
+            lock (Debug.Lines) Debug.Lines.Clear();
+            SceneManager.LoadScene("Activity");
+            var container = CompositionRoot.Container;
+            RunUntil(() => Logged("Starting activity " + activity));
+            return container;
+        }
+
+        [Fact]
+        public void InitialStartRunsEveryStageThenTheEnginesFirstActivity()
+        {
+            SceneManager.LoadScene("Activity");
+            // Settings read, global media downloaded, nav bar built, "Initial" created: the sequenced flow asks the
+            // engine, which names Booster; the activity scene starts again with it, in the menu flow (no student).
+            RunUntil(() => Logged("Starting activity Booster"));
+            Assert.True(Logged("Preference EngineAddress changed"));
+            Assert.True(Logged("Loading activity Booster (1)"));
+            Assert.IsType<MenuOrchestrator>(CompositionRoot.Container.Resolve<ActivityOrchestrator>());
+            Assert.NotNull(GameObject.Find("NavBar_Background"));
+            Assert.Equal(30, Application.targetFrameRate);
+        }
+
+        [Fact]
+        public void AnActivityWithoutMediaIsLoggedAndNotStarted()
+        {
+            Persistent.NextActivity = "Nowhere";
+            SceneManager.LoadScene("Activity");
+            RunUntil(() => Logged("Finding the activity's media failed"));
+            Assert.False(Logged("Starting activity"));
+        }
+
+        [Fact]
+        public void MenuModeTakesTheStudentsLanguagesAndRoutesEndingsAndTheExit()
+        {
+            PlayerPrefs.SetString("MenuModeStudentL1", "Español");
+            var c = Start("Quiz");
+            Assert.IsType<MenuOrchestrator>(c.Resolve<ActivityOrchestrator>());
+            Assert.Equal(Language.Español, Student.L1);
+            Assert.Equal(Language.English, Student.L2);
+
+            // A queued activity comes before the one the ending names.
+            Persistent.QueuedActivites.Enqueue(new ActivityInstance { Activity = "Quiz", Dataset = 1 });
+            lock (Debug.Lines) Debug.Lines.Clear();
+            c.Resolve<Activity>().End(new ActivityEndedEventArgs { Activity = "Initial" });
+            Assert.Equal("Quiz", Persistent.NextActivity);
+            Assert.Equal(1, Persistent.DataSet);
+            Assert.True(Logged("Loading activity Quiz (1)"));
+
+            // The pause screen's exit lets the engine choose.
+            RunUntil(() => Logged("Starting activity Quiz"));
+            RunUntil(() => GameObject.Find("NavBar_Background/NavBar_Pause") != null);
+            Host.Program.Perform("click NavBar_Background/NavBar_Pause");
+            RunUntil(() => GameObject.Find("PauseScreen/PauseScreen_exit_icon") != null);
+            Host.Program.Perform("click PauseScreen/PauseScreen_exit_icon");
+            Assert.True(Logged("Loading activity Booster (1)"));
+        }
+    }
+}
