@@ -218,5 +218,29 @@ namespace Game.Tests
             Do("wait 1");
             Assert.False(lights.Find("SpotlightCenter").GetComponent<Light>().enabled);
         }
+    
+        [Fact]
+        public void OpeningTheCustomizerBringsTheMonkeyAndTheCameraToIt()
+        {
+            Load();
+            Do("click " + Nav + "CustomizeButton", "wait 4");
+            var monkey = Find("Monkey(Clone)").transform.position;
+            Assert.True(new Vector2(monkey.x + 3.064f, monkey.z + 3.9285f).magnitude < 0.3f);
+            Assert.True(Vector3.Distance(Find("Main Camera").transform.position, new Vector3(-3.1f, 1f, -2.4f)) < 0.1f);
+        }
+
+        [Fact]
+        public void SomeVisitsHaveOneSandSculptureOnTheBeach()
+        {
+            var seen = new HashSet<int>();
+            for (int i = 0; i < 40 && seen.Count < 2; i++)
+            {
+                Load();
+                int sculptures = PlayerLoop.AllGameObjects().Count(g => g.name == "SandCastle(Clone)" || g.name == "SandMonster(Clone)");
+                Assert.InRange(sculptures, 0, 1);
+                seen.Add(sculptures);
+            }
+            Assert.Equal(2, seen.Count);
+        }
     }
 }
