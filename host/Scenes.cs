@@ -99,6 +99,8 @@ namespace Host
             {
                 UnityEngine.Object.DestroyImmediate(root);
             }
+            // The engine writes the preferences to disk when the application quits.
+            PlayerPrefs.Save();
         }
     }
 }

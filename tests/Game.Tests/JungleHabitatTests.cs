@@ -69,6 +69,7 @@ namespace Game.Tests
             var camera = Find("Main Camera").transform;
             Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/Banana_Bunch", "wait 3");
             Assert.Equal(490, Resolve<IStudentData>().BoosterBits);
+            Assert.Equal("10", PlayerPrefs.GetString("StudentData.BoosterBitsSpent"));
             // The camera looks down on the habitat while the item is placed.
             Assert.True(Vector3.Distance(camera.position, new Vector3(-0.183f, 16.881f, 1.7f)) < 0.1f);
             Do("press Banana_Bunch(Clone)", "drag 1 0 5", "release", "wait 0.3");
