@@ -44,7 +44,18 @@ namespace Host
         public static bool PointerClick(GameObject target)
         {
             var handlers = target.GetComponents<IPointerClickHandler>();
-            foreach (var handler in handlers) handler.OnPointerClick(new PointerEventData());
+            foreach (var handler in handlers)
+            {
+                // As the engine's event system does, a handler's exception is logged and the game goes on.
+                try
+                {
+                    handler.OnPointerClick(new PointerEventData());
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
             return handlers.Length > 0;
         }
 
