@@ -1,4 +1,4 @@
-// The activity scene: its composition root holds the InjectionRoot installer, which binds the client's services
+// The activity scene: its composition root holds the InjectionRoot installer and the analytics container; InjectionRoot binds the client's services
 // and, on Start, reads the settings, downloads the global media, builds the nav bar, creates the activity named in
 // Persistent and starts its orchestrator and the launch-URL handling.
 using UnityEngine;
@@ -9,7 +9,9 @@ namespace Host
     {
         public static void Build()
         {
-            new GameObject("InjectionRoot").AddComponent<InjectionRoot>();
+            var root = new GameObject("InjectionRoot");
+            root.AddComponent<InjectionRoot>();
+            root.AddComponent<AnalyticsContainer>();
         }
     }
 }

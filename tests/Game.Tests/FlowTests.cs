@@ -112,6 +112,11 @@ namespace Game.Tests
             Assert.IsType<MenuOrchestrator>(CompositionRoot.Container.Resolve<ActivityOrchestrator>());
             Assert.NotNull(GameObject.Find("NavBar_Background"));
             Assert.Equal(30, Application.targetFrameRate);
+            // Analytics: the test property (no Version asset), dimensions from the preferences and the best media server.
+            Assert.Equal("UA-0000000-1", GameObject.Find("InjectionRoot").GetComponent<Analytics>().TrackingId);
+            var dimensions = ((Assets.Source.Framework.AnalyticsProxy)CompositionRoot.Container.Resolve<IAnalytics>()).Dimensions;
+            Assert.Equal(_server.Address, dimensions[AnalyticsDimension.EngineOrSiteCode]);
+            Assert.Equal("http://" + _server.Address + "/media/", dimensions[AnalyticsDimension.MediaServer]);
         }
 
         [Fact]
@@ -147,6 +152,28 @@ namespace Game.Tests
             RunUntil(() => GameObject.Find("PauseScreen/PauseScreen_exit_icon") != null);
             Host.Program.Perform("click PauseScreen/PauseScreen_exit_icon");
             Assert.True(Logged("Loading activity Booster (1)"));
+        }
+
+        [Fact]
+        public void TheMuseumMenuUnlocksRewardsByLevelAndLoadsTheChosenRewardsScene()
+        {
+            PlayerPrefs.SetString("StudentData.Level", "2");
+            var c = Start("Quiz");
+            c.Resolve<IRewardScreen>().Show();
+            RunUntil(() => GameObject.Find("MuseumMenuBackground") != null);
+            var buttons = PlayerLoop.AllGameObjects().Where(g => g.name == "MuseumMenuButton").ToList();
+            // Avatar and the jungle (level 2) are open; the smoothie operator (3), cannon (4) and coaster (5) are locked.
+            Assert.Equal(new[] { "Play", "Play", "Level 3", "Level 4", "Level 5" },
+                         buttons.Select(b => b.transform.Find("Text").GetComponent<Uniject.Impl.UnityTextController>().Text));
+            Assert.Equal(new[] { false, false, true, true, true },
+                         buttons.Select(b => b.transform.GetChild(0).Find("MuseumMenuLock").gameObject.activeSelf));
+
+            RunUntil(() => GameObject.Find("MuseumMenuBackground").GetComponentsInChildren<Uniject.Impl.UnityImageController>().All(g => g.Width > 0));
+            var input = c.Resolve<IInputManager>();
+            input.PressBegan(new Lanvania.Common.Point(55.4, 50.4));
+            input.PressEnded(new Lanvania.Common.Point(55.4, 50.4));
+            Assert.Equal("AvatarCustomization", SceneManager.GetActiveScene().name);
+            Assert.Equal("Avatar", Persistent.NextActivity);
         }
     }
 }
