@@ -26,6 +26,7 @@ namespace Game.Tests
         private readonly string _data = Path.Combine(Path.GetTempPath(), "flow-tests-" + Guid.NewGuid().ToString("N"));
         private readonly string _playerData = Application.persistentDataPath;
         private readonly StandInServer _server;
+        private readonly Language _l1 = Student.L1, _l2 = Student.L2;
 
         public FlowTests()
         {
@@ -62,7 +63,11 @@ namespace Game.Tests
             _server.Dispose();
             Application.persistentDataPath = _playerData;
             Persistent.NextActivity = "Initial";
+            Persistent.DataSet = Persistent.TimesThrough = 0;
             Persistent.ActivitySpecific = new Dictionary<string, string>();
+            Persistent.QueuedActivites.Clear();
+            Student.L1 = _l1;
+            Student.L2 = _l2;
             Directory.Delete(_data, true);
         }
 
