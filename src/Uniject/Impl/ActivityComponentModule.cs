@@ -54,6 +54,7 @@ namespace Uniject.Impl
 
             Container.Bind<IMediaSetFactory>().ToSingle<MediaSetFactory>();
             Container.Bind<IAudioFactory>().ToSingle<AudioFactory>();
+            Container.Bind<IBoosterFactory>().ToSingle<BoosterFactory>();
         }
     }
 }
