@@ -7,7 +7,10 @@ using System.Net.Sockets;
 using Host;
 using Lanvania.Activities;
 using Lanvania.Common;
+using Point = Lanvania.Common.Point;
 using Lanvania.Framework;
+using Lanvania.Framework.Components.Implementation;
+using Lanvania.Interface.Factory;
 using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Manager;
@@ -45,7 +48,10 @@ namespace Game.Tests
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(_data, "server"));
             // A menu activity: the initial activity's media under another name.
             var media = Path.Combine(_data, "server", "media");
-            File.WriteAllText(Path.Combine(media, "Quiz.iml.bytes"), File.ReadAllText(Path.Combine(media, "Initial.iml.bytes")).Replace("Initial", "Quiz"));
+            var checkboxes = string.Concat(new[] { "Checkbox", "CheckboxSelected", "CorrectMark", "IncorrectMark" }
+                .Select(n => "{ \"Name\": \"" + n + "\", \"MediaType\": \"Graphic\", \"Md5Url\": \"c5af1d0eb19ee8b9d16078c7a855efe5.png\" },"));
+            File.WriteAllText(Path.Combine(media, "Quiz.iml.bytes"), File.ReadAllText(Path.Combine(media, "Initial.iml.bytes"))
+                .Replace("Initial", "Quiz").Replace("\"Media\": [", "\"Media\": [" + checkboxes));
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -179,6 +185,31 @@ namespace Game.Tests
             input.PressEnded(new Lanvania.Common.Point(55.4, 50.4));
             Assert.Equal("AvatarCustomization", SceneManager.GetActiveScene().name);
             Assert.Equal("Avatar", Persistent.NextActivity);
+        }
+
+        [Fact]
+        public void TheCheckboxGridTogglesCellsOnPressesAndGradesThem()
+        {
+            var c = Start("Quiz");
+            var table = new SelectableTable(c.Resolve<IGraphicFactory>(), c.Resolve<IRectangleFactory>(), c.Resolve<ITextFactory>(), c.Resolve<Activity>().MediaSet,
+                                            new Point(100, 100), new List<string> { "a", "b" }, new List<string> { "x", "y" }, 150, 65, 24);
+            table.LayoutCells();
+            RunUntil(() => table.IsDownloaded);
+            // Row "a": the cells under "x" and "y" sit right of the label column, below the label row.
+            var input = c.Resolve<IInputManager>();
+            foreach (var x in new[] { 100 + 153 + 75, 100 + 305 + 75 })
+            {
+                input.PressBegan(new Point(x, 100 + 68 + 30));
+                input.PressEnded(new Point(x, 100 + 68 + 30));
+            }
+            Assert.Equal(new[] { true, true, false, false }, table.SelectableCells.Select(cell => cell.IsSelected()));
+
+            Assert.Equal(new List<bool> { true, true, false, false }, table.ShowAnswerFeedback(new List<bool> { false, true, true, false }));
+            Assert.Equal(new[] { false, true, false, false }, table.SelectableCells.Select(cell => cell.IsCorrectGraphicVisible()));
+            Assert.Equal(new[] { true, false, false, false }, table.SelectableCells.Select(cell => cell.IsIncorrectGraphicVisible()));
+            // The answers shown: the cells that should be ticked are, the user's ticks are returned.
+            Assert.Equal(new List<bool> { true, true, false, false }, table.ShowCorrectAnswers(new List<bool> { false, true, true, false }));
+            Assert.Equal(new[] { false, true, true, false }, table.SelectableCells.Select(cell => cell.IsSelected()));
         }
     }
 }

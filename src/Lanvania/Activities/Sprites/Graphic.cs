@@ -1,3 +1,4 @@
+using Lanvania.Common.Effects;
 using Lanvania.Activities.Media;
 using Lanvania.Interface.Event;
 using Lanvania.Interface.Manager;
@@ -16,6 +17,8 @@ namespace Lanvania.Activities.Sprites
         protected readonly IImageController ImageController;
         protected readonly BlinkManager BlinkManager;
         private readonly bool _readable;
+
+        public IEffect GrayEffect { get; set; }
 
         public Graphic(IMediaSet mediaSet, string mediaName, IImageController imageController, bool readable, ISprite parent,
                        ILayoutManager layoutManager, BlinkManager blinkManager, FlashManager flashManager,

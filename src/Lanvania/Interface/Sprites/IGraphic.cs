@@ -1,4 +1,5 @@
 using Lanvania.Common;
+using Lanvania.Common.Effects;
 using Lanvania.Interface.Media;
 using Lanvania.Interface.Tween;
 
@@ -6,6 +7,8 @@ namespace Lanvania.Interface.Sprites
 {
     public interface IGraphic : ISprite, IDownloadable
     {
+        /// <summary>The effect the graphic takes when it is grayed out.</summary>
+        IEffect GrayEffect { get; set; }
         ITween SlideTo(Point location, float milliseconds);
         ITween BounceTo(Point location, float milliseconds);
     }

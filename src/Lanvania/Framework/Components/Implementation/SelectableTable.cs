@@ -634,7 +634,7 @@ namespace Lanvania.Framework.Components.Implementation
         /// Registered for every selectable cell in CreateLabels. A sender that is not a
         /// SelectableCell is ignored.
         /// </summary>
-        private void SelectableCellOnCellPressed(object sender, Interface.Manager.PressEventArgs pressEventArgs)
+        private void SelectableCellOnCellPressed(object sender, PressEventArgs pressEventArgs)
         {
             var selectableCell = sender as SelectableCell;
             if (selectableCell == null)
