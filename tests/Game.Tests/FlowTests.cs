@@ -6,6 +6,9 @@ using System.Net;
 using System.Net.Sockets;
 using Host;
 using Lanvania.Activities;
+using Lanvania.Automation;
+using Lanvania.Automation.Interface;
+using Lanvania.Interface.Primitives;
 using Lanvania.Common;
 using Point = Lanvania.Common.Point;
 using Lanvania.Framework;
@@ -128,6 +131,17 @@ namespace Game.Tests
             var dimensions = ((Assets.Source.Framework.AnalyticsProxy)CompositionRoot.Container.Resolve<IAnalytics>()).Dimensions;
             Assert.Equal(_server.Address, dimensions[AnalyticsDimension.EngineOrSiteCode]);
             Assert.Equal("http://" + _server.Address + "/media/", dimensions[AnalyticsDimension.MediaServer]);
+        }
+
+        [Fact]
+        public void ATestRunIsSequencedAndASimCliRunGetsItsOwnOrchestrator()
+        {
+            Persistent.ActivitySpecific["auto-testtype"] = "Regression";
+            Assert.IsType<SequencedOrchestrator>(Start("Quiz").Resolve<ActivityOrchestrator>());
+            Persistent.ActivitySpecific["auto-testtype"] = TestTypes.SimCli.ToString();
+            var c = Start("Quiz");
+            Assert.IsType<SimCliSequencedOrchestrator>(c.Resolve<ActivityOrchestrator>());
+            Assert.IsType<AutomationInput>(c.Resolve<IInput>());
         }
 
         [Fact]
