@@ -18,6 +18,7 @@ using Lanvania.Interface.Enum;
 using Lanvania.Interface.Framework;
 using Lanvania.Interface.Manager;
 using Lanvania.Interface.Static;
+using Lanvania.Services.RequestsAndResponses;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -134,8 +135,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ATestRunIsSequencedAndASimCliRunGetsItsOwnOrchestrator()
+        public void ALoggedInStudentOrATestRunIsSequencedAndASimCliRunGetsItsOwnOrchestrator()
         {
+            Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse { Token = new byte[] { 1, 2 } };
+            Assert.IsType<SequencedOrchestrator>(Start("Quiz").Resolve<ActivityOrchestrator>());
+            Persistent.SessionVariables.Clear();
             Persistent.ActivitySpecific["auto-testtype"] = "Regression";
             Assert.IsType<SequencedOrchestrator>(Start("Quiz").Resolve<ActivityOrchestrator>());
             Persistent.ActivitySpecific["auto-testtype"] = TestTypes.SimCli.ToString();
