@@ -229,5 +229,27 @@ namespace Game.Tests
             Assert.Equal(new List<bool> { true, true, false, false }, table.ShowCorrectAnswers(new List<bool> { false, true, true, false }));
             Assert.Equal(new[] { false, true, true, false }, table.SelectableCells.Select(cell => cell.IsSelected()));
         }
+
+        [Fact]
+        public void TheChooseAllCorrectQuestionIsGradedWithMarksAndDeselectsWrongPicks()
+        {
+            var c = Start("Quiz");
+            var answers = new[] { true, false, true }.Select((correct, i) => new Answer(correct, "answer " + i, null, null, null, null, null, null, null, null)).ToList();
+            var question = new MultipleCorrect(c.Resolve<IRectangleFactory>(), c.Resolve<IGraphicFactory>(), c.Resolve<ITextFactory>(), c.Resolve<IAnimationFactory>(),
+                c.Resolve<IAudioFactory>(), c.Resolve<IVideoFactory>(), c.Resolve<IButtonFactory>(), c.Resolve<IRandomFactory>(), c.Resolve<IAudioManager>(),
+                c.Resolve<Activity>().MediaSet, new Dictionary<string, Question> { { "Prompt", new Question("Pick the fruits") } }, answers,
+                correctBoxName: "CorrectMark", incorrectBoxName: "IncorrectMark");
+            RunUntil(() => question.IsDownloaded);
+            question.ToggleAnswer(0);
+            question.ToggleAnswer(1);
+            Assert.Equal(new[] { 0, 2 }, question.CorrectAnswers());
+
+            question.GradeSelectedAnswers();
+            Assert.Equal(new[] { true, false, false }, question.CorrectSprites.Select(m => m.Visible));
+            Assert.Equal(new[] { false, true, false }, question.IncorrectSprites.Select(m => m.Visible));
+            Assert.Equal(new[] { 0 }, question.SelectedAnswers());
+            Assert.True(question.SomeCorrect);
+            Assert.False(question.AllCorrect);
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace Lanvania.Activities.Sprites
     public abstract class Sprite : ISprite
     {
         private readonly List<Sprite> _children = new List<Sprite>();
+        private readonly Dictionary<string, object> _vars = new Dictionary<string, object>();
         private Sprite _parent;
         private Point _location;
         private double _width;
@@ -71,6 +72,11 @@ namespace Lanvania.Activities.Sprites
         public ISprite ParentSprite
         {
             get { return _parent; }
+        }
+
+        public IDictionary<string, object> Vars
+        {
+            get { return _vars; }
         }
 
         public IEnumerable<ISprite> Children

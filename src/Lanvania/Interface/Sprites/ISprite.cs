@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Lanvania.Common;
 
 namespace Lanvania.Interface.Sprites
@@ -24,6 +25,8 @@ namespace Lanvania.Interface.Sprites
         int ZIndex { get; set; }
         ISprite ParentSprite { get; }
         ISpriteController SpriteController { get; }
+        /// <summary>Values the code using the sprite keeps on it (e.g. its marks).</summary>
+        IDictionary<string, object> Vars { get; }
 
         void Enable();
         void Disable();

@@ -9,6 +9,7 @@ using Lanvania.Interface.Sprites;
 using Lanvania.Interface.Media;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
+using Lanvania.Interface.Manager;
 
 using Lanvania.Common.Unity;
 
