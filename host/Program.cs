@@ -6,7 +6,7 @@
 //   drag <x> <y> <z>      the held mouse moves over that point of the world; the pressed object is dragged
 //   release               the held mouse is let go over the pressed object
 //   set <object path> <v> the player drags that slider to v, or types v into that input field
-//   wait <seconds>        frames run for that much game time; each second of it prints the objects that moved,
+//   wait <seconds>        frames run, in real time, for that much game time; each second of it prints the objects that moved,
 //                         turned, appeared (+), were deactivated or destroyed (-)
 //   dump                  prints every object: path, position, rotation
 //   url <launch url>      the platform hands the game a launch URL
@@ -50,9 +50,13 @@ namespace Host
             {
                 case "wait":
                     int frames = Mathf.Max(1, Mathf.RoundToInt(float.Parse(arg, CultureInfo.InvariantCulture) / Time.fixedFrameTime));
+                    // Frames run in real time, as in the engine, so that downloads and server calls have time to answer.
+                    var clock = System.Diagnostics.Stopwatch.StartNew();
                     for (int i = 0; i < frames; i++)
                     {
                         PlayerLoop.Step();
+                        var ahead = (i + 1) * Time.fixedFrameTime * 1000f - clock.ElapsedMilliseconds;
+                        if (ahead > 0) System.Threading.Thread.Sleep((int)ahead);
                         if (Time.frameCount % Mathf.RoundToInt(1f / Time.fixedFrameTime) == 0) Report(false, false);
                     }
                     return;
