@@ -29,11 +29,14 @@ namespace Host
             container.Resolve<List<IUrlUpdateNotifier>>().Add(Instance);
         }
 
-        /// <summary>Copies the shipped client_settings.json into the game's data folder unless one is there.</summary>
+        /// <summary>Copies the shipped client_settings.json and hosts.json into the game's data folder unless there.</summary>
         public static void InstallSettings()
         {
-            var installed = Path.Combine(Application.persistentDataPath, "client_settings.json");
-            if (!File.Exists(installed)) File.Copy(Path.Combine(AppContext.BaseDirectory, "client_settings.json"), installed);
+            foreach (var name in new[] { "client_settings.json", "hosts.json" })
+            {
+                var installed = Path.Combine(Application.persistentDataPath, name);
+                if (!File.Exists(installed)) File.Copy(Path.Combine(AppContext.BaseDirectory, name), installed);
+            }
         }
     }
 }

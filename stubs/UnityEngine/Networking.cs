@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's web requests (UnityEngine.Networking): GET, or another method with a body and
 // request headers, over HTTP(S) with an HttpClient, file://
-// from disk, each on a thread of its own; the state is polled as in the engine.
+// from disk, each on a thread of its own; the state is polled as in the engine. Host names listed in
+// <persistentDataPath>/hosts.json ({"name": "host:port"}) are sent to that address instead, as a hosts file would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -98,11 +99,20 @@ namespace UnityEngine.Networking
             return new UnityWebRequestAsyncOperation { webRequest = this };
         }
 
+        private static Uri Resolve(Uri uri)
+        {
+            var hosts = Path.Combine(Application.persistentDataPath, "hosts.json");
+            if (uri.IsFile || !File.Exists(hosts)) return uri;
+            var map = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(hosts));
+            string address;
+            return map.TryGetValue(uri.Host, out address) ? new Uri(uri.Scheme + "://" + address + uri.PathAndQuery) : uri;
+        }
+
         private void Fetch(System.Threading.CancellationToken token)
         {
             try
             {
-                var uri = new Uri(url);
+                var uri = Resolve(new Uri(url));
                 if (uri.IsFile)
                 {
                     if (!File.Exists(uri.LocalPath))

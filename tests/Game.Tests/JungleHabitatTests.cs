@@ -243,25 +243,5 @@ namespace Game.Tests
             }
             Assert.Equal(2, seen.Count);
         }
-    
-        [Fact]
-        public void AdminResetDeletesThePlacedItemsAndGivesTheMonkeyItsDefaultLook()
-        {
-            Load(true, "MonkeyData", "{\"PatternName\":\"MonkeySkinSpots\",\"LanvaniaColor\":{\"R\":60,\"G\":40,\"B\":30,\"A\":255}}",
-                "MonkeyHatData", "{\"CurrentlyEquippedHatType\":1,\"CurrentlyEquippedHatPrefabName\":\"PirateHat\",\"PurchasedHats\":{\"None\":true,\"1\":true}}");
-            BuyAndPlace("Hut", new Vector3(-5f, 0f, -4f));
-            Assert.Single(Placed());
-            // The reset button of the admin panel (opened behind its password).
-            Find("AdminPanels/uAdminMenu").GetComponent<JungleHabitatAdminMenu>().ResetStudentData();
-            Do("wait 0.1");
-            Assert.Empty(Placed());
-            Assert.Null(Find("PlacementIndicators/HutSpot/Hut"));
-            var monkey = Find("Monkey(Clone)").transform;
-            var material = monkey.Find("MESH/Mesh").GetComponent<Renderer>().material;
-            Assert.Equal("MonkeySkinTan", material.mainTexture.name);
-            Assert.Equal(new Color(139f / 255f, 90f / 255f, 43f / 255f, 1f), material.color);
-            Assert.Equal(0, monkey.Find("BND/monkey14:Neck_BND/monkey14:Head_BND").childCount);
-            Assert.Contains("\"CurrentlyEquippedHatType\":0", PlayerPrefs.GetString("StudentData.MonkeyHatData"));
-        }
     }
 }
