@@ -25,6 +25,7 @@ namespace Host
         public static int Main(string[] args)
         {
             var scene = args.Length > 0 ? args[0] : "Effects";
+            _realTime = true;
             Debug.Logged += Console.WriteLine;
             Scenes.RegisterAll();
             LaunchUrl.InstallSettings();
@@ -50,13 +51,14 @@ namespace Host
             {
                 case "wait":
                     int frames = Mathf.Max(1, Mathf.RoundToInt(float.Parse(arg, CultureInfo.InvariantCulture) / Time.fixedFrameTime));
-                    // Frames run in real time, as in the engine, so that downloads and server calls have time to answer.
+                    // When the host runs, frames run in real time, as in the engine, so that downloads and server
+                    // calls have time to answer; a test's waits run at once.
                     var clock = System.Diagnostics.Stopwatch.StartNew();
                     for (int i = 0; i < frames; i++)
                     {
                         PlayerLoop.Step();
                         var ahead = (i + 1) * Time.fixedFrameTime * 1000f - clock.ElapsedMilliseconds;
-                        if (ahead > 0) System.Threading.Thread.Sleep((int)ahead);
+                        if (_realTime && ahead > 0) System.Threading.Thread.Sleep((int)ahead);
                         if (Time.frameCount % Mathf.RoundToInt(1f / Time.fixedFrameTime) == 0) Report(false, false);
                     }
                     return;
@@ -125,6 +127,7 @@ namespace Host
         }
 
         private static GameObject _pressed;
+        private static bool _realTime;
 
         /// <summary>Where the main camera shows the point on the screen.</summary>
         private static Vector3 ScreenPoint(Vector3 world)
