@@ -90,13 +90,7 @@ namespace Game.Tests
 
         private static void RunUntil(Func<bool> done)
         {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < 30)
-            {
-                PlayerLoop.Step();
-                System.Threading.Thread.Sleep(5);
-            }
-            Assert.True(done(), string.Join("\n", Debug.Lines.Where(l => !l.Contains("Preference")).TakeLast(25)));
+            Frames.RunUntil(done, 30);
         }
 
         private static bool Logged(string text)

@@ -20,6 +20,7 @@ using Uniject.Impl;
 using UnityEngine;
 using Xunit;
 using Zenject;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -86,17 +87,6 @@ namespace Game.Tests
             c.Bind<Stub>().ToSingle<Stub>();
             c.Resolve<ISessionData>().MediaServerInfo.Reset();
             return c;
-        }
-
-        private static void RunUntil(Func<bool> done)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < 20)
-            {
-                PlayerLoop.Step();
-                System.Threading.Thread.Sleep(5);
-            }
-            Assert.True(done());
         }
 
         [Fact]

@@ -28,6 +28,7 @@ using UnityEngine;
 using Xunit;
 using Zenject;
 using Color = Lanvania.Common.Color;
+using static Game.Tests.Frames;
 
 namespace Game.Tests
 {
@@ -120,17 +121,6 @@ namespace Game.Tests
             c.Bind<IBoosterBitFactory>().ToSingle<BoosterBitFactory>();
             c.Resolve<ISessionData>().MediaServerInfo.Reset();
             return c;
-        }
-
-        private static void RunUntil(Func<bool> done)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < 20)
-            {
-                PlayerLoop.Step();
-                System.Threading.Thread.Sleep(5);
-            }
-            Assert.True(done());
         }
 
         private IMediaSet Global

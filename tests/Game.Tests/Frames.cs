@@ -1,0 +1,23 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Runs frames while downloads and server calls answer on their threads.</summary>
+    internal static class Frames
+    {
+        /// <summary>Frames run until done, at most the given real seconds; fails with the last log lines if not done.</summary>
+        public static void RunUntil(Func<bool> done, double seconds = 20)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+            {
+                PlayerLoop.Step();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(done(), string.Join("\n", Debug.Lines.Where(l => !l.Contains("Preference")).TakeLast(25)));
+        }
+    }
+}
