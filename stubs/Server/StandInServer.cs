@@ -58,7 +58,14 @@ namespace StandIn
                 {
                     return;
                 }
-                Answer(context);
+                try
+                {
+                    Answer(context);
+                }
+                catch (Exception e) when (e is ObjectDisposedException || e is HttpListenerException)
+                {
+                    // The server was stopped, or the caller hung up, while this request was answered.
+                }
             }
         }
 
