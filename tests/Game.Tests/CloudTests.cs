@@ -46,7 +46,7 @@ namespace Game.Tests
             if (_data != null) Directory.Delete(_data, true);
         }
 
-        /// <summary>The stand-in server on a free loopback port, and a container with InjectionRoot's cloud bindings.</summary>
+        /// <summary>The stand-in server on a free loopback port, and InjectionRoot's bindings.</summary>
         private void StartCloud(int tokenSeconds = 3600)
         {
             var data = _data = Path.Combine(Path.GetTempPath(), "cloud-" + Guid.NewGuid().ToString("N"));
@@ -60,31 +60,7 @@ namespace Game.Tests
             _server = new StandInServer(port, data);
             _server.Start();
 
-            _container = new DiContainer();
-            _container.Install<UnityModule>();
-            _container.Bind<IOAuthTokenInfo>().ToSingle<OAuthTokenInfo>();
-            _container.Bind<CloudUrlProvider>().ToSingle();
-            _container.Bind<ICloudUrlProvider>().ToSingle<CloudUrlProvider>();
-            _container.Bind<ICloudClientIdProvider>().ToTransient<CloudClientIdProvider>();
-            _container.Bind<LocalStudentDataProvider>().ToTransient<LocalStudentDataProvider>();
-            _container.Bind<ICloudSiteCodeProvider>().ToSingle<PreferencesCloudSiteCodeProvider>();
-            _container.Bind<UnityRestClientFactory>().ToTransient<UnityRestClientFactory>();
-            _container.Bind<IRestClientFactory>().ToTransient<JsonWrappingRestClientFactory>().WhenInjectedInto(typeof(TokenRefreshingRestClientFactory));
-            _container.Bind<IRestClientFactory>().ToTransient<TokenRefreshingRestClientFactory>().WhenInjectedInto(typeof(OAuthAuthenticatedRestClientFactory));
-            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudCommunication), typeof(CloudLogin), typeof(CloudStudentDataProvider));
-            _container.Bind<ISequenceDataProvider>().ToSingle<SequenceDataProvider>();
-            _container.Bind<ICompletedActivityDataBuilder>().ToTransient<CompletedActivityDataBuilder>();
-            _container.Bind<IDynamicDataProvider>().ToTransient<DynamicDataProvider>();
-            _container.Bind<CloudCommunication>().ToSingle<CloudCommunication>();
-            _container.Bind<ISessionData>().ToTransient<StaticSessionData>();
-            _container.Bind<EngineAuthenticationInfo>().ToSingle();
-            _container.Bind<ICloudDetector>().ToTransient<CloudDetector>();
-            _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
-                _container.Resolve<ICloudDetector>(), _container.Resolve<EngineAuthenticationInfo>(), _container.Resolve<IOAuthTokenInfo>()));
-            _container.Bind<IStudentDataProvider>().ToMethod(ctx =>
-                _container.Resolve<ICloudDetector>().UseCloud && _container.Resolve<IAuthenticationInfo>().IsStudentLoggedIn ?
-                (IStudentDataProvider) _container.Resolve<CloudStudentDataProvider>() :
-                (IStudentDataProvider) _container.Resolve<LocalStudentDataProvider>());
+            _container = Frames.InjectionRootBindings();
             _container.Resolve<IPreferences>().SetString("CloudAddress", _server.Address);
             _container.Resolve<IPreferences>().SetString("CloudSiteCode", "abc@qa");
         }

@@ -19,5 +19,16 @@ namespace Game.Tests
             }
             Assert.True(done(), string.Join("\n", Debug.Lines.Where(l => !l.Contains("Preference")).TakeLast(25)));
         }
+
+        /// <summary>The program's own bindings: the activity scene's InjectionRoot installed into a new container, its
+        /// Start left to the test.</summary>
+        public static Zenject.DiContainer InjectionRootBindings()
+        {
+            var root = new GameObject("InjectionRoot").AddComponent<InjectionRoot>();
+            root.enabled = false;
+            var container = new Zenject.DiContainer();
+            container.Install(root);
+            return container;
+        }
     }
 }

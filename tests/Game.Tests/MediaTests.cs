@@ -60,31 +60,10 @@ namespace Game.Tests
             return port;
         }
 
-        /// <summary>The bindings InjectionRoot makes for media (SetupBindings and SetupCloudDependencies).</summary>
+        /// <summary>The bindings InjectionRoot makes, media among them.</summary>
         private static DiContainer Compose()
         {
-            var c = new DiContainer();
-            c.Install<UnityModule>();
-            c.Install<ActivityComponentModule>();
-            c.Bind<ILogger>().ToSingle<UnityLogger>();
-            c.Bind<IAnalytics>().ToSingle<AnalyticsProxy>();
-            c.Bind<INetworkEvents>().ToInstance<NetworkEventsAggregate>(new NetworkEventsAggregate());
-            c.Bind<IMediaServerLocator>().ToSingle<MediaServerLocatorTaskAdapter>();
-            c.Bind<ISessionData>().ToTransient<StaticSessionData>();
-            c.Bind<IMLFileFactory>().ToTransient<IMLFileFactory>();
-            c.Bind<IImlFileList>().ToSingle<IMLFileList>();
-            c.Bind<MediaPathResolver>().ToTransient<MediaPathResolver>();
-            c.Bind<IMediaPathResolver>().ToTransient<MediaPathResolver>();
-            c.Bind<IMLFileReader>().ToInstance(new IMLFileReader(IMLFile.AudioCompressionType, IMLFile.VideoCompressionType, IMLFile.AssetBundleCompressionType));
-            c.Bind<IMediaCacher>().ToSingle<MediaCacher>();
-            c.Bind<IMediaServerChooser>().ToSingle<MediaServerChooser>();
-            c.Bind<MediaElementLoaderDependencies>().ToTransient<MediaElementLoaderDependencies>();
-            c.Bind<IMediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
-            c.Bind<MediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
-            c.Bind<MediaSetFactory>().ToSingle<MediaSetFactory>();
-            c.Bind<GlobalMediaContainer>().ToSingle<GlobalMediaContainer>();
-            c.Bind<IStub>().ToSingle<Stub>();
-            c.Bind<Stub>().ToSingle<Stub>();
+            var c = Frames.InjectionRootBindings();
             c.Resolve<ISessionData>().MediaServerInfo.Reset();
             return c;
         }

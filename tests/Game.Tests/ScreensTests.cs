@@ -38,24 +38,6 @@ namespace Game.Tests
     /// </summary>
     public class ScreensTests : IDisposable
     {
-        /// <summary>Sends the calls for content.example to the stand-in server, under a path prefix.</summary>
-        private class LoopbackRestClientFactory : IRestClientFactory
-        {
-            private readonly IRestClientFactory _inner;
-            private readonly string _address;
-
-            public LoopbackRestClientFactory(IRestClientFactory inner, string address)
-            {
-                _inner = inner;
-                _address = address;
-            }
-
-            public IRestClient Create(HttpVerb httpVerb, string uri, byte[] requestBody = null, Dictionary<string, string> headers = null)
-            {
-                return _inner.Create(httpVerb, uri.Replace("content.example", _address), requestBody, headers);
-            }
-        }
-
         private class FixedInfo : ITroubleshootingInfo
         {
             public string Info { get; set; }
@@ -87,38 +69,11 @@ namespace Game.Tests
             _server.Dispose();
         }
 
-        /// <summary>The bindings InjectionRoot makes for media and for the activity's sprites and managers.</summary>
+        /// <summary>The bindings InjectionRoot makes, the log kept by the test.</summary>
         private DiContainer Compose()
         {
-            var c = new DiContainer();
-            c.Install<UnityModule>();
-            c.Bind<ILogger>().ToInstance(_log);
-            c.Bind<IAnalytics>().ToSingle<AnalyticsProxy>();
-            c.Bind<INetworkEvents>().ToInstance<NetworkEventsAggregate>(new NetworkEventsAggregate());
-            c.Bind<IMediaServerLocator>().ToSingle<MediaServerLocatorTaskAdapter>();
-            c.Bind<ISessionData>().ToTransient<StaticSessionData>();
-            c.Bind<IMLFileFactory>().ToTransient<IMLFileFactory>();
-            c.Bind<IImlFileList>().ToSingle<IMLFileList>();
-            c.Bind<IMediaPathResolver>().ToTransient<MediaPathResolver>();
-            c.Bind<IMLFileReader>().ToInstance(new IMLFileReader(IMLFile.AudioCompressionType, IMLFile.VideoCompressionType, IMLFile.AssetBundleCompressionType));
-            c.Bind<IMediaCacher>().ToSingle<MediaCacher>();
-            c.Bind<IMediaServerChooser>().ToSingle<MediaServerChooser>();
-            c.Bind<IMediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
-            c.Bind<MediaElementLoaderFactory>().ToSingle<MediaElementLoaderFactory>();
-            c.Bind<IMediaSetFactory>().ToSingle<MediaSetFactory>();
-            c.Bind<GlobalMediaContainer>().ToSingle<GlobalMediaContainer>();
-            c.Bind<IStub>().ToSingle<Stub>();
-            c.Install<ActivityComponentModule>();
-            c.Bind<ILayoutManager>().ToSingle<LayoutManager>();
-            c.Bind<IBlinkManager>().ToSingle<BlinkManager>();
-            c.Bind<BlinkManager>().ToSingle<BlinkManager>();
-            c.Bind<FlashManager>().ToSingle<FlashManager>();
-            c.Bind<IPauseManager>().ToSingle<PauseManager>();
-            c.Bind<PauseManager>().ToSingle<PauseManager>();
-            c.Bind<StateManager>().ToSingle<StateManager>();
-            c.Bind<IStateManager>().ToSingle<StateManager>();
-            c.Bind<IInputManager>().ToSingle<InputManager>();
-            c.Bind<IBoosterBitFactory>().ToSingle<BoosterBitFactory>();
+            var c = Frames.InjectionRootBindings();
+            c.Rebind<ILogger>().ToInstance(_log);
             c.Resolve<ISessionData>().MediaServerInfo.Reset();
             return c;
         }
@@ -183,7 +138,8 @@ namespace Game.Tests
         [InlineData("/gone", "The privacy policy is currently unavailable")]
         public void ThePrivacyOverlayShowsThePolicyFetchedElseTheFallback(string prefix, string shown)
         {
-            _c.Bind<IRestClientFactory>().ToInstance(new LoopbackRestClientFactory(_c.Resolve<UnityRestClientFactory>(), _server.Address + prefix));
+            // As the host does: the privacy policy's host points at this machine (under a prefix that serves nothing).
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "hosts.json"), "{ \"content.example\": \"" + _server.Address + prefix + "\" }");
             var privacy = _c.Resolve<PrivacyScreen>();
             privacy.ShowWindow();
             var mask = GameObject.Find("Privacy Policy Window Mask");
@@ -199,7 +155,7 @@ namespace Game.Tests
         public void TheTroubleshootingOverlaySendsItsTextToTheLogOnceAndOnEveryCaughtException()
         {
             var info = new FixedInfo { Info = "<b>Server:</b> 127.0.0.1" };
-            _c.Bind<ITroubleshootingInfo>().ToInstance(info);
+            _c.Rebind<ITroubleshootingInfo>().ToInstance(info);
             var screen = _c.Resolve<TroubleshootingScreen>();
             screen.ShowWindow();
             RunUntil(() => screen.SendButton.IsDownloaded);
@@ -271,9 +227,9 @@ namespace Game.Tests
         public void TheLevelBarShowsTheStudentsLevelAndBoosterBitsInCloudModeOnly(string siteCode, bool shown)
         {
             PlayerPrefs.SetString("CloudSiteCode", siteCode);
-            _c.Bind<ICloudDetector>().ToSingle<CloudDetector>();
-            _c.Bind<IStudentDataProvider>().ToSingle<LocalStudentDataProvider>();
-            _c.Bind<IStudentData>().ToSingle<StudentData>();
+            _c.Rebind<ICloudDetector>().ToSingle<CloudDetector>();
+            _c.Rebind<IStudentDataProvider>().ToSingle<LocalStudentDataProvider>();
+            _c.Rebind<IStudentData>().ToSingle<StudentData>();
             _c.Resolve<ILevelBarFactory>().Create();
             var bar = GameObject.Find("LevelBar");
             Assert.Equal(shown, bar != null);
@@ -287,8 +243,8 @@ namespace Game.Tests
         private NavBar SetUpNavBar()
         {
             var navBar = new NavBar(_c.Resolve<GraphicFactory>(), _c.Resolve<ButtonFactory>(), _c.Resolve<GlobalMediaContainer>(), NavBar.StandardNavBarButtons, true);
-            _c.Bind<NavBar>().ToInstance(navBar);
-            _c.Bind<INavBar>().ToLookup<NavBar>();
+            _c.Rebind<NavBar>().ToInstance(navBar);
+            _c.Rebind<INavBar>().ToLookup<NavBar>();
             RunUntil(() => navBar.GetSpritesUsed().All(d => d.IsDownloaded));
             return navBar;
         }
@@ -338,9 +294,8 @@ namespace Game.Tests
         public void ThePauseButtonOpensThePauseScreenWhichPausesUntilContinue()
         {
             SetUpNavBar();
-            _c.Bind<ITroubleshootingInfo>().ToInstance(new FixedInfo { Info = "fine" });
-            _c.Bind<IRestClientFactory>().ToInstance(new LoopbackRestClientFactory(_c.Resolve<UnityRestClientFactory>(), _server.Address));
-            _c.Bind<IPauseScreen>().ToSingle<PauseScreen>();
+            _c.Rebind<ITroubleshootingInfo>().ToInstance(new FixedInfo { Info = "fine" });
+            _c.Rebind<IPauseScreen>().ToSingle<PauseScreen>();
             var pauseScreen = _c.Resolve<IPauseScreen>();
             var events = new List<string>();
             pauseScreen.ContinuePressed += (s, e) => events.Add("Continue");
@@ -388,9 +343,9 @@ namespace Game.Tests
         [Fact]
         public void TheLoadingOverlayAndPreferenceScreensCoverTheActivityWhileShown()
         {
-            _c.Bind<IProgress>().ToInstance(new FixedProgress { Progress = 0.25 });
-            _c.Bind<ILoadingScreen>().ToSingle<LoadingScreen>();
-            _c.Bind<IPreferenceScreen>().ToSingle<PreferenceScreen>();
+            _c.Rebind<IProgress>().ToInstance(new FixedProgress { Progress = 0.25 });
+            _c.Rebind<ILoadingScreen>().ToSingle<LoadingScreen>();
+            _c.Rebind<IPreferenceScreen>().ToSingle<PreferenceScreen>();
             var under = _c.Resolve<IRectangleFactory>().Create(new Lanvania.Common.Rect(0, 0, 100, 100));
             under.Enable();
             var presses = 0;
@@ -455,7 +410,7 @@ namespace Game.Tests
         public void SpriteAssetManagersBuildTheKindOfSpriteAskedForAndWaitForItsMedia()
         {
             _c.BindValue<int>().To(0).WhenConstructorArgument<AudioManager>("timesThrough");
-            _c.Bind<IAudioManager>().ToSingle<AudioManager>();
+            _c.Rebind<IAudioManager>().ToSingle<AudioManager>();
             var managers = _c.Resolve<IAssetManagerFactory>();
             var graphics = managers.CreateSpriteManager<IGraphic>(Global);
             graphics.Add("background", "NavBar_Background");

@@ -33,7 +33,7 @@ namespace Game.Tests
     {
         private readonly string _data = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid().ToString("N"));
         private readonly StandInServer _server;
-        private readonly DiContainer _container = new DiContainer();
+        private readonly DiContainer _container;
         private readonly IPreferences _preferences;
         private readonly Loader _loader = new Loader();
         private readonly string _playerData = Application.persistentDataPath;
@@ -49,44 +49,9 @@ namespace Game.Tests
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), _data);
             _server = new StandInServer(FreePort(), _data);
             _server.Start();
-            _container.Install<UnityModule>();
-            _container.Bind<ILogger>().ToSingle<UnityLogger>();
-            // As InjectionRoot binds them.
-            _container.Bind<ISessionData>().ToTransient<StaticSessionData>();
-            _container.Bind<ITeacherSessionData>().ToTransient<StaticTeacherSessionData>();
-            _container.Bind<ICloudDetector>().ToTransient<CloudDetector>();
-            _container.Bind<ISingleSignOnDetails>().ToTransient<SingleSignOnDetails>();
-            _container.Bind<EngineCommunicationAdapter>().ToSingle<EngineCommunicationAdapter>();
-            _container.Bind<IDynamicDataProvider>().ToTransient<DynamicDataProvider>();
-            _container.Bind<IMediaPathResolver>().ToTransient<MediaPathResolver>();
-            _container.Bind<IProductFeatureInfo>().ToSingle<ProductConfigurator>();
-            _container.Bind<IOAuthTokenInfo>().ToSingle<OAuthTokenInfo>();
-            _container.Bind<ISessionTimes>().ToSingle<SessionTimes>();
-            _container.Bind<IHeartbeat>().ToSingle<Heartbeat>();
-            _container.Bind<IPauseManager>().ToSingle<PauseManager>();
-            _container.Bind<ICloudUrlProvider>().ToSingle<CloudUrlProvider>();
-            _container.Bind<ICloudClientIdProvider>().ToTransient<CloudClientIdProvider>();
-            _container.Bind<ICloudSiteCodeProvider>().ToSingle<PreferencesCloudSiteCodeProvider>();
-            _container.Bind<UnityRestClientFactory>().ToTransient<UnityRestClientFactory>();
-            _container.Bind<IRestClientFactory>().ToTransient<JsonWrappingRestClientFactory>().WhenInjectedInto(typeof(TokenRefreshingRestClientFactory));
-            _container.Bind<IRestClientFactory>().ToTransient<TokenRefreshingRestClientFactory>().WhenInjectedInto(typeof(OAuthAuthenticatedRestClientFactory));
-            _container.Bind<IRestClientFactory>().ToTransient<OAuthAuthenticatedRestClientFactory>().WhenInjectedInto(typeof(CloudCommunication), typeof(CloudLogin), typeof(Heartbeat));
-            _container.Bind<ISequenceDataProvider>().ToSingle<SequenceDataProvider>();
-            _container.Bind<ICompletedActivityDataBuilder>().ToTransient<CompletedActivityDataBuilder>();
-            _container.Bind<ISettingsProcessor>().ToTransient<SettingsProcessor>();
-            _container.Bind<IServerLogin>().ToSingleMethod(ctx => new EngineOrCloudDetector(_container.Resolve<EngineLoginAdapter>(), _container.Resolve<CloudLogin>(),
-                                                                                            _container.Resolve<IPreferences>(), _container.Resolve<ICloudSiteCodeProvider>()));
-            _container.Bind<EngineAuthenticationInfo>().ToSingle();
-            _container.Bind<IAuthenticationInfo>().ToSingleMethod(ctx => new EngineOrCloudAuthenticationInfoSwitcher(
-                _container.Resolve<ICloudDetector>(), _container.Resolve<EngineAuthenticationInfo>(), _container.Resolve<IOAuthTokenInfo>()));
-            _container.Bind<CloudCommunication>().ToSingle<CloudCommunication>();
-            _container.Bind<IServerCommunication>().ToSingleMethod(ctx => new EngineOrCloudCommunicationSwitcher(_container.Resolve<ICloudDetector>(),
-                _container.Resolve<EngineCommunicationAdapter>(), _container.Resolve<CloudCommunication>()));
-            _container.Bind<IActivityLoader>().ToInstance(_loader);
-            _container.Bind<IUrlHandler>().ToTransient<ActivityLaunchingUrlParser>();
-            _container.Bind<IUrlHandler>().ToTransient<SingleSignOnURLParser>();
-            _container.Bind<IUrlHandler>().ToTransient<TokenLoginURLParser>();
-            _container.Bind<List<IUrlUpdateNotifier>>().ToInstance(new List<IUrlUpdateNotifier>());
+            _container = Frames.InjectionRootBindings();
+            _container.Rebind<IActivityLoader>().ToInstance(_loader);
+            // As InjectionRoot's start binds it before the URL handlers start.
             _container.Bind<ISingleSignOnLoginDetails>().ToTransient<StaticSingleSignOn>();
             _preferences = _container.Resolve<IPreferences>();
             _preferences.SetString("EngineAddress", _server.Address);
