@@ -119,6 +119,8 @@ namespace StandIn
                 _listener.Stop();
             }
             _listener.Close();
+            // A request being answered finishes before the caller goes on (and, say, removes the data folder).
+            if (_thread != null) _thread.Join(5000);
         }
     }
 }
