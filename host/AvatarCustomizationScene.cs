@@ -6,6 +6,7 @@ using System.Linq;
 using Lanvania.Mercury;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -56,15 +57,7 @@ namespace Host
             var pause = Ui("PauseScreen", null, typeof(uUITreeNode), typeof(uPauseScreen));
             Hidden(Ui("ContinueButton", pause, typeof(Button), typeof(UISoundTrigger))).GetComponent<Button>().onClick.AddListener(pause.GetComponent<uPauseScreen>().Continue);
 
-            // The password prompt and the admin panel are panels of one tree: opening one closes the other.
-            var admin = Ui("AdminPanels", null);
-            var password = Ui("uAdminPasswordMenu", admin, typeof(uUITreeNode), typeof(uAdminPasswordMenu));
-            Hidden(Ui("InputField", password, typeof(InputField)));
-            Hidden(Ui("SubmitButton", password, typeof(Button))).GetComponent<Button>().onClick.AddListener(password.GetComponent<uAdminPasswordMenu>().Submit);
-            var adminMenu = Ui("uAdminMenu", admin, typeof(uUITreeNode), typeof(uAdminMenu)).GetComponent<uAdminMenu>();
-            var grid = Ui("FieldGrid", Hidden(Ui("Fields", adminMenu.transform)));
-            Ui("BoosterBitField", grid, typeof(InputField));
-            Ui("XPField", grid, typeof(InputField));
+            var adminMenu = AdminPanels<uAdminMenu>();
             Hidden(Ui("SaveStudentDataButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.SaveStudentData);
             Hidden(Ui("DebugStudentDataButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.DebugStudentData);
             Hidden(Ui("ResetStudentDataButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.ResetStudentData);
@@ -135,25 +128,11 @@ namespace Host
             Store("LogoStore", logos, pickers.GetComponent<AvatarLogoPicker>(), AvatarItemButtonFactory.ButtonType.Logo, textureButton);
         }
 
-        /// <summary>A UI object: its transform is a RectTransform.</summary>
-        private static Transform Ui(string name, Transform parent, params Type[] components)
-        {
-            var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go.transform;
-        }
-
         /// <summary>A nav button: its pressed sprite is the one it blinks with.</summary>
         private static void NavButton(string name, Transform parent, params Type[] components)
         {
             var button = Ui(name, parent, components).GetComponent<Button>();
             button.spriteState = new SpriteState { pressedSprite = new Sprite { name = "Pressed" } };
-        }
-
-        private static Transform Hidden(Transform node)
-        {
-            node.gameObject.SetActive(false);
-            return node;
         }
 
         private static GameObject Template(string name, Type graphic, params string[] children)

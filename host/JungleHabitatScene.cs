@@ -12,6 +12,7 @@ using Lanvania.Mercury.JungleHabitat;
 using Lanvania.Unity3D.SimplyAStar;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -108,14 +109,7 @@ namespace Host
 
             var pause = Ui("PauseScreen", null, typeof(uUITreeNode), typeof(uPauseScreen));
             Hidden(Ui("ContinueButton", pause, typeof(Button))).GetComponent<Button>().onClick.AddListener(pause.GetComponent<uPauseScreen>().Continue);
-            var admin = Ui("AdminPanels", null);
-            var password = Ui("uAdminPasswordMenu", admin, typeof(uUITreeNode), typeof(uAdminPasswordMenu));
-            Hidden(Ui("InputField", password, typeof(InputField)));
-            Hidden(Ui("SubmitButton", password, typeof(Button))).GetComponent<Button>().onClick.AddListener(password.GetComponent<uAdminPasswordMenu>().Submit);
-            var adminMenu = Ui("uAdminMenu", admin, typeof(uUITreeNode), typeof(JungleHabitatAdminMenu)).GetComponent<JungleHabitatAdminMenu>();
-            var grid = Ui("FieldGrid", Hidden(Ui("Fields", adminMenu.transform)));
-            Ui("BoosterBitField", grid, typeof(InputField));
-            Ui("XPField", grid, typeof(InputField));
+            var adminMenu = AdminPanels<JungleHabitatAdminMenu>();
             Hidden(Ui("DebugStudentDataButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.DebugStudentData);
             Hidden(Ui("ResetStudentDataButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.ResetStudentData);
         }
@@ -130,24 +124,11 @@ namespace Host
             return go;
         }
 
-        private static Transform Ui(string name, Transform parent, params Type[] components)
-        {
-            var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go.transform;
-        }
-
         /// <summary>A nav button that opens its panel of the UI tree (and raises its action) when clicked.</summary>
         private static Transform Node(string name, Transform parent, params Type[] components)
         {
             var node = Ui(name, parent, new[] { typeof(uUITreeNode), typeof(ActivatableAction), typeof(uNavMenuButton), typeof(Image) }.Concat(components).ToArray());
             node.GetComponent<Button>().onClick.AddListener(node.GetComponent<uUITreeNode>().Activate);
-            return node;
-        }
-
-        private static Transform Hidden(Transform node)
-        {
-            node.gameObject.SetActive(false);
             return node;
         }
 

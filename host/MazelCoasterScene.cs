@@ -7,6 +7,7 @@ using Lanvania.Interface.Enum;
 using Lanvania.Mercury;
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Scenes;
 
 namespace Host
 {
@@ -54,34 +55,13 @@ namespace Host
             var resume = Ui("ContinueButton", pause, typeof(Button));
             resume.GetComponent<Button>().onClick.AddListener(pause.GetComponent<uPauseScreen>().Continue);
             resume.gameObject.SetActive(false);
-            // The password prompt and the admin panel are panels of one tree: opening one closes the other.
-            var admin = Ui("AdminPanels", null);
-            var password = Ui("uAdminPasswordMenu", admin, typeof(uUITreeNode), typeof(uAdminPasswordMenu));
-            Hidden(Ui("InputField", password, typeof(InputField)));
-            Hidden(Ui("SubmitButton", password, typeof(Button))).GetComponent<Button>().onClick.AddListener(password.GetComponent<uAdminPasswordMenu>().Submit);
-            var adminMenu = Ui("uAdminMenu", admin, typeof(uUITreeNode), typeof(uAdminMenu)).GetComponent<uAdminMenu>();
-            var grid = Ui("FieldGrid", Hidden(Ui("Fields", adminMenu.transform)));
-            Ui("BoosterBitField", grid, typeof(InputField));
-            Ui("XPField", grid, typeof(InputField));
+            var adminMenu = AdminPanels<uAdminMenu>();
             Hidden(Ui("SaveStudentDataButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.SaveStudentData);
             Hidden(Ui("DisableTimerButton", adminMenu.transform, typeof(Button))).GetComponent<Button>().onClick.AddListener(adminMenu.DisableTimer);
             new GameObject("ClickThroughDetector", typeof(ClickThroughDetector));
             Ui("uConfirmMenu", null, typeof(uUITreeNode), typeof(uConfirmMenu));
             Ui("uSellBackConfirmMenu", null, typeof(uUITreeNode), typeof(MazelCoasterSellbackConfirmMenu));
             new GameObject("SceneSwitcher").AddComponent<SwitchSceneOnRightClick>().NextScene = UnityScene.MouseTutorial;
-        }
-
-        private static Transform Ui(string name, Transform parent, params Type[] components)
-        {
-            var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go.transform;
-        }
-
-        private static Transform Hidden(Transform node)
-        {
-            node.gameObject.SetActive(false);
-            return node;
         }
 
         private static ItemData Piece(int id, string name, int price, int level, Transform prefabs)

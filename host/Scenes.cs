@@ -99,6 +99,35 @@ namespace Host
             return parts.Count == 0 ? "" : " " + string.Join(" ", parts);
         }
 
+        /// <summary>A UI object: its transform is a RectTransform.</summary>
+        public static Transform Ui(string name, Transform parent, params Type[] components)
+        {
+            var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go.transform;
+        }
+
+        public static Transform Hidden(Transform node)
+        {
+            node.gameObject.SetActive(false);
+            return node;
+        }
+
+        /// <summary>The password prompt and the admin menu, panels of one tree (opening one closes the other); the
+        /// menu's buttons are the scene's.</summary>
+        public static T AdminPanels<T>() where T : Lanvania.Mercury.uAdminMenu
+        {
+            var admin = Ui("AdminPanels", null);
+            var password = Ui("uAdminPasswordMenu", admin, typeof(Lanvania.Mercury.uUITreeNode), typeof(Lanvania.Mercury.uAdminPasswordMenu));
+            Hidden(Ui("InputField", password, typeof(InputField)));
+            Hidden(Ui("SubmitButton", password, typeof(Button))).GetComponent<Button>().onClick.AddListener(password.GetComponent<Lanvania.Mercury.uAdminPasswordMenu>().Submit);
+            var adminMenu = Ui("uAdminMenu", admin, typeof(Lanvania.Mercury.uUITreeNode), typeof(T)).GetComponent<T>();
+            var grid = Ui("FieldGrid", Hidden(Ui("Fields", adminMenu.transform)));
+            Ui("BoosterBitField", grid, typeof(InputField));
+            Ui("XPField", grid, typeof(InputField));
+            return adminMenu;
+        }
+
         /// <summary>What the engine does when the application quits.</summary>
         public static void Quit()
         {
