@@ -53,12 +53,7 @@ namespace Game.Tests
             Directory.CreateDirectory(data);
             File.WriteAllText(Path.Combine(data, "cloud.json"), "{\"tokenSeconds\": " + tokenSeconds + "}");
             File.WriteAllText(Path.Combine(data, "students.json"), "[{\"UserName\": \"ana\", \"Password\": \"apple\"}]");
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = new StandInServer(port, data);
-            _server.Start();
+            _server = Frames.Serve(data);
 
             _container = Frames.InjectionRootBindings();
             _container.Resolve<IPreferences>().SetString("CloudAddress", _server.Address);

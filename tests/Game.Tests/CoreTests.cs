@@ -57,11 +57,7 @@ namespace Game.Tests
             var data = Directory.CreateTempSubdirectory().FullName;
             Application.persistentDataPath = Path.Combine(data, "player");
             UploadLogger.ClearUploadQueue();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var server = new StandInServer(((IPEndPoint)probe.LocalEndpoint).Port, data);
-            probe.Stop();
-            server.Start();
+            var server = Frames.Serve(data);
             var container = ComposeLogging(server.Address);
             var logger = container.Resolve<ILogger>();
             logger.Warning("before the finish");

@@ -56,12 +56,7 @@ namespace Game.Tests
                 .Select(n => "{ \"Name\": \"" + n + "\", \"MediaType\": \"Graphic\", \"Md5Url\": \"c5af1d0eb19ee8b9d16078c7a855efe5.png\" },"));
             File.WriteAllText(Path.Combine(media, "Quiz.iml.bytes"), File.ReadAllText(Path.Combine(media, "Initial.iml.bytes"))
                 .Replace("Initial", "Quiz").Replace("\"Media\": [", "\"Media\": [" + checkboxes));
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = new StandInServer(port, Path.Combine(_data, "server"));
-            _server.Start();
+            _server = Frames.Serve(Path.Combine(_data, "server"));
             File.WriteAllText(Path.Combine(Application.persistentDataPath, "client_settings.json"),
                 "{ \"EngineAddress\": \"" + _server.Address + "\", \"HeartbeatInterval\": \"30\", \"ProductFeature\": \"English\", " +
                 "\"MediaServers\": [ { \"Priority\": 1, \"Urls\": [ \"http://" + _server.Address + "/media\" ] } ] }");

@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Runs frames while downloads and server calls answer on their threads.</summary>
+    /// <summary>What the tests share: frames run while downloads and server calls answer on their threads, the stand-in
+    /// server, and the program's own bindings.</summary>
     internal static class Frames
     {
         /// <summary>Frames run until done, at most the given real seconds; fails with the last log lines if not done.</summary>
@@ -18,6 +19,24 @@ namespace Game.Tests
                 System.Threading.Thread.Sleep(5);
             }
             Assert.True(done(), string.Join("\n", Debug.Lines.Where(l => !l.Contains("Preference")).TakeLast(25)));
+        }
+
+        /// <summary>A loopback port nothing listens on.</summary>
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>The stand-in server on a free loopback port, answering from the data folder.</summary>
+        public static StandIn.StandInServer Serve(string data)
+        {
+            var server = new StandIn.StandInServer(FreePort(), data);
+            server.Start();
+            return server;
         }
 
         /// <summary>The program's own bindings: the activity scene's InjectionRoot installed into a new container, its

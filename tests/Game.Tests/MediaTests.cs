@@ -35,29 +35,13 @@ namespace Game.Tests
             PlayerLoop.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "media-tests-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.DeleteAll();
-            _server = Serve(_shipped);
+            _server = Frames.Serve(_shipped);
             PlayerPrefs.SetString("EngineAddress", _server.Address);
         }
 
         public void Dispose()
         {
             _server.Dispose();
-        }
-
-        private static StandIn.StandInServer Serve(string data)
-        {
-            var server = new StandIn.StandInServer(FreePort(), data);
-            server.Start();
-            return server;
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         /// <summary>The bindings InjectionRoot makes, media among them.</summary>
@@ -76,7 +60,7 @@ namespace Game.Tests
             Assert.Equal("http://" + _server.Address + "/media/", servers.Single().Url);
             Assert.Equal(1, servers[0].Priority);
 
-            PlayerPrefs.SetString("EngineAddress", "http://127.0.0.1:" + FreePort() + "/engine");
+            PlayerPrefs.SetString("EngineAddress", "http://127.0.0.1:" + Frames.FreePort() + "/engine");
             Assert.Equal("http://127.0.0.1:8080/media/", Compose().Resolve<IMediaServerLocator>().GetMediaServers().Result.Single().Url);
 
             PlayerPrefs.DeleteKey("EngineAddress");
@@ -87,7 +71,7 @@ namespace Game.Tests
         public void ChooserTakesTheServerThatAnswers_ElseTheDefault()
         {
             var empty = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "empty")).FullName;
-            using (var failing = Serve(empty))
+            using (var failing = Frames.Serve(empty))
             {
                 var c = Compose();
                 var info = c.Resolve<ISessionData>().MediaServerInfo;
@@ -275,7 +259,7 @@ namespace Game.Tests
             var data = Path.Combine(Application.persistentDataPath, "bundles");
             Directory.CreateDirectory(Path.Combine(data, "media", "bb"));
             File.WriteAllBytes(Path.Combine(data, "media", "bb", "bb01.unity3d"), new byte[] { 1, 2, 3 });
-            using (var bundles = Serve(data))
+            using (var bundles = Frames.Serve(data))
             {
                 var c = Compose();
                 c.Resolve<ISessionData>().MediaServerInfo.BestMediaServer = "http://" + bundles.Address + "/media/";

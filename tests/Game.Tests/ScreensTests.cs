@@ -52,12 +52,7 @@ namespace Game.Tests
             PlayerLoop.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "screens-tests-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.DeleteAll();
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            _server = new StandIn.StandInServer(port, Path.Combine(AppContext.BaseDirectory, "data"));
-            _server.Start();
+            _server = Frames.Serve(Path.Combine(AppContext.BaseDirectory, "data"));
             PlayerPrefs.SetString("EngineAddress", _server.Address);
             _c = Compose();
             var global = _c.Resolve<GlobalMediaContainer>().DownloadGlobalMediaAndPrepareStubs();

@@ -47,8 +47,7 @@ namespace Game.Tests
             Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.absoluteURL = "";
             CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), _data);
-            _server = new StandInServer(FreePort(), _data);
-            _server.Start();
+            _server = Frames.Serve(_data);
             _container = Frames.InjectionRootBindings();
             _container.Rebind<IActivityLoader>().ToInstance(_loader);
             // As InjectionRoot's start binds it before the URL handlers start.
@@ -63,15 +62,6 @@ namespace Game.Tests
             Application.absoluteURL = "";
             _server.Dispose();
             Directory.Delete(_data, true);
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private static void CopyFolder(string from, string to)
@@ -121,7 +111,7 @@ namespace Game.Tests
         [Fact]
         public void WithoutAnEngineTheAdapterReportsFailureAndStillEndsTheSession()
         {
-            _preferences.SetString("EngineAddress", "127.0.0.1:" + FreePort());
+            _preferences.SetString("EngineAddress", "127.0.0.1:" + Frames.FreePort());
             Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse();
             var server = _container.Resolve<EngineCommunicationAdapter>();
 
@@ -164,7 +154,7 @@ namespace Game.Tests
         public void LaunchUrlWithAllKeysLogsTheStudentOutOfTheOldEngineThenSignsOn()
         {
             Persistent.SessionVariables["StartStudentResponse"] = new StartStudentResponse { Token = new byte[] { 1, 2 } };
-            var old = FreePort();
+            var old = Frames.FreePort();
             Application.absoluteURL = "https://portal.example/launch?ResponseDetails=VE9LRU4%3D&signature=U0lH&role=Teacher"
                                       + "&engineaddress=HTTP://127.0.0.1:" + old + "&enablehttps=TRUE&sitecode=abc@qa";
 
