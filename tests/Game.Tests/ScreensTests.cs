@@ -158,7 +158,7 @@ namespace Game.Tests
             Program.Perform("click " + window + "/PauseScreen_send");
             Program.Perform("click " + window + "/PauseScreen_send");
             Assert.Single(_log.Lines, l => l == "Error \n\n****** Troubleshooting info ******\nServer: 127.0.0.1");
-            Assert.NotNull(((UnitySpriteController)screen.SendButton.SpriteController).GetComponentsInChildren<UnitySpriteController>().First(g => g != screen.SendButton.SpriteController).Tint);
+            Assert.NotNull(((UnitySpriteController)screen.SendButton.SpriteController).GetComponentsInChildren<UnitySpriteController>().First(g => g != (object)screen.SendButton.SpriteController).Tint);
             info.Info = "later";
             _c.Resolve<StateManager>().Execute(() => { throw new InvalidOperationException(); });
             Assert.Contains("Error \n\n****** Troubleshooting info ******\nlater", _log.Lines);
