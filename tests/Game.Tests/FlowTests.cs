@@ -49,7 +49,7 @@ namespace Game.Tests
             Persistent.ActivitySpecific = new Dictionary<string, string>();
             Persistent.QueuedActivites.Clear();
             Persistent.SessionVariables.Clear();
-            CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(_data, "server"));
+            Frames.CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), Path.Combine(_data, "server"));
             // A menu activity: the initial activity's media under another name.
             var media = Path.Combine(_data, "server", "media");
             var checkboxes = string.Concat(new[] { "Checkbox", "CheckboxSelected", "CorrectMark", "IncorrectMark" }
@@ -74,13 +74,6 @@ namespace Game.Tests
             Student.L1 = _l1;
             Student.L2 = _l2;
             Directory.Delete(_data, true);
-        }
-
-        private static void CopyFolder(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            foreach (var folder in Directory.GetDirectories(from)) CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
 
         private static void RunUntil(Func<bool> done)

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,6 +38,14 @@ namespace Game.Tests
             var server = new StandIn.StandInServer(FreePort(), data);
             server.Start();
             return server;
+        }
+
+        /// <summary>A copy of the folder with all it holds (a test's own copy of the stand-in server's data).</summary>
+        public static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (var folder in Directory.GetDirectories(from)) CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
 
         /// <summary>The program's own bindings: the activity scene's InjectionRoot installed into a new container, its

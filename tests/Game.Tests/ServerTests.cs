@@ -46,7 +46,7 @@ namespace Game.Tests
             Persistent.SessionVariables.Clear();
             Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.absoluteURL = "";
-            CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), _data);
+            Frames.CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), _data);
             _server = Frames.Serve(_data);
             _container = Frames.InjectionRootBindings();
             _container.Rebind<IActivityLoader>().ToInstance(_loader);
@@ -62,13 +62,6 @@ namespace Game.Tests
             Application.absoluteURL = "";
             _server.Dispose();
             Directory.Delete(_data, true);
-        }
-
-        private static void CopyFolder(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            foreach (var folder in Directory.GetDirectories(from)) CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
 
         private string Student(string file)
