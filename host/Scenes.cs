@@ -24,6 +24,7 @@ namespace Host
             SceneManager.Register("AvatarCustomization", AvatarCustomizationScene.Build);
             SceneManager.Register("MouseTutorial", MouseTutorialScene.Build);
             SceneManager.Register("MazelCoaster", MazelCoasterScene.Build);
+            SceneManager.Register("MazelCannon", MazelCannonScene.Build);
             SceneManager.Register("JungleHabitat", JungleHabitatScene.Build);
             SceneManager.Register("Activity", ActivityScene.Build);
         }

@@ -3,7 +3,6 @@ using System.Reflection;
 using Host;
 using Lanvania.Activities.MouseTutorial;
 using Lanvania.Mercury;
-using Lanvania.Mercury.MazelCannon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,16 +10,17 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The Mazel Coaster and mouse tutorial scenes as their installers compose them, played through the host, and the cannon's upgrades.</summary>
+    /// <summary>The Mazel Coaster and mouse tutorial scenes as their installers compose them, played through the host.</summary>
     public class MazelTests
     {
         private const string Store = "MazelCoasterNavMenu/CenterPanel/StoreButton";
 
-        private static void Load(string scene, string xp = null)
+        internal static void Load(string scene, string xp = null, string level = null)
         {
             PlayerLoop.Reset();
             PlayerPrefs.DeleteAll();
             if (xp != null) PlayerPrefs.SetString("StudentData.XP", xp);
+            if (level != null) PlayerPrefs.SetString("StudentData.Level", level);
             // The scene switcher is a singleton for the application's life: each test starts a new life.
             typeof(SwitchSceneOnRightClick).GetField("_created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             Scenes.RegisterAll();
@@ -28,7 +28,7 @@ namespace Game.Tests
             PlayerLoop.Step();
         }
 
-        private static void Do(params string[] lines)
+        internal static void Do(params string[] lines)
         {
             foreach (var line in lines) Program.Perform(line);
         }
@@ -51,40 +51,6 @@ namespace Game.Tests
 
             Do("click " + Store + "/MazelCoasterStoreMenu/Grid/Straight");
             Assert.Equal(new Vector3(0f, 0f, 4f), GameObject.Find("Track/StraightPiece(Clone)").transform.localPosition);
-        }
-
-        private static Upgrade CannonUpgrade(out IStudentData studentData)
-        {
-            var container = new Zenject.DiContainer();
-            container.Install<ILFrameworkModule>();
-            var upgrade = new GameObject("PowerUpgrade", typeof(Button)).AddComponent<Upgrade>();
-            upgrade.Name = MazelCannonUpgrade.Power;
-            upgrade.Prices = new[] { 10, 20, 30 };
-            upgrade.GetComponent<Button>().onClick.AddListener(() => upgrade.Buy());
-            container.Inject(upgrade);
-            studentData = container.Resolve<IStudentData>();
-            return upgrade;
-        }
-
-        [Fact]
-        public void CannonUpgradeBoughtIsSavedAndLoadedWithoutChargingAgain()
-        {
-            PlayerLoop.Reset();
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetString("StudentData.XP", "100");
-            var upgrade = CannonUpgrade(out var studentData);
-            upgrade.GetComponent<Button>().onClick.Invoke();
-            upgrade.GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(2, upgrade.Rank);
-            Assert.Equal(70, studentData.BoosterBits);
-            studentData.SaveChanges();
-
-            var loaded = CannonUpgrade(out var reloaded);
-            loaded.Load();
-            Assert.Equal(2, loaded.Rank);
-            Assert.Equal(20, loaded.Cost);
-            Assert.Equal(70, reloaded.BoosterBits);
-            Assert.Equal("2", PlayerPrefs.GetString("StudentData.MazelCannon.Power"));
         }
 
         [Fact]

@@ -39,12 +39,26 @@ namespace Lanvania.Mercury.MazelCannon {
 		}
 		public int LevelRequirement;
 
-		public virtual void Start(){
+		/// <summary>
+		/// True while the next rank can be bought: the upgrade is below Maxranks and the student has its level
+		/// requirement and the booster bits for the next rank's price.
+		/// </summary>
+		public bool Purchasable{
+			get{
+				return Rank<Maxranks && _studentData.Level>=LevelRequirement && _studentData.BoosterBits>=Prices[Mathf.Min(Rank, Prices.Length-1)];
+			}
+		}
 
+		public virtual void Start(){
+			Load();
 		}
 
 		public virtual void Buy (bool loading = false)
 		{
+			// A press that is not Purchasable buys nothing.
+			if(!loading && !Purchasable){
+				return;
+			}
 			// Rank rises before Cost is read, so buying rank 1 charges Prices[0].
 			Rank++;
 			// A load restores a saved rank: it is not charged or saved again.
@@ -52,6 +66,7 @@ namespace Lanvania.Mercury.MazelCannon {
 				return;
 			}
 			_studentData.RemoveBoosterBits(Cost);
+			_studentData.SaveChanges();
 			Save();
 		}
 
