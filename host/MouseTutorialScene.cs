@@ -1,6 +1,6 @@
 // The MouseTutorial scene: the objects its installer (MouseTutorialModule) finds, the fruit bowl and reload button, the
 // progress bar, and the right-click switch to the Mazel Coaster. The pomegranate and the effects are prefabs kept under
-// an inactive "Prefabs" object. The host prints the reload button's re-prompt, which nothing of the game shows.
+// an inactive "Prefabs" object. The game's spoken instruction is the reload re-prompt's answer.
 using Lanvania.Activities.MouseTutorial;
 using Lanvania.Interface.Enum;
 using UnityEngine;
@@ -22,7 +22,10 @@ namespace Host
 
             new GameObject("SceneContext").AddComponent<MouseTutorialModule>();
             new GameObject("MouseTutorial3DCamera", typeof(Camera));
-            new GameObject("MouseTutorialGame").AddComponent<MouseTutorialGame>().FruitsRequiredToWin = 3;
+            var game = new GameObject("MouseTutorialGame").AddComponent<MouseTutorialGame>();
+            game.FruitsRequiredToWin = 3;
+            game.Instruction = game.gameObject.AddComponent<AudioSource>();
+            game.Instruction.clip = AudioClip.Create("ReloadInstruction", 3 * 44100, 1, 44100, false);
             new GameObject("Fireworks").AddComponent<FireworksCelebration>().Fireworks = Effect("FireworksBurst", prefabs, 3f);
             new GameObject("LaunchNode", typeof(LaunchNode), typeof(BoxCollider)).transform.position = new Vector3(-4f, 1f, 0f);
             new GameObject("Blender", typeof(Blender)).transform.position = new Vector3(4f, 0f, 0f);
@@ -31,7 +34,6 @@ namespace Host
             bowl.Count = 3;
             var reload = new GameObject("ReloadButton", typeof(MeshRenderer), typeof(BoxCollider)).AddComponent<ReloadButton>();
             reload.Loaders = new[] { bowl };
-            reload.ReloadRepromptNeeded += () => Debug.Log("ReloadButton: reload re-prompt");
 
             var bar = new GameObject("ProgressBar").AddComponent<ProgressBarUI>();
             bar.CurrentLevelIndicator = Part("Indicator", bar.transform, -2f);

@@ -5,7 +5,7 @@ using Lanvania.Common.Extensions;
 
 /// <summary>
 /// Raises ReloadRepromptNeeded when the player leaves every loader empty and nothing loaded for too
-/// long.
+/// long; a click refills every loader.
 /// </summary>
 public class ReloadButton : MercuryUIButtonSprite, IReloadButton
 {
@@ -54,5 +54,13 @@ public class ReloadButton : MercuryUIButtonSprite, IReloadButton
 		}
 
 		base.Update();
+	}
+
+	public void OnMouseDown()
+	{
+		foreach(ClickToLoad loader in Loaders)
+		{
+			loader.Refill();
+		}
 	}
 }

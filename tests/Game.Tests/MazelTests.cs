@@ -16,7 +16,7 @@ namespace Game.Tests
     {
         private const string Store = "MazelCoasterNavMenu/CenterPanel/StoreButton";
 
-        private static void Load(string scene, string xp = null)
+        internal static void Load(string scene, string xp = null)
         {
             PlayerLoop.Reset();
             PlayerPrefs.DeleteAll();
@@ -28,7 +28,7 @@ namespace Game.Tests
             PlayerLoop.Step();
         }
 
-        private static void Do(params string[] lines)
+        internal static void Do(params string[] lines)
         {
             foreach (var line in lines) Program.Perform(line);
         }

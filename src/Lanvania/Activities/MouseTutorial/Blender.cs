@@ -4,10 +4,13 @@ using Zenject;
 namespace Lanvania.Activities.MouseTutorial
 {
 	/// <summary>
-	/// Takes in the fruit that lands in it and counts it for the game.
+	/// Takes in the fruit that lands in it and counts it for the game. Fruit falling within Radius of
+	/// it, measured across, lands in it.
 	/// </summary>
 	public class Blender : MonoBehaviour
 	{
+		public float Radius = 1f;
+
 		[Inject]
 		private MouseTutorialGame _game;
 

@@ -12,7 +12,7 @@ namespace Lanvania.Activities.MouseTutorial
 
 		protected bool _specialAbilityTriggred;
 
-		private Blender _target;
+		protected Blender _target;
 		private Vector3 _velocity;
 		private float _timeLeft;
 

@@ -30,6 +30,7 @@ namespace Lanvania.Activities.MouseTutorial
 				Container.Bind<LaunchNode>().ToMethod(x => FindObjectOfType<LaunchNode>());
 				Container.Bind<ICelebration>().ToMethod(x => FindObjectOfType<FireworksCelebration>());
 				Container.Bind<Blender>().ToMethod(x => FindObjectOfType<Blender>());
+				Container.Bind<IReloadButton>().ToMethod(x => FindObjectOfType<ReloadButton>());
 				// The camera is found by object name, so renaming that scene object breaks this
 				// binding.
 				Container.Bind<Camera>().ToMethod(x => GameObject.Find("MouseTutorial3DCamera").GetComponent<Camera>());

@@ -14,7 +14,8 @@ namespace Lanvania.Activities.MouseTutorial
 
 		/// <summary>
 		/// Before the trigger the base flight runs; after it only y changes, by DiveSpeed units per
-		/// second.
+		/// second, down to the blender's height: there the blender collects it if it is within its
+		/// Radius across, else it is removed.
 		/// </summary>
 		protected override void Update()
 		{
@@ -27,6 +28,20 @@ namespace Lanvania.Activities.MouseTutorial
 				float y = transform.position.y - DiveSpeed * Time.deltaTime;
 
 				transform.position = new Vector3(transform.position.x, y, transform.position.z);
+
+				Vector3 across = transform.position - _target.transform.position;
+				if(across.y <= 0.0f)
+				{
+					across.y = 0.0f;
+					if(across.magnitude <= _target.Radius)
+					{
+						_target.Collect(this);
+					}
+					else
+					{
+						Destroy(gameObject);
+					}
+				}
 			}
 		}
 
