@@ -72,7 +72,8 @@ namespace Host
             var logos = Manager<AvatarLogoItemManager>(items, Item(74, "Lightning"), Item(75, "Heart", 30), Item(76, "Rocket", 90, 3));
             var shirts = Manager<AvatarShirtItemManager>(items, Item(0, "ShortSleeve"), Item(1, "TankTop"), Item(2, "LongSleeve"));
             var pants = Manager<AvatarPantsItemManager>(items, Item(0, "Shorts"), Item(1, "Leggings"), Item(2, "Pants"));
-            foreach (var name in new[] { "Short", "Spiky", "Curly" }) hair.FetchAllData().First(i => i.Name == name).Prefab = Art("Hair" + name);
+            var hairMat = new Material { name = "Hair" };
+            foreach (var name in new[] { "Short", "Spiky", "Curly" }) (hair.FetchAllData().First(i => i.Name == name).Prefab = Art("Hair" + name)).GetComponent<MeshRenderer>().sharedMaterial = hairMat;
             foreach (var name in new[] { "Round", "Star" }) glasses.FetchAllData().First(i => i.Name == name).Prefab = Art("Glasses" + name);
 
             var pickers = new GameObject("Pickers", typeof(AvatarShirtPicker), typeof(AvatarPantsPicker), typeof(AvatarShirtPatternPicker),
@@ -97,10 +98,24 @@ namespace Host
             clothes.ShirtMat = new Material { name = "Shirt" };
             clothes.PantsMat = new Material { name = "Pants" };
             clothes.LeggingsMat = new Material { name = "Leggings" };
-            body.GetComponent<SkinnedMeshRenderer>().sharedMaterials = clothes.MaterialSlots.Select(s => new Material { name = s.ToString() }).ToArray();
+            var slots = clothes.MaterialSlots.Select(s => s == AvatarClothesMaterials.MaterialSlot.Skin ? clothes.SkinMat : new Material { name = s.ToString() }).ToArray();
+            body.GetComponent<SkinnedMeshRenderer>().sharedMaterials = slots;
             body.AddComponent<AvatarHair>();
             body.AddComponent<AvatarGlasses>();
             body.AddComponent<AvatarLogo>().Material = new Material { name = "Logo" };
+            // The colours: the skin and clothes materials, the hair prefabs' material, the shoe and iris slots, the hat.
+            var colors = body.AddComponent<AvatarColors>();
+            colors.SkinMat = clothes.SkinMat;
+            colors.ShirtMat = clothes.ShirtMat;
+            colors.PantsMat = clothes.PantsMat;
+            colors.LeggingsMat = clothes.LeggingsMat;
+            colors.HairMat = hairMat;
+            colors.ShoeMat = slots[clothes.MaterialSlots.IndexOf(AvatarClothesMaterials.MaterialSlot.Shoes)];
+            colors.EyeMat = slots[clothes.MaterialSlots.IndexOf(AvatarClothesMaterials.MaterialSlot.EyeIris)];
+            colors.HatMat = new Material { name = "Hat" };
+            var hat = new GameObject("Hat", typeof(MeshRenderer));
+            hat.transform.SetParent(body.transform);
+            hat.GetComponent<MeshRenderer>().sharedMaterial = colors.HatMat;
             var shirtPattern = body.AddComponent<AvatarPattern>();
             shirtPattern.Type = PatternType.Shirt;
             shirtPattern.Material = clothes.ShirtMat;

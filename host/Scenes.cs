@@ -91,12 +91,20 @@ namespace Host
                         .Select(i => i + ":" + skin.GetBlendShapeWeight(i).ToString("F0", CultureInfo.InvariantCulture))));
                     if (!skin.enabled) parts.Add("off");
                 }
-                if (c is Renderer renderer && renderer.sharedMaterials.Length > 1)
+                if (c is Renderer renderer)
                 {
-                    parts.Add("materials " + string.Join(",", renderer.sharedMaterials.Select(m => m.name + (m.GetTexture("_ColorMap") != null ? ":" + m.GetTexture("_ColorMap").name : ""))));
+                    var materials = renderer.sharedMaterials.Select(m => m.name + (m.GetTexture("_ColorMap") != null ? ":" + m.GetTexture("_ColorMap").name : "")
+                        + (m.color != Color.white ? Hex(m.color) : "") + (m.GetColor("_Color2") != default(Color) ? "/" + Hex(m.GetColor("_Color2")) : "")).ToList();
+                    if (materials.Count > 1 || materials.Any(m => m.Contains("#"))) parts.Add("materials " + string.Join(",", materials));
                 }
             }
             return parts.Count == 0 ? "" : " " + string.Join(" ", parts);
+        }
+
+        /// <summary>A material's colour as the player would name it: #RRGGBB.</summary>
+        private static string Hex(Color color)
+        {
+            return "#" + string.Concat(new[] { color.r, color.g, color.b }.Select(v => Mathf.RoundToInt(v * 255f).ToString("X2")));
         }
 
         /// <summary>A UI object: its transform is a RectTransform.</summary>

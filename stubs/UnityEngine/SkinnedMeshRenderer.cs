@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's SkinnedMeshRenderer (blend shape weights kept by index) and a renderer's material
-// slots and a material's named textures.
+// slots and a material's named textures and colours.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -48,6 +48,20 @@ namespace UnityEngine
         {
             Texture value;
             return name == "_MainTex" ? mainTexture : _textures.TryGetValue(name, out value) ? value : null;
+        }
+
+        private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
+
+        public void SetColor(string name, Color value)
+        {
+            if (name == "_Color") color = value;
+            else _colors[name] = value;
+        }
+
+        public Color GetColor(string name)
+        {
+            Color value;
+            return name == "_Color" ? color : _colors.TryGetValue(name, out value) ? value : default(Color);
         }
     }
 }

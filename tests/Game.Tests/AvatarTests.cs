@@ -14,7 +14,7 @@ namespace Game.Tests
     {
         private const string Nav = "AvatarCustomizationNavMenu/CenterPanel/";
 
-        private static void Load(string xp = null, string avatar = null)
+        internal static void Load(string xp = null, string avatar = null)
         {
             PlayerLoop.Reset();
             PlayerPrefs.DeleteAll();
@@ -25,12 +25,12 @@ namespace Game.Tests
             PlayerLoop.Step();
         }
 
-        private static void Do(params string[] lines)
+        internal static void Do(params string[] lines)
         {
             foreach (var line in lines) Program.Perform(line);
         }
 
-        private static T Get<T>(string path)
+        internal static T Get<T>(string path)
         {
             return GameObject.Find(path).GetComponent<T>();
         }
@@ -156,10 +156,10 @@ namespace Game.Tests
             Assert.Equal(0.2f, music.volume);
             Do("click " + Nav + "PauseButton");
             Assert.False(music.isPlaying);
-            Assert.False(Get<Button>(Nav + "UndoButton").interactable);
-            Do("click " + Nav + "UndoButton", "click PauseScreen/ContinueButton");
+            Assert.False(Get<Button>(Nav + "RandomizeButton").interactable);
+            Do("click " + Nav + "RandomizeButton", "click PauseScreen/ContinueButton");
             Assert.True(music.isPlaying);
-            Assert.True(Get<Button>(Nav + "UndoButton").interactable);
+            Assert.True(Get<Button>(Nav + "RandomizeButton").interactable);
             Do("click " + Nav + "LetsGoButton");
             Assert.Equal(0.14f, music.volume, 3);
             Assert.Equal("LetsGo", Get<AudioSource>("BoosterMessages").clip.name);

@@ -15,9 +15,25 @@ namespace Lanvania.Mercury
         {
             base.Start();
             _avatarCustomizer.ClearHistory();
+            _avatarCustomizer.HistoryChanged += EnableControl;
             _button.onClick.AddListener(_avatarCustomizer.Undo);
             _customizerButton.Activated += EnableControl;
             _galleryButton.Activated += () => DisableControl(false, true);
+        }
+
+        /// <summary>
+        /// Enables only while there is a change to undo: the last entry of the history is the avatar as it is.
+        /// </summary>
+        public override void EnableControl()
+        {
+            if (_avatarCustomizer.HistoryCount > 1)
+            {
+                base.EnableControl();
+            }
+            else
+            {
+                DisableControl();
+            }
         }
     }
 }
