@@ -78,6 +78,13 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
+        internal override void ResetForClone(GameObject go)
+        {
+            base.ResetForClone(go);
+            // A clone keeps none of the listeners added to its original at run time.
+            onClick = new ButtonClickedEvent();
+        }
+
         public void OnPointerClick(PointerEventData eventData)
         {
             if (interactable && isActiveAndEnabled) onClick.Invoke();
