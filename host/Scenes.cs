@@ -91,6 +91,10 @@ namespace Host
                         .Select(i => i + ":" + skin.GetBlendShapeWeight(i).ToString("F0", CultureInfo.InvariantCulture))));
                     if (!skin.enabled) parts.Add("off");
                 }
+                if (c is Renderer textured && textured.sharedMaterials.Length == 1 && textured.sharedMaterial.mainTexture != null)
+                {
+                    parts.Add("texture " + textured.sharedMaterial.mainTexture.name + " " + textured.sharedMaterial.color);
+                }
                 if (c is Renderer renderer && renderer.sharedMaterials.Length > 1)
                 {
                     parts.Add("materials " + string.Join(",", renderer.sharedMaterials.Select(m => m.name + (m.GetTexture("_ColorMap") != null ? ":" + m.GetTexture("_ColorMap").name : ""))));
