@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Lanvania.Mercury;
+using Lanvania.Mercury.Customize;
 using Lanvania.Mercury.JungleHabitat;
 using Lanvania.Unity3D.SimplyAStar;
 using UnityEngine;
@@ -103,6 +104,15 @@ namespace Host
             buttons.ItemManager = storeMenu.GetComponent<ItemManager>();
             buttons.ButtonParent = (RectTransform)buttons.transform;
             buttons.ButtonPrefab = storeTemplate.gameObject;
+
+            // The monkey customizer widget, copied by the UI factory: its skin, fur colour and hat buttons' grids.
+            var widget = Ui("MonkeyCustomizerWidget", _prefabs, typeof(MonkeyCustomizer));
+            foreach (var grid in new[] { "SkinButtons", "FurColorButtons", "HatButtons" }) Ui(grid, widget);
+            assets.MonkeyCustomizerWidgetPrefabInjection = widget.gameObject;
+            assets.MonkeyCustomizerColorButtonPrefabInjection = Ui("MonkeyCustomizerColorButton", _prefabs, typeof(Button), typeof(Image)).gameObject;
+            var hatTemplate = Ui("MonkeyCustomizerHatButton", _prefabs, typeof(Image));
+            Ui("Label", hatTemplate, typeof(Text));
+            assets.MonkeyCustomizerHatButtonPrefabInjection = hatTemplate.gameObject;
 
             var arrows = new GameObject("TutorialArrows").transform;
             foreach (var id in new[] { "Store", "Customizer", "BananaButton", "BananaPlacement", "Bananapult" }) Hidden(Obj(id, arrows, Vector3.zero, typeof(TutorialArrow)).transform);

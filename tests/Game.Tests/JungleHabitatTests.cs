@@ -17,7 +17,7 @@ namespace Game.Tests
     {
         private const string Nav = "JungleHabitatNavMenu/CenterPanel/";
 
-        private static void Load(bool tutorialFinished = true, params string[] saved)
+        internal static void Load(bool tutorialFinished = true, params string[] saved)
         {
             PlayerLoop.Reset();
             PlayerPrefs.DeleteAll();
@@ -30,7 +30,7 @@ namespace Game.Tests
             PlayerLoop.Step();
         }
 
-        private static void Do(params string[] lines)
+        internal static void Do(params string[] lines)
         {
             foreach (var line in lines) Program.Perform(line);
         }

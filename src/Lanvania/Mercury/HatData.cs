@@ -119,7 +119,7 @@ namespace Lanvania.Mercury
 		}
 
 		/// <summary>
-		/// Every HatType gets an entry, so later lookups by hat type find a key; only None starts
+		/// Every HatType gets an entry, so later lookups by hat type find a key; only none starts
 		/// as owned.
 		/// </summary>
 		void InitializePurchasedHats()
@@ -129,7 +129,7 @@ namespace Lanvania.Mercury
 			foreach (var hatType in Enum.GetValues(typeof(HatType)))
 			{
 
-				if ((HatType)hatType == HatType.None)
+				if ((HatType)hatType == HatType.none)
 				{
 					// Special: we automatically "purchase" none
 					PurchasedHats[(HatType)hatType] = true;
@@ -166,14 +166,14 @@ namespace Lanvania.Mercury
 		}
 
 		/// <summary>
-		/// After a reset, equipping None both saves the cleared dictionary and notifies listeners,
-		/// unless None was already equipped, in which case nothing is saved.
+		/// After a reset, equipping none both saves the cleared dictionary and notifies listeners,
+		/// unless none was already equipped, in which case nothing is saved.
 		/// </summary>
 		public void Clear()
 		{
 			InitializePurchasedHats();
 
-			UpdateHat(HatType.None, string.Empty);
+			UpdateHat(HatType.none, string.Empty);
 		}
 
 		/// <summary>

@@ -8,6 +8,7 @@ namespace Lanvania.Mercury
     {
         string PlacementOptionsPath { get; }
         string MonkeyOptionsPath { get; }
+        string HatStoreDataPath { get; }
         string JungleHabitatStoreDataPath { get; }
         string WelcomeMessage { get; }
         string MonkeyTutorialMessage { get; }
@@ -33,6 +34,9 @@ namespace Lanvania.Mercury
         GameObject ThrowableBananaPrefab { get; }
         GameObject SandCastlePrefab { get; }
         GameObject SandMonsterPrefab { get; }
+        GameObject MonkeyCustomizerWidgetPrefab { get; }
+        GameObject MonkeyCustomizerColorButtonPrefab { get; }
+        GameObject MonkeyCustomizerHatButtonPrefab { get; }
         Texture2D MonkeyCustomizerSkinColorTexture(string textureName);
         GameObject StoreItem(string prefabName);
         GameObject Hat(string prefabName);

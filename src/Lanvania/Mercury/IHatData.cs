@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Lanvania.Mercury
 {
@@ -8,6 +9,8 @@ namespace Lanvania.Mercury
         event EventHandler<HatEquippedArgs> HatSelected;
         HatType CurrentlyEquippedHatType { get; }
         string CurrentlyEquippedHatPrefabName { get; }
+        Dictionary<HatType, bool> PurchasedHats { get; }
+        void UpdateHat(HatType hatType, string prefabName);
         void Clear();
         void Debug();
     }

@@ -8,7 +8,7 @@ namespace Lanvania.Mercury
 {
     /// <summary>
     /// Assembles the jungle habitat UI controller from injected menus, tutorial arrows and
-    /// asset-loader clips and messages.
+    /// asset-loader clips and messages, and puts the monkey customizer widget in the scene.
     /// </summary>
     public class JungleHabitatUIFactory : UIFactory
     {
@@ -34,6 +34,7 @@ namespace Lanvania.Mercury
         private IAudioSourceManager _audioSourceManager;
         private IConfirmMenu _sellbackConfirmMenu;
         private ILetsGoButton _letsGoButton;
+        private Lanvania.Interface.IInstantiator _instantiator;
 
         /// <summary>
         /// Several parameters share a type and differ only by their Inject id. Swapping "Store" and
@@ -57,7 +58,7 @@ namespace Lanvania.Mercury
             IAudioSourceManager audioSourceManager, 
             [Inject("Sellback")] IConfirmMenu sellConfirmMenu,
             ILogger logger, Lanvania.Interface.Manager.IPauseScreen pauseScreen,
-            ILetsGoButton letsGoButton) : base(analytics, audioSourceFactory, logger, pauseScreen)
+            ILetsGoButton letsGoButton, Lanvania.Interface.IInstantiator instantiator) : base(analytics, audioSourceFactory, logger, pauseScreen)
         {
             _eventBus = eventBus;
             _rewardGameTimer = rewardGameTimer;
@@ -84,6 +85,7 @@ namespace Lanvania.Mercury
             _sellbackConfirmMenu = sellConfirmMenu;
             _letsGoButton = letsGoButton;
             _audioSourceManager = audioSourceManager;
+            _instantiator = instantiator;
         }
 
         public override IUIController Create(ISceneManager sceneManager)
@@ -105,6 +107,8 @@ namespace Lanvania.Mercury
             string storeTutorialMessage = _assetLoader.StoreTutorialMessage;
 
             IInstruction instructionPlayer = _instructionFactory.GetInstructionPlayer();
+            // The monkey customizer widget shows itself while the customize view is on.
+            _instantiator.Instantiate(_assetLoader.MonkeyCustomizerWidgetPrefab);
             // Wraps the Unity camera in the framework's camera abstraction that the controller
             // expects.
             var unityCamera = new UnityCamera(_camera);

@@ -153,7 +153,7 @@ namespace Lanvania.Mercury
         }
 
         /// <summary>
-        /// Replaces the equipped hat. Passing HatType.None removes it. The hat prefab is loaded
+        /// Replaces the equipped hat. Passing HatType.none removes it. The hat prefab is loaded
         /// once per type and then reused from the cache.
         /// </summary>
         public void HatSelected(object sender, HatEquippedArgs e)
@@ -164,7 +164,7 @@ namespace Lanvania.Mercury
                 // the new one both exist.
                 GameObject.Destroy(_currentlyEquippedHat);
             }
-            if (e.HatType == HatType.None)
+            if (e.HatType == HatType.none)
             {
                 return;
             }

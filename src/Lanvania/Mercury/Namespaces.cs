@@ -17,4 +17,3 @@ namespace Lanvania.Business.Model.Unity { }
 namespace Lanvania.Activities3D { }
 namespace Lanvania.Interface.GameInstall { }
 namespace Lanvania.Mercury.Constants { }
-namespace Lanvania.Mercury.Customize { }
