@@ -20,7 +20,7 @@ namespace Lanvania.Mercury
 
 		protected override Status Update()
 		{
-			Status result = _child.Tick(this);
+			Status result = _tickingFromChild ? GetTickingChildStatus() : _child.Tick(this);
 			if (result == Status.Failure)
 			{
 				return Status.Success;

@@ -30,7 +30,7 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 			// loop going within a single frame.
 			while (_counter < _numberOfTimesToRepeat || _numberOfTimesToRepeat <= 0)
 			{
-				Status result = _child.Tick(this);
+				Status result = _tickingFromChild ? GetTickingChildStatus() : _child.Tick(this);
 				if (result == Status.Success)
 				{
 					_counter++;
