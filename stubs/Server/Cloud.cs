@@ -1,6 +1,6 @@
 // Stands in for the cloud REST API: OAuth tokens (POST /token, form body; password grant for the students of
 // students.json, or refresh_token grant) and the
-// calls under /manager/ made with "Authorization: Bearer <access token>". Kept per user name under students/<user>/cloud/:
+// calls under /manager/ made with "Authorization: Bearer <access token>" (401 for a token not issued or expired). Kept per user name under students/<user>/cloud/:
 // student data (<key>.json), other posts as sent, one a line (<call>.jsonl), the place in sequence.json (position.txt).
 // GET /manager/settings answers settings.json. Token lifetime: "tokenSeconds" in cloud.json (default 3600).
 using System;
@@ -16,6 +16,7 @@ namespace StandIn
     {
         private static readonly ConcurrentDictionary<string, string> AccessTokens = new ConcurrentDictionary<string, string>();
         private static readonly ConcurrentDictionary<string, string> RefreshTokens = new ConcurrentDictionary<string, string>();
+        private static readonly ConcurrentDictionary<string, DateTime> Expiries = new ConcurrentDictionary<string, DateTime>();
 
         public static void Token(Exchange exchange)
         {
@@ -39,6 +40,7 @@ namespace StandIn
             AccessTokens[access] = user;
             RefreshTokens[refresh] = user;
             var settings = File.Exists(exchange.Data("cloud.json")) ? JObject.Parse(exchange.ReadData("cloud.json")) : new JObject();
+            Expiries[access] = DateTime.UtcNow.AddSeconds((int?)settings["tokenSeconds"] ?? 3600);
             exchange.Json(new JObject
             {
                 { "access_token", access }, { "refresh_token", refresh }, { "token_type", "bearer" },
@@ -52,12 +54,12 @@ namespace StandIn
             return form.TryGetValue(name, out value) ? value : null;
         }
 
-        /// <summary>The user the bearer token was issued to; null (and 401) when it is unknown.</summary>
+        /// <summary>The user the bearer token was issued to; null (and 401) when it is unknown or its lifetime is over.</summary>
         private static string User(Exchange exchange)
         {
             var header = exchange.Headers["Authorization"] ?? "";
             string user;
-            if (header.StartsWith("Bearer ") && AccessTokens.TryGetValue(header.Substring(7), out user))
+            if (header.StartsWith("Bearer ") && AccessTokens.TryGetValue(header.Substring(7), out user) && Expiries[header.Substring(7)] > DateTime.UtcNow)
             {
                 return user;
             }

@@ -126,10 +126,12 @@ namespace Lanvania.Framework.ServerCommunication
 
                 if (timePassed > _oAuthTokenInfo.ExpiresIn)
                 {
-                    // Waits for the refresh so the request goes out with the new token; the
+                    // Waits for the refresh, then sets the bearer header (set by the OAuth factory
+                    // when the call was made) again, so the request goes out with the new token; the
                     // request runs whether or not the refresh succeeded.
                     RefreshToken().ContinueWith(refreshResponse =>
                         {
+                            _restClient.AddHeader("Authorization", "Bearer " + _oAuthTokenInfo.AccessToken);
                             _restClient.Execute(callFlags).ContinueWith(originalResponse => { tcs.SetResult(originalResponse.Result); },
                                                                         TaskContinuationOptions.NotOnFaulted);
                         }, TaskContinuationOptions.NotOnFaulted);
