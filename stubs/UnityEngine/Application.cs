@@ -245,6 +245,7 @@ namespace UnityEngine.SceneManagement
     {
         private static readonly List<KeyValuePair<string, Action>> _scenes = new List<KeyValuePair<string, Action>>();
         private static Scene _active = new Scene { name = "", buildIndex = -1 };
+        private static string _pending;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
@@ -268,12 +269,27 @@ namespace UnityEngine.SceneManagement
         {
             int index = _scenes.FindIndex(s => s.Key == name);
             if (index < 0) throw new ArgumentException("Scene '" + name + "' is not in the build.");
+            // As in the engine, a scene asked for during a frame loads at the end of that frame; one asked for outside
+            // the frames (the first scene, a test's) at once.
+            if (PlayerLoop.InFrame)
+            {
+                _pending = name;
+                return;
+            }
             PlayerLoop.UnloadScene();
             _active = new Scene { name = name, buildIndex = index };
             Application.isLoadingLevel = true;
             _scenes[index].Value();
             Application.isLoadingLevel = false;
             sceneLoaded?.Invoke(_active, LoadSceneMode.Single);
+        }
+
+        /// <summary>Loads the scene asked for during the frame that has just ended, if any.</summary>
+        internal static void LoadPending()
+        {
+            var name = _pending;
+            _pending = null;
+            if (name != null) LoadScene(name);
         }
     }
 }

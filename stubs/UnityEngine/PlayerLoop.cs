@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: keeps the scene's objects, runs Awake/OnEnable/Start/Update/LateUpdate,
-// coroutines and end-of-frame destruction. The host (or a test) calls Step() once a frame.
+// coroutines, end-of-frame destruction and scene loads. The host (or a test) calls Step() once a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,9 +63,14 @@ namespace UnityEngine
             foreach (var child in t.Children.ToList()) Collect(child, result);
         }
 
-        /// <summary>Runs one frame: Start for new scripts, Update, coroutines, LateUpdate, then destruction.</summary>
+        /// <summary>True while Step runs a frame.</summary>
+        internal static bool InFrame { get; private set; }
+
+        /// <summary>Runs one frame: Start for new scripts, Update, coroutines, LateUpdate, destruction, then a scene load
+        /// asked for during the frame.</summary>
         public static void Step()
         {
+            InFrame = true;
             Time.Advance();
             var behaviours = AllGameObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
             foreach (var mb in behaviours)
@@ -99,6 +104,8 @@ namespace UnityEngine
                 _pendingDestroy.Remove(p);
                 DestroyNow(p.Key);
             }
+            InFrame = false;
+            SceneManagement.SceneManager.LoadPending();
         }
 
         /// <summary>Runs frames for the given number of seconds of game time.</summary>
