@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Host;
+using Lanvania.Framework.ServerCommunication;
 using Lanvania.Interface.Static;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -60,6 +61,15 @@ namespace Game.Tests
             Frames.RunUntil(() => Logged("Finding the activity's media failed") > 0);
             Assert.Equal(1, Logged("Parsing url"));
             Assert.Equal(1, Logged("Loading activity Nowhere (2)"));
+        }
+
+        [Fact]
+        public void ASignOnUrlLoadsInitialOnceWhichGoesOnToTheEnginesNextActivity()
+        {
+            Program.Perform("url http://portal.example/sso/dispatch?realm=school&responsedetails=abc&role=Student&signature=U0lH");
+            Frames.RunUntil(() => Logged("Loading activity Avatar") > 0);
+            Assert.Equal(1, Logged("Loading activity Initial"));
+            Assert.Equal("abc", new StaticSingleSignOn().Token);
         }
     }
 }

@@ -150,6 +150,8 @@ namespace Game.Tests
             var old = Frames.FreePort();
             Application.absoluteURL = "https://portal.example/launch?ResponseDetails=VE9LRU4%3D&signature=U0lH&role=Teacher"
                                       + "&engineaddress=HTTP://127.0.0.1:" + old + "&enablehttps=TRUE&sitecode=abc@qa";
+            // A new application life: its start URL not handed over yet.
+            typeof(UrlDelegator).GetField("_startUrlHandled", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 
             _container.Resolve<UrlDelegator>().Start();
 

@@ -4,11 +4,12 @@ using Lanvania.Interface.Framework;
 namespace Lanvania.Framework
 {
     /// <summary>
-    /// Hands the URL the application was started with, and every URL the platform reports later,
-    /// to each URL handler.
+    /// Hands the URL the application was started with (once, at the first start), and every URL the
+    /// platform reports later, to each URL handler.
     /// </summary>
     public class UrlDelegator
     {
+        private static bool _startUrlHandled;
         private readonly List<IUrlHandler> _urlHandlers;
         private readonly List<IUrlUpdateNotifier> _urlUpdateNotifiers;
         private readonly IApplication _application;
@@ -26,10 +27,11 @@ namespace Lanvania.Framework
             {
                 notifier.UrlUpdated += HandleUrl;
             }
-            if (!string.IsNullOrEmpty(_application.AbsoluteUrl))
+            if (!_startUrlHandled && !string.IsNullOrEmpty(_application.AbsoluteUrl))
             {
                 HandleUrl(_application.AbsoluteUrl);
             }
+            _startUrlHandled = true;
         }
 
         private void HandleUrl(string url)
