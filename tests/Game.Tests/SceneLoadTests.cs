@@ -71,5 +71,15 @@ namespace Game.Tests
             Assert.Equal(1, Logged("Loading activity Initial"));
             Assert.Equal("abc", new StaticSingleSignOn().Token);
         }
+
+        [Fact]
+        public void ThePauseScreensExitReachesTheNextSceneWithoutExceptions()
+        {
+            Program.Perform("click NavBar_Background/NavBar_Pause");
+            Program.Perform("click PauseScreen/PauseScreen_exit_icon");
+            Frames.RunUntil(() => SceneManager.GetActiveScene().name == "AvatarCustomization");
+            PlayerLoop.Run(10f);
+            Assert.Equal(0, Logged("Exception"));
+        }
     }
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 namespace Uniject.Impl
 {
     /// <summary>
-    /// A scene object that calls an action every frame, for the services that live outside the scene.
+    /// A scene object that calls an action every frame, for the services the scene's container makes; it goes with
+    /// its scene.
     /// </summary>
     public class FrameUpdater : MonoBehaviour
     {
@@ -13,7 +14,6 @@ namespace Uniject.Impl
         public static FrameUpdater Create(string name, Action update)
         {
             var go = new GameObject(name);
-            DontDestroyOnLoad(go);
             var updater = go.AddComponent<FrameUpdater>();
             updater._update = update;
             return updater;
