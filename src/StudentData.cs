@@ -7,8 +7,8 @@ using Lanvania.Mercury;
 
 /// <summary>
 /// The student's rewards, read from the student data store when built. XP counts every booster
-/// bit earned; the bits left to spend are XP less those spent plus those refunded. Changes are
-/// kept until SaveChanges.
+/// bit earned; the bits left to spend are XP less those spent plus those refunded. Bits spent or
+/// refunded are saved at once; other changes are kept until SaveChanges.
 /// </summary>
 public class StudentData : IStudentData
 {
@@ -122,12 +122,14 @@ public class StudentData : IStudentData
     public void RemoveBoosterBits(int amount)
     {
         _values[StudentDataKey.BoosterBitsSpent] += amount;
+        SaveChanges();
         BoosterBitsChanged();
     }
 
     public void RefundOldBoosterBits(int amount)
     {
         _values[StudentDataKey.BoosterBitsRefunded] += amount;
+        SaveChanges();
         BoosterBitsChanged();
     }
 
