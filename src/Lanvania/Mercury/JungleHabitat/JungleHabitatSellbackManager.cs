@@ -14,6 +14,7 @@ namespace Lanvania.Mercury.JungleHabitat
 		IEventBus _eventBus;
 		IStudentData _studentData;
 		IConfirmMenu _sellbackConfirmMenu;
+		GameObject _sellbackButton;
 
 		public event Action SellbackValueChanged;
 
@@ -22,13 +23,18 @@ namespace Lanvania.Mercury.JungleHabitat
 		ISellable _selectedItem;
 		int _currentSellbackValue;
 
-		public JungleHabitatSellbackManager(IEventBus eventBus, IStudentData studentData, [Inject("Sellback")] IConfirmMenu sellbackConfirmMenu)
+		public JungleHabitatSellbackManager(IEventBus eventBus, IStudentData studentData, [Inject("Sellback")] IConfirmMenu sellbackConfirmMenu, [Inject("Sellback")] ActivatableAction sellbackButton)
 		{
 			_eventBus = eventBus;
 			_studentData = studentData;
 			_sellbackConfirmMenu = sellbackConfirmMenu;
+			// The sell-back button shows only while an item is being placed.
+			_sellbackButton = sellbackButton.gameObject;
+			_sellbackButton.SetActive(false);
 
 			_eventBus.OnItemBeingPlaced += ItemBeingPlaced;
+			_eventBus.OnAllItemsPlaced += (sender, e) => _sellbackButton.SetActive(false);
+			_eventBus.OnPlaceableItemSold += ItemSold;
 			_sellbackConfirmMenu.YesPressed += Sell;
 		}
 
@@ -40,17 +46,23 @@ namespace Lanvania.Mercury.JungleHabitat
 			_currentSellbackValue = (int)Math.Round(_selectedItem.Price * SELLBACK_RATE);
 
 			SellbackValueChanged.RaiseAction();
+			_sellbackButton.SetActive(true);
 		}
 
 		/// <summary>
-		/// Sells whatever item was last reported as being placed; with none reported yet, the
-		/// selected item is null.
+		/// Sells the item being placed, the only time the sell-back button shows.
 		/// </summary>
 		public void Sell()
 		{
 			_selectedItem.Sold();
+		}
 
-			_studentData.RefundOldBoosterBits(SellbackValue());
+		/// <summary>
+		/// Every item sold back, by the student or at the time-out, refunds what its sale carries.
+		/// </summary>
+		void ItemSold(object sender, PlaceableItemSoldArgs e)
+		{
+			_studentData.RefundOldBoosterBits(e.Refund);
 		}
 
 		public int SellbackValue()
