@@ -64,11 +64,11 @@ namespace Lanvania.Mercury
 			_assetLoader = assetLoader;
 			_eventBus.OnSetMonkeyTextureRequested += SetMonkeyTexture;
 			_eventBus.OnSetMonkeyColorRequested += SetMonkeyColor;
+            Setup();
 			// The handler is attached before the request is sent, so a reply that arrives right
-			// away is still caught.
+			// away is still caught, with the defaults already made.
 			_studentDataProvider.OnGetValueCompleted += DataReceived;
 			_studentDataProvider.GetValueAsync(StudentDataKey.MonkeyData.ToString());
-            Setup();
 		}
 			
 		private bool _isDownloaded;
@@ -99,14 +99,10 @@ namespace Lanvania.Mercury
 			if (e.Success)
 			{
 				var monkeyData = e.GetValue<MonkeyData>();
-				// A successful reply with no stored value counts as failure and leaves the current
-				// look as it was.
-				if (monkeyData != null)
-				{
-					_success = true;
-					PatternName = monkeyData.PatternName;
-					LanvaniaColor = monkeyData.LanvaniaColor;
-				}
+				// A successful reply with no stored value is a new student, who gets the defaults.
+				_success = true;
+				PatternName = monkeyData != null ? monkeyData.PatternName : _defaultTexture.name;
+				LanvaniaColor = monkeyData != null ? monkeyData.LanvaniaColor : _defaultColor;
 			}
 			// RaiseEvent is used because it may have no subscribers at this point.
 			_downloaded.RaiseEvent(null, new SuccessArgs(_success));
