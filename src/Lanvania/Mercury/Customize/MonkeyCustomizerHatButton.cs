@@ -47,7 +47,6 @@ namespace Lanvania.Mercury.Customize
             {
                 if (!Purchasable) return;
                 _studentData.RemoveBoosterBits(_price);
-                _studentData.SaveChanges();
                 _eventBus.OnHatPurchased.RaiseEvent(null, new HatPurchasedArgs());
             }
             // UpdateHat marks the hat owned and saves it, and the monkey factory puts it on the monkey's head.

@@ -66,7 +66,6 @@ namespace Lanvania.Mercury.MazelCannon {
 				return;
 			}
 			_studentData.RemoveBoosterBits(Cost);
-			_studentData.SaveChanges();
 			Save();
 		}
 
