@@ -123,6 +123,14 @@ namespace Zenject
             }
         }
 
+        /// <summary>Disposes the IDisposable singles it made, the last made first (their scene has gone).</summary>
+        internal void DisposeSingles()
+        {
+            List<object> singles;
+            lock (_singletons) singles = _singletons.Values.Reverse().ToList();
+            foreach (var single in singles.OfType<IDisposable>()) single.Dispose();
+        }
+
         /// <summary>Builds the type through its [Inject] constructor (else its public one), then injects it.</summary>
         internal object Instantiate(Type type)
         {

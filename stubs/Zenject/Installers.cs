@@ -1,5 +1,6 @@
 // Stand-in for Zenject's installers (Installer, MonoInstaller) and its scene composition root: when a scene has
-// loaded, every MonoInstaller in it binds into one new container, then every script in the scene is injected.
+// loaded, every MonoInstaller in it binds into one new container, then every script in the scene is injected; when the
+// scene goes (unloaded, or the application quits), the container disposes the IDisposable singles it made.
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -47,7 +48,20 @@ namespace Zenject
                 _injected.AddOrUpdate(script, null);
                 Container.Inject(script);
             }
+            var first = scripts.OfType<MonoInstaller>().FirstOrDefault();
+            if (first != null) first.gameObject.AddComponent<SceneDisposer>().Container = Container;
             return Container;
+        }
+
+        /// <summary>Goes with the scene's first installer: disposes the container's singles when it is destroyed.</summary>
+        private class SceneDisposer : MonoBehaviour
+        {
+            public DiContainer Container;
+
+            public void OnDestroy()
+            {
+                Container.DisposeSingles();
+            }
         }
     }
 }

@@ -27,6 +27,8 @@ namespace Lanvania.Activities.Media
 
 		protected override void DownloadFailed()
 		{
+			// A failed first pass ends the download too: there is nothing to load as a bundle.
+			_firstPass = false;
 			MediaElement = null;
 		}
 
