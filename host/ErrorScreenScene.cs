@@ -1,5 +1,6 @@
-// The error ("SadCat") screen: its two troubleshooting links, and the message box prefabs they open, registered as
-// resources. Whoever shows the screen sets the Technical Details link's ClientInfo and ProblemCause.
+// The error ("SadCat") screen, the prefab "Prefabs/SadCat" that the problem notifier (EndUserProblemNotifier) shows when
+// a stage of the activity client's start fails: its two troubleshooting links, and the message box prefabs they open,
+// registered as resources. The notifier sets the Technical Details link's ClientInfo and ProblemCause.
 using System.Reflection;
 using Assets.Prefabs.MessageBox;
 using Assets.Prefabs.SadCat;
@@ -13,10 +14,13 @@ namespace Host
         public static void Build()
         {
             RegisterPrefabs();
+            var sadCat = new GameObject("SadCat");
+            sadCat.SetActive(false);
             var links = new GameObject("Links");
-            links.transform.SetParent(new GameObject("SadCat").transform);
+            links.transform.SetParent(sadCat.transform);
             Link(links, "HowCanIFixIt", TroubleshootLink.DataType.TroubleshootTips);
             Link(links, "TechnicalDetails", TroubleshootLink.DataType.DebugInfo);
+            Resources.Register("Prefabs/SadCat", sadCat);
         }
 
         private static void Link(GameObject parent, string name, TroubleshootLink.DataType data)

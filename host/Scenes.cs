@@ -20,7 +20,6 @@ namespace Host
             SceneManager.sceneLoaded -= Compose;
             SceneManager.sceneLoaded += Compose;
             SceneManager.Register("Effects", EffectsScene.Build);
-            SceneManager.Register("ErrorScreen", ErrorScreenScene.Build);
             SceneManager.Register("AvatarCustomization", AvatarCustomizationScene.Build);
             SceneManager.Register("MouseTutorial", MouseTutorialScene.Build);
             SceneManager.Register("MazelCoaster", MazelCoasterScene.Build);
@@ -75,6 +74,7 @@ namespace Host
             foreach (var c in go.GetComponents<Component>())
             {
                 if (c is Text text) parts.Add("text \"" + text.text + "\" " + text.color);
+                if (c is TextMesh mesh) parts.Add("text \"" + mesh.text + "\"");
                 else if (c is Graphic graphic && !graphic.enabled) parts.Add("hidden");
                 else if (c is Graphic tinted && tinted.color != Color.white) parts.Add("color " + tinted.color);
                 if (c is Selectable control && !control.interactable) parts.Add("disabled");

@@ -54,7 +54,7 @@ public class InjectionRoot : MonoInstaller
     {
         // Each stage runs only when the one before it ran to completion. If reading settings, the
         // media download, the nav bar, the activity lookup or the activity's start faults, the
-        // later stages do not run and LogFault reports the fault.
+        // later stages do not run, LogFault reports the fault and the problem notifier shows it.
         LogFault(ReadSettings(), "Reading settings")
             .ContinueWith(_ => LogFault(LogFault(SetupGlobalMedia(), "Global media download").ContinueWith(globalMediaTask =>		// Need to finish setting up bindings and reading settings file first since media setup needs dependencies from both tasks
             {
@@ -71,7 +71,11 @@ public class InjectionRoot : MonoInstaller
 
     private T LogFault<T>(T task, string stage) where T : Task
     {
-        task.ContinueWith(t => Container.Resolve<ILogger>().ErrorFormat("{0} failed: {1}", stage, t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+        task.ContinueWith(t =>
+        {
+            Container.Resolve<ILogger>().ErrorFormat("{0} failed: {1}", stage, t.Exception.InnerException);
+            Container.Resolve<IProblemNotifier>().Notify(stage, t.Exception.InnerException);
+        }, TaskContinuationOptions.OnlyOnFaulted);
         return task;
     }
 

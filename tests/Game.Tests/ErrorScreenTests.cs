@@ -2,12 +2,12 @@ using Assets.Prefabs.SadCat;
 using Host;
 using Lanvania.Interface.Framework;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The error screen's troubleshooting links and the message boxes they open, clicked through the host.</summary>
+    /// <summary>The error screen's troubleshooting links and the message boxes they open, shown by the problem notifier and
+    /// clicked through the host.</summary>
     public class ErrorScreenTests
     {
         private class FixedInfo : ITroubleshootingInfo
@@ -18,8 +18,8 @@ namespace Game.Tests
         public ErrorScreenTests()
         {
             PlayerLoop.Reset();
-            Scenes.RegisterAll();
-            SceneManager.LoadScene("ErrorScreen");
+            ErrorScreenScene.Build();
+            Frames.InjectionRootBindings().Resolve<IProblemNotifier>().Notify("Reading settings", new System.Exception("No server"));
             PlayerLoop.Step();
         }
 
@@ -31,12 +31,12 @@ namespace Game.Tests
         [Fact]
         public void TheTipsLinkOpensAMessageBoxThatClosesItself()
         {
-            Program.Perform("click SadCat/Links/HowCanIFixIt");
-            Assert.Equal("How can I fix it?", Text("SadCat/MessageBox(Clone)/Title"));
-            Assert.StartsWith("Please restart Contoso Reader", Text("SadCat/MessageBox(Clone)/Message"));
-            Assert.Equal(new Vector3(0, 0, -200), GameObject.Find("SadCat/MessageBox(Clone)").transform.localPosition);
-            Program.Perform("click SadCat/MessageBox(Clone)/CloseButton");
-            Assert.Null(GameObject.Find("SadCat/MessageBox(Clone)"));
+            Program.Perform("click SadCat(Clone)/Links/HowCanIFixIt");
+            Assert.Equal("How can I fix it?", Text("SadCat(Clone)/MessageBox(Clone)/Title"));
+            Assert.StartsWith("Please restart Contoso Reader", Text("SadCat(Clone)/MessageBox(Clone)/Message"));
+            Assert.Equal(new Vector3(0, 0, -200), GameObject.Find("SadCat(Clone)/MessageBox(Clone)").transform.localPosition);
+            Program.Perform("click SadCat(Clone)/MessageBox(Clone)/CloseButton");
+            Assert.Null(GameObject.Find("SadCat(Clone)/MessageBox(Clone)"));
             Assert.Null(GameObject.Find("MessageBox"));
         }
 
@@ -44,12 +44,12 @@ namespace Game.Tests
         public void TheTechnicalDetailsBoxKeepsBothTabsUpToDate()
         {
             var problem = new FixedInfo { Info = "No server" };
-            var link = GameObject.Find("SadCat/Links/TechnicalDetails").GetComponent<TroubleshootLink>();
+            var link = GameObject.Find("SadCat(Clone)/Links/TechnicalDetails").GetComponent<TroubleshootLink>();
             link.ProblemCause = problem;
             link.ClientInfo = new FixedInfo { Info = "Device 42" };
-            Program.Perform("click SadCat/Links/TechnicalDetails");
+            Program.Perform("click SadCat(Clone)/Links/TechnicalDetails");
             PlayerLoop.Step();
-            const string box = "SadCat/MessageBoxTabbed(Clone)/";
+            const string box = "SadCat(Clone)/MessageBoxTabbed(Clone)/";
             Assert.Equal("Technical Details", Text(box + "Title"));
             Assert.Equal("Device Details", Text(box + "Tab2Label"));
             Assert.Equal("No server", Text(box + "Body"));
@@ -61,7 +61,7 @@ namespace Game.Tests
             Program.Perform("click " + box + "Tab1");
             Assert.Equal("Server busy", Text(box + "Body"));
             Program.Perform("click " + box + "CloseButton");
-            Assert.Null(GameObject.Find("SadCat/MessageBoxTabbed(Clone)"));
+            Assert.Null(GameObject.Find("SadCat(Clone)/MessageBoxTabbed(Clone)"));
         }
     }
 }

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The activity scene's start as the host runs it: media cached when its scene goes, and a missing asset
-    /// bundle.</summary>
+    /// <summary>The activity scene's start as the host runs it: media cached when its scene goes, a missing asset bundle,
+    /// and the error screen when the server cannot be reached.</summary>
     public class MediaCacheAndErrorTests : IDisposable
     {
         private const string Png = "c5af1d0eb19ee8b9d16078c7a855efe5.png";
@@ -48,6 +48,11 @@ namespace Game.Tests
             lock (Debug.Lines) return Debug.Lines.Any(l => l.Contains(text));
         }
 
+        private static string Text(string path)
+        {
+            return GameObject.Find(path).GetComponent<TextMesh>().text;
+        }
+
         [Fact]
         public void MediaIsCachedWhenItsSceneGoesAndTheNextStartReadsItFromThere()
         {
@@ -69,6 +74,21 @@ namespace Game.Tests
             SceneManager.LoadScene("Activity");
             Frames.RunUntil(() => Logged("Loading activity Booster"), 30);
             Assert.True(Logged("Download of Gone from"));
+        }
+
+        [Fact]
+        public void WithTheServerStoppedTheStartShowsTheErrorScreenWithTheProblemAndTheDevice()
+        {
+            _server.Dispose();
+            SceneManager.LoadScene("Activity");
+            Frames.RunUntil(() => GameObject.Find("SadCat(Clone)") != null, 30);
+            Assert.True(Logged("Global media download failed"));
+            PlayerLoop.Step();
+            Program.Perform("click SadCat(Clone)/Links/TechnicalDetails");
+            PlayerLoop.Step();
+            Assert.StartsWith("Global media download failed: Media list of Global not found", Text("SadCat(Clone)/MessageBoxTabbed(Clone)/Body"));
+            Program.Perform("click SadCat(Clone)/MessageBoxTabbed(Clone)/Tab2");
+            Assert.StartsWith("Engine: " + _server.Address, Text("SadCat(Clone)/MessageBoxTabbed(Clone)/Body"));
         }
     }
 }

@@ -9,7 +9,8 @@ namespace Lanvania.Activities
 {
 	/// <summary>
 	/// Holds the media every activity shares (nav bar, buttons, the stubs). The download task
-	/// completes, on a frame update, once every global record has been loaded.
+	/// completes, on a frame update, once every global record has been loaded; it faults when the
+	/// global media list cannot be had.
 	/// </summary>
 	public class GlobalMediaContainer : ComponentBase
 	{
@@ -35,6 +36,11 @@ namespace Lanvania.Activities
 			var tcs = new TaskCompletionSource<IMediaSet>();
 			_mediaSetFactory.LookupMedia(MediaSetFactory.GlobalMediaName, 0, false).ContinueWith(task =>
 			{
+				if (task.IsFaulted)
+				{
+					tcs.SetException(task.Exception.InnerException);
+					return;
+				}
 				MediaSet = task.Result;
 				foreach (var record in MediaSet.MediaRecords)
 				{
@@ -44,7 +50,7 @@ namespace Lanvania.Activities
 				}
 				_stub.Prepare(MediaSet, _loaderFactory);
 				_download = tcs;
-			}, TaskContinuationOptions.OnlyOnRanToCompletion);
+			});
 			return tcs.Task;
 		}
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace Lanvania.Interface.Framework
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace Lanvania.Interface.Framework
     /// </summary>
     public interface IProblemNotifier
     {
+        /// <summary>
+        /// The stage (of the start) failed with the error.
+        /// </summary>
+        void Notify(string stage, Exception error);
     }
 }
