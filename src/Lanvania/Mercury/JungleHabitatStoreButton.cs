@@ -38,7 +38,6 @@ namespace Lanvania.Mercury
             if (Purchasable)
             {
                 _studentData.RemoveBoosterBits(_price);
-                _studentData.SaveChanges();
                 _storeTreeNode.Deactivate();
                 _eventBus.OnPlaceableItemPurchased.RaiseEvent(null, new IDEventArgs(_id));
             }
