@@ -368,8 +368,8 @@ public class InjectionRoot : MonoInstaller
             Container.Resolve<TextFactory>(),
             Container.Resolve<StudentData>()
         ));
-        Container.Bind<ILevelBar>().ToSingle<LevelBar>();
-        Container.Bind<LevelBar>().ToSingle<LevelBar>();
+        // ILevelBar looks up the LevelBar binding, so both return the instance built above.
+        Container.Bind<ILevelBar>().ToLookup<LevelBar>();
 
         Container.Bind<IPauseScreen>().ToSingle<PauseScreen>();
         Container.Bind<PauseScreen>().ToSingle<PauseScreen>();
@@ -403,9 +403,9 @@ public class InjectionRoot : MonoInstaller
     }
 
     /// <summary>
-    /// The returned task completes only when the media lookup succeeds. If the lookup faults (the
-    /// fault is logged) or is cancelled, it never completes, so FinalizeActivity and
-    /// StartApplication are never reached.
+    /// The returned task completes when the media lookup succeeds. If the lookup faults (the
+    /// fault is logged) or is cancelled, it faults, so FinalizeActivity and StartApplication are
+    /// never reached.
     /// </summary>
     private Task SetupTheActivity()
     {
@@ -416,7 +416,7 @@ public class InjectionRoot : MonoInstaller
         {
             Container.Bind<IMediaSet>().ToInstance(task.Result);
             tcs.SetResult(null);
-        }, TaskContinuationOptions.OnlyOnRanToCompletion);
+        }).ContinueWith(task => tcs.SetException(task.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
 
         return tcs.Task;
     }
@@ -444,7 +444,6 @@ public class InjectionRoot : MonoInstaller
         
         Container.Bind<IActivity>().ToInstance(_activity);
         Container.Bind<Activity>().ToInstance(_activity);
-        Container.Bind<IMediaSet>().ToInstance(_activity.MediaSet);
         Container.Bind<IRecordingManager>().ToInstance(_activity.RecordingManager);
     }
 

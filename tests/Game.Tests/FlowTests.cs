@@ -131,6 +131,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStartedActivitysMediaSetAndTheLevelBarResolveToTheOnesTheStartMade()
+        {
+            var c = Start("Quiz");
+            Assert.Same(c.Resolve<Activity>().MediaSet, c.Resolve<Lanvania.Interface.Media.IMediaSet>());
+            Assert.Same(c.Resolve<Lanvania.Activities.Sprites.LevelBar>(), c.Resolve<Lanvania.Interface.Sprites.ILevelBar>());
+        }
+
+        [Fact]
         public void AnActivityWithoutMediaIsLoggedAndNotStarted()
         {
             Persistent.NextActivity = "Nowhere";
