@@ -1,4 +1,4 @@
-// Stands in for the cloud REST API: OAuth tokens (POST /token, form body; password grant for the students of
+// Stands in for the cloud REST API: OAuth tokens (POST /token, form body sent as one, else 400; password grant for the students of
 // students.json, or refresh_token grant) and the
 // calls under /manager/ made with "Authorization: Bearer <access token>" (401 for a token not issued or expired). Kept per user name under students/<user>/cloud/:
 // student data (<key>.json), other posts as sent, one a line (<call>.jsonl), the place in sequence.json (position.txt).
@@ -20,6 +20,12 @@ namespace StandIn
 
         public static void Token(Exchange exchange)
         {
+            if (!(exchange.Headers["Content-Type"] ?? "").StartsWith("application/x-www-form-urlencoded"))
+            {
+                exchange.Status = 400;
+                exchange.Json(new JObject { { "error", "invalid_request" } });
+                return;
+            }
             var form = exchange.BodyText.Split('&').Select(p => p.Split(new[] { '=' }, 2))
                                .ToDictionary(p => p[0], p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "");
             string user, grant;

@@ -263,6 +263,31 @@ namespace Game.Tests
             Assert.Null(_container.Resolve<ISingleSignOnDetails>().Intialize().Result);
         }
 
+        [Fact]
+        public void InTheCloudSingleSignOnIsOff()
+        {
+            _preferences.SetString("CloudSiteCode", "abc");
+            var details = _container.Resolve<ISingleSignOnDetails>();
+
+            Assert.False(details.Intialize().Result.SsoEnabled);
+            Assert.False(details.IsSingleSignOnEnabled());
+        }
+
+        [Fact]
+        public void TwoMediaListsOfOneActivityFaultTheSupportedActivities()
+        {
+            var imls = _container.Resolve<MediaPathResolver>().GetImlsPath();
+            Directory.CreateDirectory(imls);
+            foreach (var file in new[] { "Booster.iml.bytes", "Booster-old.iml.bytes" })
+            {
+                File.WriteAllText(Path.Combine(imls, file), "{ \"ActivityName\": \"Booster\", \"CompletedDatasets\": [1], \"Media\": [] }");
+            }
+
+            var hash = _container.Resolve<ISupportedActivitiesProvider>().SupportedActivitiesHash;
+            Assert.True(hash.IsFaulted);
+            Assert.IsType<InvalidOperationException>(hash.Exception.InnerException);
+        }
+
         /// <summary>What InjectionRoot.ReadSettings does.</summary>
         private void ReadSettings(string settings)
         {
@@ -303,6 +328,15 @@ namespace Game.Tests
 
             Assert.True(processed.IsCompleted);
             Assert.True(_preferences.GetBoolean("DebugLogging"));
+            Assert.Equal("127.0.0.1:8990", _preferences.GetString("EngineAddress"));
+
+            // Settings the site answers with a page that is not JSON: the local file still applies; the fault is passed on.
+            File.WriteAllText(Path.Combine(_data, "settings.json"), "<html>Service Unavailable</html>");
+            _preferences.SetString("EngineAddress", "engine.site");
+            processed = _container.Resolve<ISettingsProcessor>().GetAndProcessSettingsBundle();
+            for (var i = 0; i < 500 && !processed.IsCompleted; i++) { PlayerLoop.Step(); System.Threading.Thread.Sleep(5); }
+
+            Assert.True(processed.IsFaulted);
             Assert.Equal("127.0.0.1:8990", _preferences.GetString("EngineAddress"));
         }
 

@@ -60,7 +60,7 @@ namespace Assets.Source
             _dispatcherPage = null;
             _realm = null;
             _isSsoEnabled = false;
-            return null;
+            return Task.FromResult(new SingleSignOnDetailsResult { SsoEnabled = false });
         }
 
         Task<SingleSignOnDetailsResult> LoadEngineSsoSettings(string engineAddress)

@@ -27,8 +27,9 @@ namespace Lanvania.Framework.ServerCommunication
                 var tcs = new TaskCompletionSource<int>();
                 if (_supportedActivitiesHash == 0)
                 {
-                    // If the lookup fails, the returned task never completes.
-                    ClientActivitiesSupported.ContinueWith(x => { _supportedActivitiesHash = x.Result.ClientActivitySupport; tcs.SetResult(_supportedActivitiesHash); }, TaskContinuationOptions.OnlyOnRanToCompletion);
+                    // If the lookup fails, the returned task faults.
+                    ClientActivitiesSupported.ContinueWith(x => { _supportedActivitiesHash = x.Result.ClientActivitySupport; tcs.SetResult(_supportedActivitiesHash); })
+                                             .ContinueWith(x => tcs.SetException(x.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
                     return tcs.Task;
                 }
                 tcs.SetResult(_supportedActivitiesHash);
@@ -57,7 +58,8 @@ namespace Lanvania.Framework.ServerCommunication
                                         ActivityDescription = activity.ClassName,
                                         Activity = activity.SequenceName
                                     };
-                                // Throws if more than one entry has the same activity name.
+                                // Throws if more than one entry has the same activity name, which
+                                // faults the returned task.
                                 var imlPath = imls.SingleOrDefault(iml => iml.ActivityName == activityName.ClassName);
                                 if (imlPath != null)
                                 {
@@ -75,7 +77,7 @@ namespace Lanvania.Framework.ServerCommunication
                                     {
                                         SupportedActivities = activities
                                     });
-                        }, TaskContinuationOptions.OnlyOnRanToCompletion);
+                        }).ContinueWith(x => task.SetException(x.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
                 return task.Task;
             }
         }

@@ -90,7 +90,7 @@ namespace Lanvania.Framework.ServerCommunication
 
                 var headers = new Dictionary<string,string>
                     {
-                        {"Content-Type", "application/json"}
+                        {"Content-Type", "application/x-www-form-urlencoded"}
                     };
                 var restClient = _restClientFactory.Create(HttpVerb.Post, url, body, headers);
                 // The token is replaced only on a successful response; on failure the old token
@@ -113,9 +113,7 @@ namespace Lanvania.Framework.ServerCommunication
 
                 if (String.IsNullOrEmpty(_oAuthTokenInfo.RefreshToken))
                 {
-                    _restClient.Execute(callFlags).ContinueWith(
-                        originalResponse => { tcs.SetResult(originalResponse.Result); },
-                        TaskContinuationOptions.NotOnFaulted);
+                    _restClient.Execute(callFlags).ContinueWith(originalResponse => Complete(tcs, originalResponse));
                     return tcs.Task;
                 }
 
@@ -132,25 +130,35 @@ namespace Lanvania.Framework.ServerCommunication
                     RefreshToken().ContinueWith(refreshResponse =>
                         {
                             _restClient.AddHeader("Authorization", "Bearer " + _oAuthTokenInfo.AccessToken);
-                            _restClient.Execute(callFlags).ContinueWith(originalResponse => { tcs.SetResult(originalResponse.Result); },
-                                                                        TaskContinuationOptions.NotOnFaulted);
-                        }, TaskContinuationOptions.NotOnFaulted);
+                            _restClient.Execute(callFlags).ContinueWith(originalResponse => Complete(tcs, originalResponse));
+                        });
                 }
                 else if (timePassed > _oAuthTokenInfo.ExpiresIn.Half())
                 {
                     // Not awaited: the current token is still valid, so the refresh runs alongside
                     // the request without delaying it.
                     RefreshToken();
-                    _restClient.Execute(callFlags).ContinueWith(
-                        originalResponse => { tcs.SetResult(originalResponse.Result); }, TaskContinuationOptions.NotOnFaulted);
+                    _restClient.Execute(callFlags).ContinueWith(originalResponse => Complete(tcs, originalResponse));
                 }
                 else
                 {
-                    _restClient.Execute(callFlags).ContinueWith(
-                        originalResponse => { tcs.SetResult(originalResponse.Result); }, TaskContinuationOptions.NotOnFaulted);
+                    _restClient.Execute(callFlags).ContinueWith(originalResponse => Complete(tcs, originalResponse));
                 }
 
                 return tcs.Task;
+            }
+
+            /// <summary>
+            /// Hands the wrapped request's answer, or its fault, to the caller's task.
+            /// </summary>
+            private static void Complete(TaskCompletionSource<RestResponse> tcs, Task<RestResponse> originalResponse)
+            {
+                if (originalResponse.IsFaulted)
+                {
+                    tcs.SetException(originalResponse.Exception.InnerException);
+                    return;
+                }
+                tcs.SetResult(originalResponse.Result);
             }
         }
     }

@@ -46,12 +46,17 @@ namespace Assets.Source.Framework.ServerCommunication
 
             if (_serverCommunication != null)
             {
-                // The local file is read only if fetching and processing succeed; on a failed
-                // fetch neither runs, and local values applied after override the server's.
+                // The local file is read after the server's settings, so its values override
+                // them; it is read after a failed fetch or processing too, whose fault the
+                // returned task then carries.
                 return _serverCommunication.GetSettingsBundle().ContinueWith(x =>
                 {
                     ProcessSettings(x.Result);
-                }, TaskContinuationOptions.OnlyOnRanToCompletion).ContinueWith(x => ReadLocalSettings(), TaskContinuationOptions.OnlyOnRanToCompletion);
+                }).ContinueWith(x =>
+                {
+                    ReadLocalSettings();
+                    if (x.IsFaulted) throw x.Exception;
+                });
             }
 
             ReadLocalSettings();
