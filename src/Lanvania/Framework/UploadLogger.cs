@@ -451,7 +451,7 @@ namespace Lanvania.Framework
                     Exception = e.ToString(),
                     Severity = Severity.Error,
                     ThreadId = Thread.CurrentThread.ManagedThreadId,
-                    TimeStamp = DateTime.Now,
+                    TimeStamp = DateTime.UtcNow,
                     Username = GetUser(),
                     SiteCode = GetSiteCode(),
                     EngineAddress = GetEngineAddress(),
@@ -512,7 +512,7 @@ namespace Lanvania.Framework
 
         public void DebugMeasurement(string message, int measurement)
         {
-            AddEntry(message, LogLevel.Debug, measurement: measurement);
+            AddEntry(message, LogLevel.Debug, true, measurement);
         }
 
         public void DebugFormat(string message, params object[] args)
