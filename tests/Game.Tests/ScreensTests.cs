@@ -234,20 +234,24 @@ namespace Game.Tests
             Assert.Contains("7", texts);
         }
     
-        /// <summary>The nav bar as InjectionRoot sets it up, its media downloaded.</summary>
-        private NavBar SetUpNavBar()
+        /// <summary>The nav bar as InjectionRoot sets it up, or as the container builds it, its media downloaded.</summary>
+        private NavBar SetUpNavBar(bool injected = false)
         {
-            var navBar = new NavBar(_c.Resolve<GraphicFactory>(), _c.Resolve<ButtonFactory>(), _c.Resolve<GlobalMediaContainer>(), NavBar.StandardNavBarButtons, true);
-            _c.Rebind<NavBar>().ToInstance(navBar);
+            _c.Rebind<List<NavBarButton>>().ToInstance(NavBar.StandardNavBarButtons);
+            if (injected) _c.Rebind<NavBar>().ToSingle<NavBar>();
+            else _c.Rebind<NavBar>().ToInstance(new NavBar(_c.Resolve<GraphicFactory>(), _c.Resolve<ButtonFactory>(), _c.Resolve<GlobalMediaContainer>(), NavBar.StandardNavBarButtons, true));
+            var navBar = _c.Resolve<NavBar>();
             _c.Rebind<INavBar>().ToLookup<NavBar>();
             RunUntil(() => navBar.GetSpritesUsed().All(d => d.IsDownloaded));
             return navBar;
         }
 
-        [Fact]
-        public void TheNavBarSlidesInAndOutAndHandsOnItsButtonsPresses()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheNavBarSlidesInAndOutAndHandsOnItsButtonsPresses(bool injected)
         {
-            var navBar = SetUpNavBar();
+            var navBar = SetUpNavBar(injected);
             var pressed = new List<string>();
             navBar.PauseButtonPressed += (s, e) => pressed.Add("Pause");
             navBar.ListenButtonPressed += (s, e) => pressed.Add("Listen");

@@ -52,15 +52,14 @@ namespace Lanvania.Activities
         protected bool? _showing;
 
         /// <summary>
-        /// Zenject uses this constructor, and it passes wireUpButtonEvents as false. With false,
-        /// neither the button handlers nor the background press handler are attached, so presses
-        /// raise none of this class's events.
+        /// Zenject uses this constructor, and it passes wireUpButtonEvents as true, so the button
+        /// handlers and the background press handler are attached.
         /// </summary>
         [Inject]
         public NavBar(GraphicFactory graphicFactory,
             GlobalMediaContainer globalMediaContainer,
             ButtonFactory buttonFactory,
-            List<NavBarButton> buttonsToSetUp) : this(graphicFactory, buttonFactory, globalMediaContainer, buttonsToSetUp, false)
+            List<NavBarButton> buttonsToSetUp) : this(graphicFactory, buttonFactory, globalMediaContainer, buttonsToSetUp, true)
         {
         }
 
