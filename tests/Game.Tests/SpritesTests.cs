@@ -154,6 +154,16 @@ namespace Game.Tests
             Assert.NotNull(controller.PixelAt(150, 50));
             canvas.Erase();
             Assert.Null(controller.PixelAt(150, 50));
+            // A dot guide: a tap far from it draws nothing, a tap on it connects.
+            canvas.ForceDrawingBetweenLocalPoints(new Point(100, 50), new Point(100, 50), false);
+            done = canvas.WaitForCorrectDrawing();
+            _input.PressBegan(new Point(120, 110));
+            _input.PressEnded(new Point(120, 110));
+            Assert.False(done.IsComplete);
+            Assert.Null(controller.PixelAt(20, 10));
+            _input.PressBegan(new Point(200, 150));
+            _input.PressEnded(new Point(200, 150));
+            Assert.True(done.IsComplete);
         }
 
         [Fact]

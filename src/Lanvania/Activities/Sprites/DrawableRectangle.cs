@@ -221,8 +221,8 @@ namespace Lanvania.Activities.Sprites
 
             if (GuidedDrawing)
             {
-                // this is used in case user only draws 1 point 
-                if (_forceStartPoint == _forceStopPoint
+                // this is used in case user only draws 1 point, from a press begun on the start point
+                if (_drawingAllowed && _forceStartPoint == _forceStopPoint
                  && _firstPointClicked.DistanceFrom(lastPoint) < StartAndEndTolerance)
                 {
                     PointsConnected = true;
