@@ -170,12 +170,14 @@ namespace Game.Tests
         {
             PlayerPrefs.SetString("StudentData.Level", "2");
             var c = Start("Quiz");
+            // Shown a second time, the menu keeps one label and one press handler per button.
             c.Resolve<IRewardScreen>().Show();
-            RunUntil(() => GameObject.Find("MuseumMenuBackground") != null);
+            c.Resolve<IRewardScreen>().Show();
+            PlayerLoop.Step();
             var buttons = PlayerLoop.AllGameObjects().Where(g => g.name == "MuseumMenuButton").ToList();
             // Avatar and the jungle (level 2) are open; the smoothie operator (3), cannon (4) and coaster (5) are locked.
             Assert.Equal(new[] { "Play", "Play", "Level 3", "Level 4", "Level 5" },
-                         buttons.Select(b => b.transform.Find("Text").GetComponent<Uniject.Impl.UnityTextController>().Text));
+                         buttons.Select(b => b.transform.Cast<Transform>().Single(t => t.name == "Text").GetComponent<Uniject.Impl.UnityTextController>().Text));
             Assert.Equal(new[] { false, false, true, true, true },
                          buttons.Select(b => b.transform.GetChild(0).Find("MuseumMenuLock").gameObject.activeSelf));
 
@@ -185,6 +187,7 @@ namespace Game.Tests
             input.PressEnded(new Lanvania.Common.Point(55.4, 50.4));
             Assert.Equal("AvatarCustomization", SceneManager.GetActiveScene().name);
             Assert.Equal("Avatar", Persistent.NextActivity);
+            lock (Debug.Lines) Assert.Single(Debug.Lines, l => l.Contains("Selected Avatar from Avatar, Jungle"));
         }
 
         [Fact]
@@ -194,6 +197,9 @@ namespace Game.Tests
             var table = new SelectableTable(c.Resolve<IGraphicFactory>(), c.Resolve<IRectangleFactory>(), c.Resolve<ITextFactory>(), c.Resolve<Activity>().MediaSet,
                                             new Point(100, 100), new List<string> { "a", "b" }, new List<string> { "x", "y" }, 150, 65, 24);
             table.LayoutCells();
+            // Laid out again, it keeps its cells.
+            table.LayoutCells();
+            Assert.Equal(4, table.SelectableCells.Count);
             RunUntil(() => table.IsDownloaded);
             // Row "a": the cells under "x" and "y" sit right of the label column, below the label row.
             var input = c.Resolve<IInputManager>();
@@ -212,15 +218,22 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true, true, false }, table.SelectableCells.Select(cell => cell.IsSelected()));
         }
 
-        [Fact]
-        public void TheChooseAllCorrectQuestionIsGradedWithMarksAndDeselectsWrongPicks()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheChooseAllCorrectQuestionIsGradedWithMarksAndDeselectsWrongPicks(bool oneQuestion)
         {
             var c = Start("Quiz");
             var answers = new[] { true, false, true }.Select((correct, i) => new Answer(correct, "answer " + i, null, null, null, null, null, null, null, null)).ToList();
-            var question = new MultipleCorrect(c.Resolve<IRectangleFactory>(), c.Resolve<IGraphicFactory>(), c.Resolve<ITextFactory>(), c.Resolve<IAnimationFactory>(),
-                c.Resolve<IAudioFactory>(), c.Resolve<IVideoFactory>(), c.Resolve<IButtonFactory>(), c.Resolve<IRandomFactory>(), c.Resolve<IAudioManager>(),
-                c.Resolve<Activity>().MediaSet, new Dictionary<string, Question> { { "Prompt", new Question("Pick the fruits") } }, answers,
-                correctBoxName: "CorrectMark", incorrectBoxName: "IncorrectMark");
+            var prompt = new Question("Pick the fruits");
+            var question = oneQuestion
+                ? new MultipleCorrect(c.Resolve<IRectangleFactory>(), c.Resolve<IGraphicFactory>(), c.Resolve<ITextFactory>(), c.Resolve<IAnimationFactory>(),
+                    c.Resolve<IAudioFactory>(), c.Resolve<IVideoFactory>(), c.Resolve<IButtonFactory>(), c.Resolve<IRandomFactory>(), c.Resolve<IAudioManager>(),
+                    c.Resolve<Activity>().MediaSet, prompt, answers, correctBoxName: "CorrectMark", incorrectBoxName: "IncorrectMark")
+                : new MultipleCorrect(c.Resolve<IRectangleFactory>(), c.Resolve<IGraphicFactory>(), c.Resolve<ITextFactory>(), c.Resolve<IAnimationFactory>(),
+                    c.Resolve<IAudioFactory>(), c.Resolve<IVideoFactory>(), c.Resolve<IButtonFactory>(), c.Resolve<IRandomFactory>(), c.Resolve<IAudioManager>(),
+                    c.Resolve<Activity>().MediaSet, new Dictionary<string, Question> { { "Prompt", prompt } }, answers,
+                    correctBoxName: "CorrectMark", incorrectBoxName: "IncorrectMark");
             RunUntil(() => question.IsDownloaded);
             question.ToggleAnswer(0);
             question.ToggleAnswer(1);

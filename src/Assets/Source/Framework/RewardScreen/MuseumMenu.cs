@@ -24,6 +24,8 @@ namespace Assets.Source.Framework.RewardScreen
 
     public class MuseumMenu
     {
+        private const string TEXT_KEY = "text";
+
         private IGraphicFactory _graphicFactory;
         private ITextFactory _textFactory;
         private IAudioFactory _audioFactory;
@@ -52,7 +54,7 @@ namespace Assets.Source.Framework.RewardScreen
         private int _timedOutCount;
         /// <summary>
         /// Holds a comma list of unlocked exhibits for the analytics message; it is rebuilt from
-        /// the Avatar entry and starts with a comma when Avatar is locked.
+        /// the Avatar entry on each Show and starts with a comma when Avatar is locked.
         /// </summary>
         private string _unlockedExhibits;
 
@@ -100,18 +102,23 @@ namespace Assets.Source.Framework.RewardScreen
             // null check.
             _background.HideOrShowChildWithParent(true);
             _audioManager.InterruptAllAudio();
-            // LockButtons adds Pressed and flash handlers each time it runs, so repeated Show
-            // calls make a press raise SelectionMade once per Show.
+            // LockButtons adds a button's Pressed and flash handlers once, when its lock comes off.
             LockButtons();
-            // A new handler is added on every Show without removing the old one, so after several
-            // shows each timeout raises the count more than once, and the count is never reset.
-            _timeOutManager.TimedOut += (s, e) => {_timedOutCount++;};
+            // The count starts again with each Show, and its handler is added only once.
+            _timedOutCount = 0;
+            _timeOutManager.TimedOut -= CountTimeOut;
+            _timeOutManager.TimedOut += CountTimeOut;
             // The general instruction plays only when no newly unlocked exhibit was announced; the
             // two narrations never both start here.
             if (!NewExhibitUnlocked())
             {
                 _stateManager.WaitFor(_audioManager.PlayInstruction(_chooseYourReward, false));
             }
+        }
+
+        private void CountTimeOut(object sender, EventArgs e)
+        {
+            _timedOutCount++;
         }
 
         public int ZIndex
@@ -241,31 +248,38 @@ namespace Assets.Source.Framework.RewardScreen
             // Avatar
             if (_studentData.Level >= _rewardInterceptor.LevelRequirement(RewardSelection.Avatar))
             {
-                _avatarButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Avatar);
+                // The handlers are added once, while the lock is still on. Unlocked buttons flash
+                // whenever either narration plays, so InitializeAudio must run before Show or
+                // these handlers fail on null audio.
+                if (_avatarLock.Visible)
+                {
+                    _avatarButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Avatar);
+                    FlashOnInstruction(_avatarButton);
+                }
                 _avatarButton.Enable();
                 _avatarLock.Visible = false;
-                // This assignment resets the list, so later unlocks append to it; if Avatar is
-                // locked the later entries build on whatever the string held before.
+                // This assignment resets the list, so later unlocks append to it.
                 _unlockedExhibits = "Avatar";
                 ConfigureText("Play", _avatarButton, unlockTextColor, fontSize, unlockTextLocation);
-                // Unlocked buttons flash whenever either narration plays, so InitializeAudio must
-                // run before Show or these handlers fail on null audio.
-                FlashOnInstruction(_avatarButton);
             }
             else
             {
+                _unlockedExhibits = string.Empty;
                 ConfigureText("Level " + _rewardInterceptor.LevelRequirement(RewardSelection.Avatar), _avatarButton, lockTextColor, fontSize, lockTextLocation);
             }
 
             // Monkey
             if (_studentData.Level >= _rewardInterceptor.LevelRequirement(RewardSelection.Game3))
             {
-                _monkeyButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Game3);
+                if (_monkeyLock.Visible)
+                {
+                    _monkeyButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Game3);
+                    FlashOnInstruction(_monkeyButton);
+                }
                 _monkeyButton.Enable();
                 _monkeyLock.Visible = false;
                 _unlockedExhibits += ", Jungle";
                 ConfigureText("Play", _monkeyButton, unlockTextColor, fontSize, unlockTextLocation);
-                FlashOnInstruction(_monkeyButton);
             }
             else
             {
@@ -275,12 +289,15 @@ namespace Assets.Source.Framework.RewardScreen
             // Booster
             if (_studentData.Level >= _rewardInterceptor.LevelRequirement(RewardSelection.Booster))
             {
-                _smoothieOperatorButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Booster);
+                if (_smoothieOperatorLock.Visible)
+                {
+                    _smoothieOperatorButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Booster);
+                    FlashOnInstruction(_smoothieOperatorButton);
+                }
                 _smoothieOperatorButton.Enable();
                 _smoothieOperatorLock.Visible = false;
                 _unlockedExhibits += ", smoothieOperator";
                 ConfigureText("Play", _smoothieOperatorButton, unlockTextColor, fontSize, unlockTextLocation);
-                FlashOnInstruction(_smoothieOperatorButton);
             }
             else
             {
@@ -290,12 +307,15 @@ namespace Assets.Source.Framework.RewardScreen
             // Game 1
             if (_studentData.Level >= _rewardInterceptor.LevelRequirement(RewardSelection.Game1))
             {
-                _mazelCannonButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Game1);
+                if (_mazelCannonLock.Visible)
+                {
+                    _mazelCannonButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Game1);
+                    FlashOnInstruction(_mazelCannonButton);
+                }
                 _mazelCannonButton.Enable();
                 _mazelCannonLock.Visible = false;
                 _unlockedExhibits += ", mazelCannon";
                 ConfigureText("Play", _mazelCannonButton, unlockTextColor, fontSize, unlockTextLocation);
-                FlashOnInstruction(_mazelCannonButton);
             }
             else
             {
@@ -305,12 +325,15 @@ namespace Assets.Source.Framework.RewardScreen
             // Game 2
             if (_studentData.Level >= _rewardInterceptor.LevelRequirement(RewardSelection.Game2))
             {
-                _mazelMineButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Game2);
+                if (_mazelMineLock.Visible)
+                {
+                    _mazelMineButton.Pressed += (s, e) => ButtonClicked(RewardSelection.Game2);
+                    FlashOnInstruction(_mazelMineButton);
+                }
                 _mazelMineButton.Enable();
                 _mazelMineLock.Visible = false;
                 _unlockedExhibits += ", Coaster";
                 ConfigureText("Play", _mazelMineButton, unlockTextColor, fontSize, unlockTextLocation);
-                FlashOnInstruction(_mazelMineButton);
             }
             else
             {
@@ -335,7 +358,13 @@ namespace Assets.Source.Framework.RewardScreen
             {
                 location -= new Point(8, 0);
             }
+            // A later Show replaces the label the button got before.
+            if (parent.Vars.ContainsKey(TEXT_KEY))
+            {
+                ((IText) parent.Vars[TEXT_KEY]).Dispose();
+            }
             IText gameText = _textFactory.Create(text, parent);
+            parent.Vars[TEXT_KEY] = gameText;
             gameText.SetColor(color);
             gameText.FontSize = fontSize;
             gameText.Location = location;
@@ -348,7 +377,7 @@ namespace Assets.Source.Framework.RewardScreen
             // in analytics.
             string msg = "Made selection after " + _timedOutCount + " timeouts";
             _analytics.Event(MuseumRewardsAnalyticsEventCategory.MuseumMenu.ToString(), MuseumRewardsAnalyticsEventAction.MuseumMenuTimer.ToString(), msg);
-            _analytics.Event(MuseumRewardsAnalyticsEventCategory.MuseumMenu.ToString(), MuseumRewardsAnalyticsEventAction.MuseumMenuButtonPressed.ToString(), "Selected " + selection + " from " + _unlockedExhibits);
+            _analytics.Event(MuseumRewardsAnalyticsEventCategory.MuseumMenu.ToString(), MuseumRewardsAnalyticsEventAction.MuseumMenuButtonPressed.ToString(), "Selected " + selection + " from " + _unlockedExhibits.TrimStart(',', ' '));
             // The sender is null, so handlers must rely on the event arguments for the selection.
             SelectionMade.RaiseEvent(null, new RewardSelectionEventArgs(selection));
         }
@@ -370,8 +399,18 @@ namespace Assets.Source.Framework.RewardScreen
                     button = _monkeyButton;
                 }
 
+                if (_studentData.Level == _rewardInterceptor.LevelRequirement(RewardSelection.Booster))
+                {
+                    button = _smoothieOperatorButton;
+                }
+
+                if (_studentData.Level == _rewardInterceptor.LevelRequirement(RewardSelection.Game1))
+                {
+                    button = _mazelCannonButton;
+                }
+
                 // Later checks overwrite earlier ones, so when requirements coincide the last
-                // matching button flashes; Booster and Game1 are never announced here.
+                // matching button flashes.
                 if (_studentData.Level == _rewardInterceptor.LevelRequirement(RewardSelection.Game2))
                 {
                     button = _mazelMineButton;
@@ -381,9 +420,11 @@ namespace Assets.Source.Framework.RewardScreen
             if (button != null)
             {
                 button.StartFlashing();
-                // This handler is added per call and stops the button in addition to the handlers
-                // from FlashOnInstruction.
-                _newExhibitUnlocked.Stopped += (sender,args) => button.StopFlashing();
+                // This handler stops the button once, in addition to the handlers from
+                // FlashOnInstruction, and then removes itself.
+                AudioEventHandler stop = null;
+                stop = (sender,args) => { button.StopFlashing(); _newExhibitUnlocked.Stopped -= stop; };
+                _newExhibitUnlocked.Stopped += stop;
                 // Returning true suppresses the choose-your-reward narration in Show.
                 _stateManager.WaitFor(_audioManager.PlayInstruction(_newExhibitUnlocked, false));
                 return true;

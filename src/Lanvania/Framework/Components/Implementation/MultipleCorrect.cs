@@ -38,6 +38,8 @@ namespace Lanvania.Framework.Components.Implementation
 			MaxSelected = -1;
 			_correctBoxName = correctBoxName;
 			_incorrectBoxName = incorrectBoxName;
+
+			CreateGradeMarks();
         }
 
         public MultipleCorrect(IRectangleFactory rectangleFactory, IGraphicFactory graphicFactory, ITextFactory textFactory, IAnimationFactory animationFactory, IAudioFactory audioFactory, IVideoFactory videoFactory, IButtonFactory buttonFactory, IRandomFactory randomFactory, IAudioManager audioManager, IMediaSet mediaSet, Dictionary<string, Question> questionParts, List<Answer> answers, Orientation orientation = Orientation.Up,
@@ -52,8 +54,6 @@ namespace Lanvania.Framework.Components.Implementation
             _correctBoxName = correctBoxName;
             _incorrectBoxName = incorrectBoxName;
 
-            // Only this constructor creates the grade marks; with the single-question constructor
-            // no box gets a correct or incorrect mark, and grading then changes no mark.
             CreateGradeMarks();
         }
         

@@ -655,9 +655,12 @@ namespace Lanvania.Framework.Components.Implementation
         /// </summary>
         public void LayoutCells()
         {
-            // The labels and cells are built here, not in the constructor, so calling LayoutCells
-            // a second time appends another full set of cells and label cells to the lists.
-            CreateLabels();
+            // The labels and cells are built here, not in the constructor, on the first call only;
+            // a later call lays out the same cells again.
+            if (RowLabels.Count == 0)
+            {
+                CreateLabels();
+            }
             // Starts one row-step above the table so the first pass through the loop lands the
             // filler cell at y = 1; each step is CellHeight plus a 2-pixel gap. With CellHeight 65
             // the start is y = -66, and rows land at 1, 68, 135 and so on.
