@@ -25,7 +25,7 @@ public class SadRaindrop : MonoBehaviour
         if (!_falling)
             return;
         var pos = transform.position;
-        pos.y += Velocity;
+        pos.y += Velocity * Time.deltaTime;
         Velocity += Acceleration * Time.deltaTime;
         // On passing Bottom's height, the drop snaps to it and turns into a splash. For example, a
         // 40x20 splash texture at scale 0.5 becomes 20x10. The splash is removed 0.2 s later.

@@ -128,7 +128,9 @@ namespace Game.Tests
             while (drop.Velocity != 0) PlayerLoop.Step();
             Assert.Equal(bottom, drop.transform.position.y);
             Assert.Contains(drop.transform.localScale, new[] { new Vector3(20, 10, 1), new Vector3(15, 5, 1) });
+            // One frame more: the frames' float clock can fall just short of the 0.2 s.
             PlayerLoop.Run(0.2f);
+            PlayerLoop.Step();
             Assert.True(drop == null);
         }
 
