@@ -270,7 +270,55 @@ namespace Game.Tests
                 Assert.NotNull(((AssetBundleElement)loader.MediaElement).AssetBundle);
                 Assert.True(c.Resolve<IMediaPathResolver>().FileExistsLocally("bb01.unity3d"));
                 Assert.Equal(3, loader.DownloadedSize);
+
+                File.WriteAllBytes(Path.Combine(data, "media", "bb", "bb02.unity3d"), new byte[] { 4 });
+                var embedded = c.Resolve<IMediaElementLoaderFactory>().Create(new AssetBundleRecord { Name = "Other", Md5Url = "bb02.unity3d" }, MediaElementCreationFlags.Embedded);
+                embedded.Load();
+                RunUntil(() => embedded.CheckDownloadStatus());
+                Assert.NotNull(((AssetBundleElement)embedded.MediaElement).AssetBundle);
             }
+        }
+
+        [Fact]
+        public void AnimationWithoutAnAtlasOrUnreadableTakesTheStubs_WhichOutlivesIt()
+        {
+            var c = Compose();
+            var global = c.Resolve<GlobalMediaContainer>().DownloadGlobalMediaAndPrepareStubs();
+            RunUntil(() => global.IsCompleted);
+            var stub = (AnimationElement)c.Resolve<IStub>().AnimationElementLoader.MediaElement;
+            var tar = new MemoryStream();
+            using (var writer = new System.Formats.Tar.TarWriter(tar, true))
+            {
+                writer.WriteEntry(new System.Formats.Tar.UstarTarEntry(System.Formats.Tar.TarEntryType.RegularFile, "a.json") { DataStream = new MemoryStream(new byte[] { (byte)'{', (byte)'}' }) });
+            }
+            c.Resolve<IMediaCacher>().Cache("cc01.tar", tar.ToArray());
+            c.Resolve<IMediaCacher>().Cache("cc02.tar", Enumerable.Repeat((byte)'x', 1024).ToArray());
+            var factory = c.Resolve<IMediaElementLoaderFactory>();
+            var records = new[] { new AnimationRecord { Name = "NoAtlas", Md5Url = "cc01.tar" }, new AnimationRecord { Name = "Torn", Md5Url = "cc02.tar" } };
+            var loaders = records.Select(r => factory.Create(r)).ToList();
+            loaders.ForEach(l => l.Load());
+            RunUntil(() => loaders.All(l => l.CheckDownloadStatus()));
+            var elements = loaders.Select(l => (AnimationElement)l.MediaElement).ToList();
+            Assert.Equal(new[] { "{}", stub.JsonText }, elements.Select(e => e.JsonText));
+            Assert.All(elements, e => Assert.Same(stub.Texture, e.Texture));
+
+            foreach (var record in records) factory.Remove(record);
+            PlayerLoop.Step();
+            Assert.True(((UnityTexture2D)stub.Texture).Texture);
+        }
+
+        [Fact]
+        public void AudioOnASoundChannelIsDownloadedAndPassesItsVolumeOn()
+        {
+            var clip = new UnityAudioClip(AudioClip.Create("Chime", 22050, 1, 22050, false));
+            var audio = new Audio(Compose().Resolve<ISoundChannelFactory>().Create(clip, null), "Chime");
+            Assert.True(audio.IsDownloaded);
+            var volumes = new System.Collections.Generic.List<float>();
+            audio.VolumeLevelUpdated += (s, e) => volumes.Add(e.Volume);
+            audio.Play();
+            audio.RaiseStartedEvent(this, new AudioEventArgs());
+            PlayerLoop.Run(0.3f);
+            Assert.NotEmpty(volumes);
         }
     
         [Fact]

@@ -8,19 +8,23 @@ namespace Lanvania.Activities.Media
 	public class AnimationElement : MediaElement
 	{
 		private bool _disposed;
+		private bool _stubTexture;
 
 		public AnimationElement(ITarAnimationParser _tarAnimationParser, byte[] bytes, IStub stub)
 
 		{
 			// The fields are filled when parsing completes, and IsReady is set last. If parsing
-			// faults or is cancelled, the continuation does not run and IsReady stays false.
+			// faults or is cancelled, the element is the stub's, as for a failed download.
 			_tarAnimationParser.Parse(bytes, IMLFile.AudioCompressionType.ToString()).ContinueWith(task =>
 			{
-				JsonText = task.Result.JSON;
-				Texture = task.Result.Atlas;
-				AudioClip = task.Result.Sound;
-				// A missing JSON or atlas is taken from the stub's animation element. A missing
-				// sound stays null.
+				if (task.Status == TaskStatus.RanToCompletion)
+				{
+					JsonText = task.Result.JSON;
+					Texture = task.Result.Atlas;
+					AudioClip = task.Result.Sound;
+				}
+				// A missing JSON or atlas is taken from the stub's animation element, whose texture
+				// is left to the stub. A missing sound stays null.
 				if (string.IsNullOrEmpty(JsonText))
 				{
 					JsonText = ((AnimationElement) stub.AnimationElementLoader.MediaElement).JsonText;
@@ -28,9 +32,10 @@ namespace Lanvania.Activities.Media
 				if (Texture == null)
 				{
 					Texture = ((AnimationElement) stub.AnimationElementLoader.MediaElement).Texture;
+					_stubTexture = true;
 				}
 				IsReady = true;
-			}, TaskContinuationOptions.OnlyOnRanToCompletion);
+			});
 		}
 
 		public AnimationElement(string jsonText, ITexture2D texture, IAudioClip audioClip)
@@ -56,7 +61,7 @@ namespace Lanvania.Activities.Media
 			// later Dispose(true).
 			if (disposing)
 			{
-				if (Texture != null)
+				if (Texture != null && !_stubTexture)
 				{
 					Texture.Dispose();
 					Texture = null;

@@ -55,8 +55,7 @@ namespace Lanvania.Activities.Media
                     AudioDownloaders.Add(downloader);
                 }
             }
-            // Only this constructor creates the graph, and Dispose later detaches this handler
-            // from it.
+            // Dispose later detaches this handler from the graph.
             _graph = new AudioGraph { NotificationThreshold = 2 };
             _graph.MaximumCalculated += _graph_MaximumCalculated;
         }
@@ -76,7 +75,10 @@ namespace Lanvania.Activities.Media
             }
             // soundChannel must not be null, because SetSoundChannel reads its AudioSource.
             SetSoundChannel(soundChannel);
-            
+            // No downloaders: the sound is the channel's own.
+            AudioDownloaders = new List<IMediaElementLoader>();
+            _graph = new AudioGraph { NotificationThreshold = 2 };
+            _graph.MaximumCalculated += _graph_MaximumCalculated;
         }
         private void _graph_MaximumCalculated(object sender, MaxSampleEventArgs e)
         {

@@ -76,8 +76,8 @@ namespace Lanvania.Activities.Media
 					}
 					LoaderCache.Add(audioRecord.Md5Url, loader);
 				}
+				return LoaderCache[audioRecord.Md5Url];
 			}
-			return LoaderCache[audioRecord.Md5Url];
 		}
 
 		/// <summary>
@@ -156,22 +156,23 @@ namespace Lanvania.Activities.Media
 					}
 					LoaderCache.Add(animationRecord.Md5Url, loader);
 				}
+				return LoaderCache[animationRecord.Md5Url];
 			}
-			return LoaderCache[animationRecord.Md5Url];
 		}
 
 		public virtual IMediaElementLoader Create(AssetBundleRecord assetBundleRecord, MediaElementCreationFlags flags)
 		{
 			lock (LoaderCache)
 			{
-				// Asset bundles have no embedded loader type; only downloaders are created here.
-				if (!LoaderCache.ContainsKey(assetBundleRecord.Md5Url) && (flags & MediaElementCreationFlags.Embedded) != MediaElementCreationFlags.Embedded)
+				// Asset bundles have no embedded loader type; only downloaders are created here,
+				// whatever the flags.
+				if (!LoaderCache.ContainsKey(assetBundleRecord.Md5Url))
 				{
 					MediaElementLoader loader = new AssetBundleDownloader(MediaElementLoaderDependencies, assetBundleRecord);
 					LoaderCache.Add(assetBundleRecord.Md5Url, loader);
 				}
+				return LoaderCache[assetBundleRecord.Md5Url];
 			}
-			return LoaderCache[assetBundleRecord.Md5Url];
 		}
 
 		public virtual IMediaElementLoader Create(VideoRecord videoRecord)
@@ -214,8 +215,8 @@ namespace Lanvania.Activities.Media
 						LoaderCache[videoRecord.Md5Url] = loader;
 					}
 				}
+				return LoaderCache[videoRecord.Md5Url];
 			}
-			return LoaderCache[videoRecord.Md5Url];
 		}
 
 		/// <summary>

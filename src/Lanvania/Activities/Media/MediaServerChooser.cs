@@ -196,8 +196,8 @@ namespace Lanvania.Activities.Media
         private void MakeServerRequests(string fileToDownload)
         {
             _logger.Info("Searching for best media server", false);
-            // Previous requests are dropped without disposal here; DoneFindingBestMediaServer is
-            // the only place that disposes them.
+            // Previous requests are dropped without disposal here; DoneFindingBestMediaServer and
+            // Dispose are the only places that dispose them.
             _requests.Clear();
 
             // All probes share one start time, so the 30 second timeout is measured from when the
@@ -361,6 +361,14 @@ namespace Lanvania.Activities.Media
 
         public override void Dispose()
         {
+            lock (_lock)
+            {
+                foreach (var request in _requests)
+                {
+                    request.WebClient.Dispose();
+                }
+                _requests.Clear();
+            }
         }
 
         private class Request

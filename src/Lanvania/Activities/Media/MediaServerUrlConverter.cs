@@ -10,7 +10,7 @@ namespace Lanvania.Activities.Media
     /// </summary>
     public class MediaServerUrlConverter
     {
-        public readonly Regex IpBasedMediaServer = new Regex(@"(http://)?(\d\d?\d?)\.(\d\d?\d?)\.(\d\d?\d?)\.(\d\d?\d?)(?:\:(\d+))?((?:/[\w\.-]+)*/?)");
+        public readonly Regex IpBasedMediaServer = new Regex(@"^(http://)?(\d\d?\d?)\.(\d\d?\d?)\.(\d\d?\d?)\.(\d\d?\d?)(?:\:(\d+))?((?:/[\w\.-]+)*/?)");
         public readonly Regex GeneralUrlRegex = new Regex(@"^(https?://)?([\da-z\.-]+)(?:\.([a-z\.]{2,6}))?(?:\:(\d+))?([/\w\.-]*)?/?$");
 
         /// <exception cref="ArgumentException">Thrown when the httpUrl argument does not match any of the known http media server configurations</exception>
@@ -21,8 +21,8 @@ namespace Lanvania.Activities.Media
                 return httpUrl;
             }
 
-            // The IP pattern is not anchored, so it also matches an address found inside a longer
-            // URL.
+            // The IP pattern is anchored at the start, so an address in a named host's path is
+            // not taken for the host.
             var ipBasedMatch = IpBasedMediaServer.Match(httpUrl);
             if (ipBasedMatch.Success)
             {
