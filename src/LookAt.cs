@@ -62,7 +62,7 @@ public class LookAt : Behavior
 
         // Angle in radians between forward and the target on the XZ plane. The default tolerance
         // of 0.1 is about 5.7 degrees.
-        float delta = Mathf.Abs(Mathf.Acos(dotProduct));
+        float delta = Mathf.Abs(Mathf.Acos(Mathf.Clamp(dotProduct, -1f, 1f)));
 
         return delta < _deltaTolerance;
     }

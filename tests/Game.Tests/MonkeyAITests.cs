@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Lanvania.Interface.Factory;
 using Lanvania.Interface.Framework;
 using Lanvania.Common.Extensions;
@@ -258,6 +259,38 @@ namespace Game.Tests
             Assert.True(Flat(trunk.transform.position) < 0.4f);
             Assert.True(Until(ai, () => State("IdleHandClap")));
             Assert.True(_monkey.transform.position.y > 1.6f);
+        }
+
+        [Fact]
+        public void MonkeySkipsATreeWithoutAPathAndClimbsDownOntoAShorterTreeBeside()
+        {
+            var tall = new GameObject("Tree_2");
+            var low = new GameObject("Tree_3");
+            _trees.Register(new Tree());
+            _trees.Register(new Tree { ClimbPath = new ClimbPath(new[] { 0.2f, 1f, 2f, 3f }.Select(y => Child(tall, "Waypoint", new Vector3(1f, y, 1f)).transform).ToList()) });
+            _trees.Register(new Tree { ClimbPath = new ClimbPath(new[] { 0.2f, 0.5f }.Select(y => Child(low, "Waypoint", new Vector3(1.8f, y, 1f)).transform).ToList()) });
+            var ai = MonkeyAI();
+            // Climbing is picked, then the pathless tree, which is dropped, then the tall one.
+            _random.Queued.Enqueue(1);
+            _random.Queued.Enqueue(0);
+            _random.Queued.Enqueue(0);
+            Assert.True(Until(ai, () => State("IdleHandClap")));
+            Assert.True(_monkey.transform.position.y > 2.5f);
+            // Climbing again, the tall tree just climbed is passed over for the short one, whose top is below the monkey.
+            _random.Queued.Enqueue(1);
+            Assert.True(Until(ai, () => State("Climb")));
+            Assert.True(Until(ai, () => State("IdleHandClap")));
+            Assert.True(Flat(new Vector3(1.8f, 0f, 1f)) < 0.4f && _monkey.transform.position.y < 1f);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task MonkeyStandingOnTheOnlyValidPositionSitsInsteadOfRoaming()
+        {
+            var only = new Vector3(1f, 0f, 1f);
+            var ai = MonkeyAI(only);
+            Assert.True(Until(ai, () => Flat(only) < 0.05f));
+            // No position is left to roam to: the monkey sits down rather than the frame hanging.
+            Assert.True(await System.Threading.Tasks.Task.Run(() => Until(ai, () => State("SitDown"))).WaitAsync(System.TimeSpan.FromSeconds(20)));
         }
 
         [Fact]

@@ -45,8 +45,8 @@ namespace Lanvania.Mercury.AI.BehaviorTree
         protected override Status Update()
         {
             // Skips waypoints already below the monkey, so climbing resumes from the current
-            // height. This reads past the end if the monkey is above every waypoint.
-            while (_climbPath[_index].position.y < _mover.Transform.position.y)
+            // height. A monkey above every waypoint heads for the last one.
+            while (_index < _climbPath.Length - 1 && _climbPath[_index].position.y < _mover.Transform.position.y)
             {
                 _index++;
             }

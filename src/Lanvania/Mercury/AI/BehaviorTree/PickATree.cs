@@ -43,8 +43,8 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 
 				try
 				{
-					// A path with no waypoints throws here and the tree is dropped by the catch
-					// below.
+					// A missing path or one with no waypoints throws here and the tree is dropped by
+					// the catch below.
 					var checkFinalWaypoint = treeToInteractWith.ClimbPath.Waypoints[treeToInteractWith.ClimbPath.Waypoints.Length - 1].position;
 					var distanceFromTree = _monkeyTransform.position - checkFinalWaypoint;
 					// A tree whose last waypoint is within 0.5 units of the monkey counts as
@@ -56,7 +56,7 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 						treeToInteractWith = null;
 					}
 				}
-				catch (System.IndexOutOfRangeException _)
+				catch (System.Exception _) when (_ is System.IndexOutOfRangeException || _ is System.NullReferenceException)
 				{
 					possibleInteractables.Remove(treeToInteractWith);
 					treeToInteractWith = null;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Lanvania.Interface.Framework;
 using Lanvania.Unity3D.SimplyAStar;
 using UnityEngine;
@@ -25,9 +26,12 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 		protected override Status Update()
 		{
 			Vector3 randomPosition;
-			Vector3[] randomLocations = _validPositionProvider.ValidPositions;
-			// This loops forever if every valid position counts as "at", and Random.Range throws
-			// when the array is empty.
+			Vector3[] randomLocations = _validPositionProvider.ValidPositions.Where(position => !_mover.At(position)).ToArray();
+			// With no valid position away from the mover there is nothing to pick.
+			if (randomLocations.Length == 0)
+			{
+				return Status.Failure;
+			}
 			do
 			{
 				int randomIndex = Random.Range(0, randomLocations.Length);

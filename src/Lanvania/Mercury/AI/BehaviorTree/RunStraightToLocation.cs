@@ -28,7 +28,10 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 		protected override void OnInitialize()
 		{
 			_runToLocation = Vector3.zero;
-			_runToLocation = (Vector3)(Context[MonkeyContextKeys.RunToLocation_Vector3.ToString()]);
+			if (Context.ContainsKey(MonkeyContextKeys.RunToLocation_Vector3.ToString()))
+			{
+				_runToLocation = (Vector3)(Context[MonkeyContextKeys.RunToLocation_Vector3.ToString()]);
+			}
 			if (Context.ContainsKey(MonkeyContextKeys.RunToOffset_Float.ToString()))
 			{
 				_runToOffset = (float)Context[MonkeyContextKeys.RunToOffset_Float.ToString()];
