@@ -149,6 +149,84 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void BunchLerpsOntoATiltedBananapultAndLoadsIt()
+        {
+            Load();
+            // The catapult's loading spot leans forward a little, as on a slope.
+            PlayerLoop.AllGameObjects().First(g => g.name == "BananaBunchPlacementIndicator").transform.localRotation = Quaternion.Euler(-15f, 0f, 0f);
+            Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/Bananapult", "wait 0.1");
+            var pult = Find("Bananapult(Clone)").transform;
+            BuyAndPlace("Banana_Bunch", pult.Find("BananaBunchPlacementIndicator").position);
+            Assert.True(pult.Find("Banana_12").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SpotsLeftDuringAPlacementAreFreedAndTakeTheItemAgain()
+        {
+            // Held over the second spot, the bunch is sent to the first by a click on it: the second stays free.
+            Load();
+            Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/Banana_Bunch");
+            Do("press Banana_Bunch(Clone)", "drag 2 0 -7", "wait 0.1", "click PlacementIndicators/Banana_BunchSpot", "release", "wait 0.5");
+            BuyAndPlace("Banana_Bunch", new Vector3(2f, 0f, -7f));
+            Assert.Equal(2, Placed().Count);
+
+            // A bunch picked up from the second spot and sent to the first: the second shows again and can be chosen.
+            Load();
+            BuyAndPlace("Banana_Bunch", new Vector3(2f, 0f, -7f));
+            var second = PlayerLoop.AllGameObjects().Last(g => g.name == "Banana_BunchSpot");
+            Scenes.Click(second.transform.Find("Banana_Bunch").gameObject);
+            Do("click PlacementIndicators/Banana_BunchSpot");
+            Assert.True(second.transform.Find("Glow").GetComponent<Renderer>().enabled);
+            Assert.True(second.GetComponent<BoxCollider>().enabled);
+        }
+
+        [Fact]
+        public void DraggedItemFollowsTheNearestHabitatSurface()
+        {
+            Load();
+            var hill = new GameObject("Hill", typeof(BoxCollider));
+            hill.layer = Lanvania.Mercury.Utility.Layers.HABITAT;
+            hill.transform.position = new Vector3(-1f, 1f, 0f);
+            hill.transform.localScale = new Vector3(2f, 2f, 2f);
+            Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/FlintRock", "press FlintRock(Clone)", "drag -1 2 0");
+            Assert.Equal(2f, Find("FlintRock(Clone)").transform.position.y, 2);
+        }
+
+        [Fact]
+        public void PlacementStartedDuringAnEruptionStopsTheVolcanosParticles()
+        {
+            Load();
+            BuyAndPlace("Volcano", new Vector3(-7f, 0f, 2f));
+            var volcano = Find("PlacementIndicators/VolcanoSpot/Volcano").transform;
+            Do("wait 31");
+            Assert.True(volcano.Find("Eruption").GetComponent<ParticleSystem>().IsAlive());
+            Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/FlintRock", "wait 5.5");
+            Assert.False(volcano.Find("Dormant").GetComponent<ParticleSystem>().IsAlive());
+        }
+
+        /// <summary>Student data whose reads fail, as the cloud's do when it cannot be reached.</summary>
+        private class Unreachable : Lanvania.Interface.Framework.IStudentDataProvider
+        {
+            public event System.EventHandler<Lanvania.Interface.Framework.StudentDataProviderEventArgs> OnGetValueCompleted;
+            public void GetValueAsync(string key) { OnGetValueCompleted(this, new Lanvania.Interface.Framework.StudentDataProviderEventArgs(key, false, null)); }
+            public void SetValueAsync<T>(string key, T value) { }
+        }
+
+        [Fact]
+        public void MonkeyWhoseLookFailedToLoadKeepsThePrefabsLook()
+        {
+            Load();
+            var bus = Resolve<IEventBus>();
+            var assets = Resolve<IAssetLoader>();
+            var log = Resolve<Lanvania.Interface.Framework.ILogger>();
+            var factory = new MonkeyFactory(bus, Resolve<IRewardGameTimer>(), assets, Resolve<IMonoBehaviourHookFactory>(), Resolve<IMonkeyAIFactory>(),
+                new MonkeyData(bus, new Unreachable(), log, assets), Resolve<IHatData>(), CompositionRoot.Container.Resolve<ActivatableAction>("Customizer"), log);
+            factory.Create();
+            var prefab = assets.MonkeyPrefab.transform.Find("MESH/Mesh").GetComponent<Renderer>().sharedMaterial;
+            Assert.Equal(prefab.color, factory.GetMonkeyTransform().Find("MESH/Mesh").GetComponent<Renderer>().material.color);
+        }
+
+        [Fact]
         public void SavedVolcanoAndFlytrapComeBackTheVolcanoErupts()
         {
             Load();

@@ -94,11 +94,14 @@ namespace Lanvania.Mercury
 			_eventBus.OnItemPlaced -= ItemPlaced;
 			_eventBus.OnPlaceableItemSold -= PlaceableItemSold;
 			_eventBus.OnBananaFired -= BananaFired;
+			_eventBus.OnPlaceableItemPurchased -= ItemPuchased;
 			_eventBus.OnSetMonkeyTextureRequested -= SetMonkeyTextureRequested;
 			_eventBus.OnSetMonkeyColorRequested -= SetMonkeyColorRequested;
 			_eventBus.OnHatEquipped -= CustomizationOccured;
 			_eventBus.OnSetMonkeyTextureRequested -= CustomizationOccured;
 			_eventBus.OnSetMonkeyColorRequested -= CustomizationOccured;
+			_customizerAction.Activated -= MonkeyCustomizationStarted;
+			_customizerAction.Deactivated -= MonkeyCustomizationEnded;
 		}
 
 		public void Update()

@@ -46,8 +46,8 @@ namespace Lanvania.Mercury
                 return;
             }
             
-            // Empty input is logged but not returned from; the queue is emptied and nothing plays,
-            // and the callback is never invoked.
+            // Empty input is logged but not returned from; the queue is emptied, nothing plays and
+            // the callback is invoked at once.
             if (clips.Length == 0 && messages.Length == 0)
             {
                 _logger.Error("No audio clip or message provided to PlayInstruction");
@@ -62,7 +62,7 @@ namespace Lanvania.Mercury
                 }
             }
 
-            PlayInstructionQueue();
+            InstructionQueueCallback();
         }
 
         public void PlayTutorialAudio(AudioClip[] clips, Action callback = null)
@@ -79,10 +79,14 @@ namespace Lanvania.Mercury
             _tutorialAudioClipsQueue.Clear();
             for (int i = 0; i < clips.Length; i++)
             {
-                _tutorialAudioClipsQueue.Enqueue(clips[i]);
+                // Null clips are skipped, as PlayInstruction skips them.
+                if (clips[i] != null)
+                {
+                    _tutorialAudioClipsQueue.Enqueue(clips[i]);
+                }
             }
 
-            PlayTutorialAudioQueue();
+            TutorialAudioQueueCallback();
         }
 
         public void DisableTutorialMessage()

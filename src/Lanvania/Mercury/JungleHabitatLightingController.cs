@@ -101,11 +101,11 @@ namespace Lanvania.Mercury
         }
 
         /// <summary>
-        /// Rearms the sequence, but the timer is not reset here, so a second call starts with
-        /// whatever time was already accumulated.
+        /// Rearms the sequence and restarts its timer.
         /// </summary>
         private void OutOfTime()
         {
+            _timer = 0f;
             _outerLightsOff = false;
             _centerLightOff = false;
             _killTheLights = true;

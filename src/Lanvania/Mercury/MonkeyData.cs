@@ -112,6 +112,7 @@ namespace Lanvania.Mercury
 		{
 			_eventBus.OnSetMonkeyTextureRequested -= SetMonkeyTexture;
 			_eventBus.OnSetMonkeyColorRequested -= SetMonkeyColor;
+			_studentDataProvider.OnGetValueCompleted -= DataReceived;
 		}
 
 		void SetMonkeyTexture(object sender, MonkeyTextureSelectedArgs e)

@@ -93,9 +93,8 @@ namespace Lanvania.Mercury
                 _logger.Warning("Downloading MonkeyCustomization failed. Using default monkey instead.");
             }
 
-            // The flag is set even on failure, so Create still runs ApplyMonkeyCustomization with
-            // the default colour and texture name.
-            _monkeyCustomizationDownloaded = true;
+            // On failure the flag stays clear, so Create keeps the prefab's colour and texture.
+            _monkeyCustomizationDownloaded = successArgs.Success;
             IsReady = true;
         }
 
@@ -173,12 +172,12 @@ namespace Lanvania.Mercury
             {
                 hatGO = _cachedHats[e.HatType];
             }
-            // A cached entry that is null, or a type not yet cached, triggers a load. Loading a
-            // null again for a cached type makes Add throw on the duplicate key.
+            // A cached entry that is null, or a type not yet cached, triggers a load, whose result
+            // replaces the entry.
             if (hatGO == null)
             {
                 hatGO = _assetLoader.Hat(e.PrefabName);
-                _cachedHats.Add(e.HatType, hatGO);
+                _cachedHats[e.HatType] = hatGO;
             }
             GameObject hat = GameObject.Instantiate(hatGO);
             hat.transform.parent = _monkeyHeadJoint.transform;

@@ -93,19 +93,19 @@ namespace Lanvania.Mercury
         #endregion
 
         /// <summary>
-        /// Stops the dormant particles explicitly because PauseEffects only toggles when an
-        /// eruption is active.
+        /// Stops the dormant particles explicitly after PauseEffects, which starts them when it
+        /// ends an eruption.
         /// </summary>
         private void ItemBeingPlaced(object sender, PlaceableItemArgs e)
         {
+            PauseEffects();
+
             // have to stop everything while the item is being placed to prevent 
             // the placement indicators from shooting all over the place
             foreach (ParticleSystem system in _dormantEffects)
             {
                 system.Stop();
             }
-
-            PauseEffects();
         }
 
         /// <summary>
@@ -123,7 +123,8 @@ namespace Lanvania.Mercury
 
         /// <summary>
         /// Forces dormant state and resets the timer through ToggleEruption, so a pause
-        /// mid-eruption restarts the 30s idle wait.
+        /// mid-eruption restarts the 30s idle wait. The eruption sound stops; a warning already
+        /// given is given again, with its sound, on resuming.
         /// </summary>
         private void PauseEffects()
         {
@@ -131,6 +132,8 @@ namespace Lanvania.Mercury
             {
                 ToggleEruption();
             }
+            _audioSource.Stop();
+            _aboutToEruptSent = false;
             _effectsRunning = false;
         }
 

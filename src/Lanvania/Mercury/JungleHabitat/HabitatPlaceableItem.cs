@@ -35,6 +35,7 @@ namespace Lanvania.Mercury.JungleHabitat
 		private ILogger _logger;
 		private IItemManager _itemManager;
 		private IRewardGameTimer _rewardGameTimer;
+		private ActivatableAction _customizerOpenAction;
 
 		private bool _placeable = true;
 
@@ -86,6 +87,7 @@ namespace Lanvania.Mercury.JungleHabitat
 			_sellbackManager = sellbackManager;
 			_itemManager = itemManager;
 			_rewardGameTimer = rewardGameTimer;
+			_customizerOpenAction = customizerOpenAction;
 			_startRotation = startRotation;
 			_startPosition = startPosition;
 			_spawnPlacement = new Placement(Utilities.GetGroundPositionBeneath(startPosition));
@@ -150,6 +152,9 @@ namespace Lanvania.Mercury.JungleHabitat
 			_eventBus.OnItemBeingPlaced -= ItemBeingPlaced;
 			_eventBus.OnMonkeySwingStarted -= MonkeySwingStarted;
 			_eventBus.OnMonkeySwingEnded -= MonkeySwingEnded;
+			_customizerOpenAction.Activated -= Pause;
+			_customizerOpenAction.Deactivated -= Unpause;
+			_rewardGameTimer.OutOfTime -= OutOfTime;
 		}
 		
 		public void DestroyItem()
@@ -193,9 +198,7 @@ namespace Lanvania.Mercury.JungleHabitat
 				dynTransform.localScale = Vector3.Lerp(dynTransform.localScale, _lerpToPlacement.Scale, SCALE_LERP_RATE);
 				
 				float positionDistance = (dynTransform.position - _lerpToPlacement.Position).magnitude;
-				// Euler-angle difference can stay large for equivalent rotations, which would keep
-				// the lerp from ever settling.
-				float rotationAngle = (dynTransform.rotation.eulerAngles - _lerpToPlacement.Rotation.eulerAngles).magnitude;
+				float rotationAngle = Quaternion.Angle(dynTransform.rotation, _lerpToPlacement.Rotation);
 				float scaleDistance = (dynTransform.localScale - _lerpToPlacement.Scale).magnitude;
 				
 				if (positionDistance < TOLERANCE && rotationAngle < TOLERANCE && scaleDistance < TOLERANCE)
@@ -432,7 +435,11 @@ namespace Lanvania.Mercury.JungleHabitat
 		{
 			if (e.PlacementIndicator.PlaceableType == _placeableType && _thisBeingPlaced)
 			{
-				// A clicked indicator overrides whatever the item was touching.
+				// A clicked indicator overrides whatever the item was touching, which is freed.
+				foreach (IJungleHabitatPlacementIndicator placementIndicator in _newPlacementIndicators)
+				{
+					placementIndicator.UnOccupied();
+				}
 				_newPlacementIndicators.RemoveRange(0, _newPlacementIndicators.Count);
 				_newPlacementIndicators.Add((IJungleHabitatPlacementIndicator)e.PlacementIndicator);
 				

@@ -98,6 +98,7 @@ namespace Lanvania.Mercury.JungleHabitat
                 // we only want to show them if there is still some being placed
                 if (_numOfMyTypeBeingPlaced > 0)
                 {
+                    _collider.enabled = true;
                     foreach (Renderer renderer in _renderers)
                     {
                         renderer.enabled = true;

@@ -100,10 +100,8 @@ namespace Lanvania.Mercury.Utility
 		private Vector3 GetClickOnLayer(int layer)
 		{
 			var ray = Camera.main.ScreenPointToRay(_input.MousePosition);
-			var layerMask = 1 << layer;
-			var hits = Physics.RaycastAll(ray, Mathf.Infinity, layerMask);
-			// Returns Vector3.zero when nothing is hit.
-			return hits.Length != 0 ? hits[0].point : Vector3.zero;
+			// The nearest hit; Vector3.zero when nothing is hit.
+			return GetImpactPoint(ray, layer);
 		}
 
 		public static bool ApproximatelyEqual(float value1, float value2, float acceptableDifference = 0.0001f)
