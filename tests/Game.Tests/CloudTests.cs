@@ -166,6 +166,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AvatarItemsClaimedBeforeTheCloudAnswersJoinTheStoredOnesOfEveryType()
+        {
+            StartCloud();
+            Assert.True(Login());
+            var file = Path.Combine(_data, "students", "ana", "cloud", "AvatarCustomizationPurchases.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "{\"Hair\":[1,2]}");
+            var purchases = _container.Resolve<AvatarCustomizationPurchaseManager>();
+            purchases.MassPurchase("Glasses", new List<int> { 0 });
+            StepUntil(() => File.ReadAllText(file).Contains("Glasses"));
+            var stored = JsonConvert.DeserializeObject<Dictionary<string, List<int>>>(File.ReadAllText(file));
+            Assert.Equal(new[] { 1, 2 }, stored["Hair"]);
+            Assert.Equal(new[] { 0 }, stored["Glasses"]);
+            purchases.ItemPurchased("Logo", 75);
+            StepUntil(() => File.ReadAllText(file).Contains("75"));
+        }
+
+        [Fact]
         public void ARefusedRefreshKeepsTheTokenAndStillSendsTheCall()
         {
             StartCloud();

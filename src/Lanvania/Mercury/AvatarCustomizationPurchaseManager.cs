@@ -73,12 +73,15 @@ namespace Lanvania.Mercury
         // checks if the item has been purchased
         public bool CheckIfPurchased(string type, int id)
         {
-            // Unknown types are added empty and saved, so a lookup can cause a write to student
-            // data.
+            // Unknown types are added empty and saved once the data is downloaded, so a lookup can
+            // cause a write to student data.
             if (!this._purchases.ContainsKey(type))
             {
                 this._purchases.Add(type, new List<int>());
-                this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                if (this._isDataDownloaded)
+                {
+                    this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                }
             }
             // With no data downloaded yet, every check returns false for the empty lists.
             return this._purchases[type].Contains(id);
@@ -92,7 +95,10 @@ namespace Lanvania.Mercury
             if (!this._purchases.ContainsKey(type))
             {
                 this._purchases.Add(type, new List<int>());
-                this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                if (this._isDataDownloaded)
+                {
+                    this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                }
             }
             // -1 means nothing is unlocked for this type; callers fall back to the default item.
             if (this._purchases[type].Count < 1)
@@ -112,17 +118,33 @@ namespace Lanvania.Mercury
                 // get the data
                 Dictionary<string, List<int>> purchases =
                 e.GetValue<Dictionary<string, List<int>>>();
+                // ids claimed or bought before the download were not saved yet
+                bool unsaved = false;
+                foreach (List<int> ids in this._purchases.Values)
+                {
+                    unsaved |= ids.Count > 0;
+                }
                 // did we get data?
                 if (purchases != null)
                 {
-                    // set the data when we got some
-                    this._purchases = purchases;
+                    // join the stored ids to the types and ids we hold
+                    foreach (KeyValuePair<string, List<int>> stored in purchases)
+                    {
+                        if (!this._purchases.ContainsKey(stored.Key))
+                        {
+                            this._purchases.Add(stored.Key, new List<int>());
+                        }
+                        this._purchases[stored.Key].AddRange(stored.Value.FindAll(id => !this._purchases[stored.Key].Contains(id)));
+                    }
                 }
                 // Marked as downloaded on success even when no value was stored; failures leave
-                // the flag unset and subscribers waiting.
+                // the flag unset, subscribers waiting and nothing saved.
                 this._isDataDownloaded = true;
-                // Downloaded data replaces the whole dictionary, so types missing from it are no
-                // longer present.
+                if (unsaved)
+                {
+                    this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                }
+                // Downloaded data joins the seeded types, so every type stays present.
                 this._onDataDownloaded.RaiseAction();
             }
         }
@@ -136,24 +158,31 @@ namespace Lanvania.Mercury
             for (int i = 0; i < ids.Count; i++)
             {
                 // Keeps each id once per type; one save covers the whole batch, even if nothing
-                // was added.
+                // was added. Before the download the ids wait to be saved with the stored ones.
                 if (!this._purchases[type].Contains(ids[i]))
                 {
                     this._purchases[type].Add(ids[i]);
                 }
             }
-            this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+            if (this._isDataDownloaded)
+            {
+                this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+            }
         }
 
         /// <summary>
-        /// Saves only when the id is new, so repeated purchases cause no writes.
+        /// Saves only when the id is new, so repeated purchases cause no writes; before the download
+        /// the id waits to be saved with the stored ones.
         /// </summary>
         public void ItemPurchased(string type, int id)
         {
             if (!this._purchases[type].Contains(id))
             {
                 this._purchases[type].Add(id);
-                this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                if (this._isDataDownloaded)
+                {
+                    this._studentDataProvider.SetValueAsync<Dictionary<string, List<int>>>(StudentDataKey.AvatarCustomizationPurchases.ToString(), this._purchases);
+                }
             }
         }
     }
