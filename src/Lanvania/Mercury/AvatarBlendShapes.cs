@@ -89,8 +89,8 @@ namespace Lanvania.Mercury
 		{
 			_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Thickness, e.Value * BLEND_MAX);
 			// The skirt's first blend shape follows body thickness so that it stays fitted to the
-			// body.
-			_skirtSkinnedMeshRenderer.SetBlendShapeWeight(0, e.Value * BLEND_MAX);
+			// body; an avatar without a skirt renderer has none to fit.
+			if (_skirtSkinnedMeshRenderer != null) _skirtSkinnedMeshRenderer.SetBlendShapeWeight(0, e.Value * BLEND_MAX);
 		}
 
 		public void PantsThicknessSelected(object sender, FloatEventArgs e)
@@ -141,21 +141,21 @@ namespace Lanvania.Mercury
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Pants, BLEND_MAX);
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Shorts, 0f);
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Tights, 0f);
-					_skirtSkinnedMeshRenderer.enabled = false;
+					if (_skirtSkinnedMeshRenderer != null) _skirtSkinnedMeshRenderer.enabled = false;
 
 					break;
 				case PantsType.Shorts:
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Pants, 0f);
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Shorts, BLEND_MAX);
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Tights, 0f);
-					_skirtSkinnedMeshRenderer.enabled = false;
+					if (_skirtSkinnedMeshRenderer != null) _skirtSkinnedMeshRenderer.enabled = false;
 					break;
 				case PantsType.Leggings:
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Pants, 0f);
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Shorts, 0f);
 					_bodySkinnedMeshRenderer.SetBlendShapeWeight((int)AvatarBlends.Tights, BLEND_MAX);
 					// Only leggings show the separate skirt mesh.
-					_skirtSkinnedMeshRenderer.enabled = true;
+					if (_skirtSkinnedMeshRenderer != null) _skirtSkinnedMeshRenderer.enabled = true;
 					break;
 				default:
 					_logger.Warning("Unknown pants type detected: " + pantsType);
