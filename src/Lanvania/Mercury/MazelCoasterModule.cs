@@ -33,7 +33,7 @@ namespace Lanvania.Mercury
 				{
 					var coroutineManager = new GameObject();
 					coroutineManager.name = "CoRoutineManager";
-					_coroutineManager = new CoroutineManager(coroutineManager.AddComponent<MonoBehaviour>());
+					_coroutineManager = new CoroutineManager(coroutineManager.AddComponent<CoroutineRunner>());
 				}
 				return _coroutineManager;
 			});

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Lanvania.Mercury
+{
+    /// <summary>
+    /// The script a CoroutineManager runs its coroutines on: Unity adds no bare MonoBehaviour.
+    /// </summary>
+    public class CoroutineRunner : MonoBehaviour
+    {
+    }
+}
