@@ -71,9 +71,10 @@ namespace Lanvania.Mercury
             {
                 // set the slider to the given
                 _wasSetByScript = true;
-                // Slider does not fire onValueChanged when the value is unchanged, which would
-                // leave the flag set and swallow the next real drag.
+                // Slider does not fire onValueChanged when the value is unchanged, so the flag is
+                // cleared here too, or it would swallow the next real drag.
                 _slider.value = e.Value;
+                _wasSetByScript = false;
             }
         }
     }

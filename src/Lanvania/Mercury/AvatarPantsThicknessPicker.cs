@@ -56,6 +56,8 @@ namespace Lanvania.Mercury
 			if (_slider != null) {
 				_wasSetByScript = true;
 				_slider.value = e.Value;
+				// An unchanged value fires no onValueChanged to clear the flag.
+				_wasSetByScript = false;
 			}
 		}
     }
