@@ -228,7 +228,13 @@ namespace Game.Tests
                 data.JungleHabitatTutorialFinished = true;
                 data.SaveChanges();
                 provider().SetValueAsync(StudentDataKey.AvatarCustomizationPurchases.ToString(), new Dictionary<string, List<int>> { { "Hair", new List<int> { 3, 7 } } });
-                if (provider() is CloudStudentDataProvider) SavedInCloud(8);
+                if (provider() is CloudStudentDataProvider)
+                {
+                    // The first save already writes every key; the flag is true only in the last one.
+                    SavedInCloud(8);
+                    var flag = Path.Combine(_data, "students", "ana", "cloud", "JungleHabitatTutorialFinished.json");
+                    StepUntil(() => { try { return File.ReadAllText(flag).Trim() == "1"; } catch (IOException) { return false; } });
+                }
 
                 var again = new StudentData(provider(), new UnityLogger());
                 var loaded = new List<bool>();
