@@ -190,6 +190,7 @@ namespace Game.Tests
             hill.transform.localScale = new Vector3(2f, 2f, 2f);
             Do("click " + Nav + "StoreButton", "click JungleHabitatStoreMenu/Grid/FlintRock", "press FlintRock(Clone)", "drag -1 2 0");
             Assert.Equal(2f, Find("FlintRock(Clone)").transform.position.y, 2);
+            Do("release");
         }
 
         [Fact]
