@@ -45,7 +45,7 @@ public class DoTireSwing : Behavior
                        Animator monkeyAnimator,
                        Transform transform,
                        IEventBus eventBus,
-                       AudioSource interactionInteractionAudioSource,
+                       AudioSource interactionAudioSource,
                        AudioClip audioClip) : base(logger, behaviorName)
     {
         _characterController = characterController;
@@ -54,7 +54,7 @@ public class DoTireSwing : Behavior
         _monkeyAnimator = monkeyAnimator;
         _transform = transform;
         _eventBus = eventBus;
-        _interactionAudioSource = interactionInteractionAudioSource;
+        _interactionAudioSource = interactionAudioSource;
         _audioClip = audioClip;
         // The clip loops until EndSwing stops it.
         _interactionAudioSource.loop = true;
