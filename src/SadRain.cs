@@ -39,8 +39,8 @@ public class SadRain : MonoBehaviour
 
         var pos = Layers[layer].Top.position;
         // The offset spans half of Top's x scale on each side. For example, scale 4 gives -2 to 2.
-        float halfWidth = Layers[layer].Top.lossyScale.x;
-        pos.x += Random.Range(-halfWidth / 2, halfWidth / 2);
+        float width = Layers[layer].Top.lossyScale.x;
+        pos.x += Random.Range(-width / 2, width / 2);
 
         drop.transform.position = pos;
 
