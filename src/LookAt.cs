@@ -48,9 +48,9 @@ public class LookAt : Behavior
 
         // Aims at a point part of the way from one unit ahead toward the target. With the default
         // 0.1 it turns a tenth of the way each tick.
-        Vector3 lerpFactor = Vector3.Lerp(_transform.position + _transform.forward, position, _lerpSpeed);
+        Vector3 lookTarget = Vector3.Lerp(_transform.position + _transform.forward, position, _lerpSpeed);
 
-        _transform.LookAt(lerpFactor);
+        _transform.LookAt(lookTarget);
     }
 
     private bool LookingAt(Vector3 point)
