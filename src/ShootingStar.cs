@@ -61,7 +61,7 @@ public class ShootingStar : MonoBehaviour
 
 	private void Explode()
 	{
-		Transform explosion = Instantiate(Explosion, transform.position, transform.rotation) as Transform;
+		Transform explosion = Instantiate(Explosion, transform.position, transform.rotation);
 		// The explosion copy is removed after one second, independent of this object.
 		Destroy(explosion.gameObject, 1);
 
