@@ -58,8 +58,8 @@ public class SaticObjectPlacementIndicatorFactory : ISaticObjectPlacementIndicat
 		}
 
 		// Parse cannot fail here because the child was found under this exact enum name.
-		PlaceableType placeableType1 = (PlaceableType)Enum.Parse(typeof(PlaceableType), staticObject.name);
-		var result = new JungleHabitatPlacementIndicator(staticObject, childCollider, indicatorGameObject.transform, childRenderers, new Placement(staticObject.transform), placeableType1, _eventBus);
+		PlaceableType staticObjectType = (PlaceableType)Enum.Parse(typeof(PlaceableType), staticObject.name);
+		var result = new JungleHabitatPlacementIndicator(staticObject, childCollider, indicatorGameObject.transform, childRenderers, new Placement(staticObject.transform), staticObjectType, _eventBus);
 
 		//hook the hookfactory
 		_hookFactory.Create(result, indicatorGameObject);
