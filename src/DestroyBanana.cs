@@ -28,10 +28,10 @@ public class DestroyBanana : Behavior
 
         // Placeable items are removed through their own DestroyItem; any other object is destroyed
         // directly.
-        HabitatPlaceableItem phr = objectToDestroy.GetHookReceiver<HabitatPlaceableItem>();
-        if (phr != null)
+        HabitatPlaceableItem placeableItem = objectToDestroy.GetHookReceiver<HabitatPlaceableItem>();
+        if (placeableItem != null)
         {
-            phr.DestroyItem();
+            placeableItem.DestroyItem();
         }
         else
         {
