@@ -161,7 +161,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
     }
 
     /// <summary>
-    /// Same fallback as StoreItem: an unknown hat name yields the loader's own GameObject instead
+    /// Same matchedItem as StoreItem: an unknown hat name yields the loader's own GameObject instead
     /// of null.
     /// </summary>
     public GameObject Hat(string prefabName)
@@ -185,9 +185,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
     public T DeserializeLocalFile<T>(string path)
     {
         var file = LoadLocalResource<TextAsset>(path);
-        string fileText = file.text;
-        var deserializedObject = JsonConvert.DeserializeObject<T>(fileText);
-        return deserializedObject;
+        return JsonConvert.DeserializeObject<T>(file.text);
     }
 
     public T LoadLocalResource<T>(string path) where T : UnityEngine.Object
