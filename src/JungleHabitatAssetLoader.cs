@@ -148,7 +148,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
     /// </summary>
     public GameObject StoreItem(string prefabName)
     {
-        var matchedItem = gameObject;
+        var fallback = gameObject;
         foreach (var item in StoreItems)
         {
             if (item.name == prefabName)
@@ -157,16 +157,16 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
             }
         }
 
-        return matchedItem;
+        return fallback;
     }
 
     /// <summary>
-    /// Same matchedItem as StoreItem: an unknown hat name yields the loader's own GameObject instead
+    /// Same fallback as StoreItem: an unknown hat name yields the loader's own GameObject instead
     /// of null.
     /// </summary>
     public GameObject Hat(string prefabName)
     {
-        var matchedItem = gameObject;
+        var fallback = gameObject;
         foreach (var item in Hats)
         {
             if (item.name == prefabName)
@@ -175,7 +175,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
             }
         }
 
-        return matchedItem;
+        return fallback;
     }
 
     /// <summary>
