@@ -27,12 +27,12 @@ namespace Assets.Prefabs.SadCat
 
         private void OnClick()
         {
-            GameObject obj;
+            GameObject box;
             switch (dataToShow)
             {
                 case DataType.DebugInfo:
                     var mb = MessageBoxTabbed.Create("Technical Details");
-                    obj = mb.gameObject;
+                    box = mb.gameObject;
                     mb.Tab1Label = "Problem Details";
                     mb.Tab2Label = "Device Details";
                     // The coroutine runs on this link, not on the box, and refreshes both tabs
@@ -46,13 +46,13 @@ namespace Assets.Prefabs.SadCat
                         "Please restart Contoso Reader on your device. \n\n" +
                         "If you see this error again, contact Contoso Reader Customer Support or your network administrator \nto verify" +
                         " that your Contoso Reader Server is working properly and that your device is connected to \nthe network.";
-                    obj = MessageBox.MessageBox.Create("How can I fix it?", troubleshootInfo).gameObject;
+                    box = MessageBox.MessageBox.Create("How can I fix it?", troubleshootInfo).gameObject;
                     break;
             }
             // Needs at least a grandparent. The box is placed at that grandparent's origin, 200
             // units along negative z.
-            obj.transform.parent = transform.parent.parent;
-            obj.transform.localPosition = new Vector3(0, 0, -200);
+            box.transform.parent = transform.parent.parent;
+            box.transform.localPosition = new Vector3(0, 0, -200);
         }
 
         IEnumerator KeepDebugTextUpdated(MessageBoxTabbed messageBox)
