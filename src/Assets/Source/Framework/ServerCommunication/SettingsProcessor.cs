@@ -82,7 +82,7 @@ namespace Assets.Source.Framework.ServerCommunication
                 // makes this cast throw.
                 if (_dynamicDataProvider.ParsedObjects != null && ((Dictionary<string, object>) _dynamicDataProvider.ParsedObjects).Any())
                 {
-                    ProcessSettings(new SettingsRequestResult(true){ Settings = (Dictionary<string, object>)_dynamicDataProvider.ParsedObjects });
+                    ProcessSettings(new SettingsRequestResult(true){ Settings = _dynamicDataProvider.ParsedObjects });
                 }
             }
         }
