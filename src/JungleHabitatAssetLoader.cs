@@ -148,7 +148,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
     /// </summary>
     public GameObject StoreItem(string prefabName)
     {
-        var matchedItem = gameObject;
+        var fallback = gameObject;
         foreach (var item in StoreItems)
         {
             if (item.name == prefabName)
@@ -157,7 +157,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
             }
         }
 
-        return matchedItem;
+        return fallback;
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
     /// </summary>
     public GameObject Hat(string prefabName)
     {
-        var matchedItem = gameObject;
+        var fallback = gameObject;
         foreach (var item in Hats)
         {
             if (item.name == prefabName)
@@ -175,7 +175,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
             }
         }
 
-        return matchedItem;
+        return fallback;
     }
 
     /// <summary>
@@ -185,9 +185,7 @@ public class JungleHabitatAssetLoader : MonoBehaviour, IDisposable, IAssetLoader
     public T DeserializeLocalFile<T>(string path)
     {
         var file = LoadLocalResource<TextAsset>(path);
-        string fileText = file.text;
-        var deserializedObject = JsonConvert.DeserializeObject<T>(fileText);
-        return deserializedObject;
+        return JsonConvert.DeserializeObject<T>(file.text);
     }
 
     public T LoadLocalResource<T>(string path) where T : UnityEngine.Object
