@@ -98,12 +98,12 @@ namespace Lanvania.Framework.Components.Implementation
 
         public void Highlight()
         {
-            ((IHighlightable)_background)._Highlight();
+            _background._Highlight();
         }
 
         public void Unhighlight()
         {
-            ((IHighlightable)_background)._Unhighlight();
+            _background._Unhighlight();
             _checkbox.SpriteController.SetTint(null);
         }
 
