@@ -44,7 +44,7 @@ namespace Lanvania.Framework.ServerCommunication
         {
             get
             {
-                var task = new TaskCompletionSource<ClientActivitiesSupported>();
+                var tcs = new TaskCompletionSource<ClientActivitiesSupported>();
                 _imlFileList.GetIMLFileList().ContinueWith(
                     x =>
                         {
@@ -72,13 +72,13 @@ namespace Lanvania.Framework.ServerCommunication
                                     activities.Add(supportedActivity);
                                 }
                             }
-                            task.SetResult(
+                            tcs.SetResult(
                                 new ClientActivitiesSupported
                                     {
                                         SupportedActivities = activities
                                     });
-                        }).ContinueWith(x => task.SetException(x.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
-                return task.Task;
+                        }).ContinueWith(x => tcs.SetException(x.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+                return tcs.Task;
             }
         }
 
