@@ -52,7 +52,6 @@ namespace Lanvania.Framework.ServerCommunication
                             var activities = new List<SupportedActivity>();
                             foreach (var activity in ActivityNameMap.CompletedSequenceActivities)
                             {
-                                var activityName = activity;
                                 var supportedActivity = new SupportedActivity()
                                     {
                                         ActivityDescription = activity.ClassName,
@@ -60,7 +59,7 @@ namespace Lanvania.Framework.ServerCommunication
                                     };
                                 // Throws if more than one entry has the same activity name, which
                                 // faults the returned task.
-                                var imlPath = imls.SingleOrDefault(iml => iml.ActivityName == activityName.ClassName);
+                                var imlPath = imls.SingleOrDefault(iml => iml.ActivityName == activity.ClassName);
                                 if (imlPath != null)
                                 {
                                     supportedActivity.SupportedDataSetNums = imlPath.CompletedDatasets.ToArray();
