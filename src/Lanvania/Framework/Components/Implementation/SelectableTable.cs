@@ -607,8 +607,8 @@ namespace Lanvania.Framework.Components.Implementation
             }
 
             // Selectable cells, read row by row, column by column
-            var dnDCount = _numberRowLabels * _numberColumnLabels;
-            for (var i = 0; i < dnDCount; i++)
+            var selectableCellCount = _numberRowLabels * _numberColumnLabels;
+            for (var i = 0; i < selectableCellCount; i++)
             {
                 var cellRectangle = GetNextRectangle();
                 var checkbox = _checkboxGraphics[i];
