@@ -142,8 +142,8 @@ namespace Lanvania.Framework
             var retryWaitPeriodStart = _preferences.GetString("LogUploadRetryWaitStart");
             if (!string.IsNullOrEmpty(retryWaitPeriodStart))
             {
-                DateTime t1;
-                if (DateTime.TryParse(retryWaitPeriodStart, CultureInfo.InvariantCulture, DateTimeStyles.None, out t1))
+                DateTime retryWaitStartTime;
+                if (DateTime.TryParse(retryWaitPeriodStart, CultureInfo.InvariantCulture, DateTimeStyles.None, out retryWaitStartTime))
                 {
                     retryWaitPeriodStep = _preferences.GetInt("LogUploadRetryStep");
                     TimeSpan retryWaitPeriod;
@@ -158,7 +158,7 @@ namespace Lanvania.Framework
                         retryWaitPeriod = new TimeSpan(0, 0, 0, 0, (int)retryBackoff.Next);
                     }
 
-                    var waitPeriod = DateTime.Now.Subtract(t1);
+                    var waitPeriod = DateTime.Now.Subtract(retryWaitStartTime);
                     if (waitPeriod < retryWaitPeriod) return;
 
                     _logger.DebugFormat("UploadLogger: Waited {0}m, {1}s, {2}ms to retry upload.", retryWaitPeriod.Minutes, retryWaitPeriod.Seconds, retryWaitPeriod.Milliseconds);
