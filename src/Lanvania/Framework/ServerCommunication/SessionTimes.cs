@@ -144,8 +144,7 @@ namespace Lanvania.Framework.ServerCommunication
             {
                 return TimeSpan.Zero;
             }
-            var timeSpan = _dateTime.Now - _pausedAt;
-            return timeSpan;
+            return _dateTime.Now - _pausedAt;
 
         }
 
