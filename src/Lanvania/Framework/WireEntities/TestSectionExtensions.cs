@@ -21,7 +21,7 @@ namespace Lanvania.Framework.WireEntities
                 return new TestSection();
             }
 
-            var result = new TestSection
+            return new TestSection
                 {
                     MinimumPortion = testSection.MinimumPortion,
                     TestSectionId = testSection.TestSectionID.ToString(),
@@ -35,8 +35,6 @@ namespace Lanvania.Framework.WireEntities
                         .Select(x => x.ToWireTestQuestion())
                         .ToList()
                 };
-
-            return result;
         }
 
         /// <summary>
@@ -60,8 +58,7 @@ namespace Lanvania.Framework.WireEntities
                 return new TestMedia();
             }
 
-            var result = new TestMedia {MediaName = mediaItem.MediaName, MediaType = mediaItem.MediaTypeStr};
-            return result;
+            return new TestMedia {MediaName = mediaItem.MediaName, MediaType = mediaItem.MediaTypeStr};
         }
 
         #endregion //TestSection
@@ -79,7 +76,7 @@ namespace Lanvania.Framework.WireEntities
                 return new TestQuestion();
             }
 
-            var result = new TestQuestion
+            return new TestQuestion
                 {
                     TestQuestionId = testQuestion.TestQuestionID.ToString(),
                     Layout = testQuestion.LayoutStr,
@@ -88,8 +85,6 @@ namespace Lanvania.Framework.WireEntities
                     MediaItems = ToWireMediaItems(testQuestion.MediaItems),
                     TestQuestionTestOptions = testQuestion.Options.ToWireTestOptions()
                 };
-
-            return result;
         }
 
         #endregion //TestQuestion
@@ -117,15 +112,13 @@ namespace Lanvania.Framework.WireEntities
                 return new TestQuestionTestOption();
             }
 
-            var result = new TestQuestionTestOption
+            return new TestQuestionTestOption
                 {
                     TestOptionId = testOption.TestOptionID.ToString(),
                     Text = testOption.Text,
                     Target = testOption.Target,
                     MediaItems = testOption.MediaItems.ToWireMediaItems()
                 };
-
-            return result;
         }
 
         #endregion //TestOption
@@ -143,14 +136,12 @@ namespace Lanvania.Framework.WireEntities
                 return new TestPassage();
             }
 
-            var result = new TestPassage
+            return new TestPassage
                 {
                     PassageId = testPassage.PassageID.ToString(),
                     Text = testPassage.Text,
                     MediaItems = testPassage.MediaItems.ToWireMediaItems()
                 };
-
-            return result;
         }
 
         #endregion //TestPassage

@@ -20,13 +20,11 @@ namespace Lanvania.Framework.WireEntities
 
             // Convert.ToInt64 turns a null ID into 0 and throws on text that is not a number or is
             // out of range.
-            var result = new TestSectionInstance
+            return new TestSectionInstance
                 {
                     QuestionInstances = testSectionInstance.TestQuestionInstances.Select(x => ToLegacyTestQuestionInstance(x)).ToList(),
                     TestSectionInstanceID = System.Convert.ToInt64(testSectionInstance.TestSectionInstanceId),
                 };
-
-            return result;
         }
 
         private static TestQuestionInstance ToLegacyTestQuestionInstance(Interface.WireEntities.ActivityCompleted.TestQuestionInstance testQuestionInstance)
@@ -44,28 +42,24 @@ namespace Lanvania.Framework.WireEntities
                 optionInstances = testQuestionInstance.TestOptionInstances.Select(x => ToLegacyTestpOptionInstance(x)).ToList();
             }
 
-            var result = new TestQuestionInstance
+            return new TestQuestionInstance
                 {
                     OptionInstances = optionInstances,
                     TestQuestionID = System.Convert.ToInt32(testQuestionInstance.TestQuestionId),
                     TimeCompleted = testQuestionInstance.TimeCompleted,
                     TimeStarted = testQuestionInstance.TimeStarted,
                 };
-
-            return result;
         }
 
         private static TestOptionInstance ToLegacyTestpOptionInstance(Interface.WireEntities.ActivityCompleted.TestOptionInstance testOptionInstance)
         {
-            var result = new TestOptionInstance
+            return new TestOptionInstance
                 {
                     ClickCount = testOptionInstance.ClickCount,
                     IsSelected = testOptionInstance.IsSelected,
                     ResponseLatency = testOptionInstance.ResponseLatency,
                     TestOptionID = System.Convert.ToInt32(testOptionInstance.TestOptionId),
                 };
-
-            return result;
         }
     }
 }
