@@ -251,8 +251,7 @@ namespace Lanvania.Framework
 
             try
             {
-                var settingsPath = _application.PersistentDataPath;
-                var path = Path.Combine(settingsPath, LogFileName);
+                var path = Path.Combine(_application.PersistentDataPath, LogFileName);
                 using (var stream = _file.OpenWrite(path))
                 {
                     var xmlSerializer = new XmlSerializer(typeof(LogEntry[]));
@@ -289,8 +288,7 @@ namespace Lanvania.Framework
 
             try
             {
-                var settingsPath = _application.PersistentDataPath;
-                var path = Path.Combine(settingsPath, LogFileName);
+                var path = Path.Combine(_application.PersistentDataPath, LogFileName);
                 if (_file.Exists(path))
                 {
                     LogEntry[] entries;
@@ -319,8 +317,7 @@ namespace Lanvania.Framework
                 if (!ex.Message.ToLower().Contains("value cannot be null"))
                 {
                     //We are trying to parse data that contains special characters. Delete as this data is not useful beyond the device that created it.
-                    var settingsPath = _application.PersistentDataPath;
-                    var path = Path.Combine(settingsPath, LogFileName);
+                    var path = Path.Combine(_application.PersistentDataPath, LogFileName);
 
                     _logger.DebugFormat("UploadLogger: Deleting old log file {0} from persistent storage.", path);
 
