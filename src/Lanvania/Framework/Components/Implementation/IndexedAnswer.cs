@@ -10,7 +10,7 @@ namespace Lanvania.Framework.Components.Implementation
         /// <summary>
         /// Copies every field of the wrapped answer; the wrapped instance itself is not kept.
         /// </summary>
-        public IndexedAnswer(int index, Answer indexedAnswer) : base(indexedAnswer.IsCorrect, indexedAnswer.Text, indexedAnswer.AudioMediaName, indexedAnswer.GraphicMediaName, indexedAnswer.GraphicMedia, indexedAnswer.AnimationMediaName, indexedAnswer.AnimationMedia, indexedAnswer.VideoMediaName, indexedAnswer.VideoMedia, indexedAnswer.AdditionalText)
+        public IndexedAnswer(int index, Answer answer) : base(answer.IsCorrect, answer.Text, answer.AudioMediaName, answer.GraphicMediaName, answer.GraphicMedia, answer.AnimationMediaName, answer.AnimationMedia, answer.VideoMediaName, answer.VideoMedia, answer.AdditionalText)
         {
             Index = index;
         }
