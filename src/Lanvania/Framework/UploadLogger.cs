@@ -142,8 +142,8 @@ namespace Lanvania.Framework
             var retryWaitPeriodStart = _preferences.GetString("LogUploadRetryWaitStart");
             if (!string.IsNullOrEmpty(retryWaitPeriodStart))
             {
-                DateTime t1;
-                if (DateTime.TryParse(retryWaitPeriodStart, CultureInfo.InvariantCulture, DateTimeStyles.None, out t1))
+                DateTime retryWaitStartTime;
+                if (DateTime.TryParse(retryWaitPeriodStart, CultureInfo.InvariantCulture, DateTimeStyles.None, out retryWaitStartTime))
                 {
                     retryWaitPeriodStep = _preferences.GetInt("LogUploadRetryStep");
                     TimeSpan retryWaitPeriod;
@@ -158,7 +158,7 @@ namespace Lanvania.Framework
                         retryWaitPeriod = new TimeSpan(0, 0, 0, 0, (int)retryBackoff.Next);
                     }
 
-                    var waitPeriod = DateTime.Now.Subtract(t1);
+                    var waitPeriod = DateTime.Now.Subtract(retryWaitStartTime);
                     if (waitPeriod < retryWaitPeriod) return;
 
                     _logger.DebugFormat("UploadLogger: Waited {0}m, {1}s, {2}ms to retry upload.", retryWaitPeriod.Minutes, retryWaitPeriod.Seconds, retryWaitPeriod.Milliseconds);
@@ -251,8 +251,7 @@ namespace Lanvania.Framework
 
             try
             {
-                var settingsPath = _application.PersistentDataPath;
-                var path = Path.Combine(settingsPath, LogFileName);
+                var path = Path.Combine(_application.PersistentDataPath, LogFileName);
                 using (var stream = _file.OpenWrite(path))
                 {
                     var xmlSerializer = new XmlSerializer(typeof(LogEntry[]));
@@ -289,8 +288,7 @@ namespace Lanvania.Framework
 
             try
             {
-                var settingsPath = _application.PersistentDataPath;
-                var path = Path.Combine(settingsPath, LogFileName);
+                var path = Path.Combine(_application.PersistentDataPath, LogFileName);
                 if (_file.Exists(path))
                 {
                     LogEntry[] entries;
@@ -319,8 +317,7 @@ namespace Lanvania.Framework
                 if (!ex.Message.ToLower().Contains("value cannot be null"))
                 {
                     //We are trying to parse data that contains special characters. Delete as this data is not useful beyond the device that created it.
-                    var settingsPath = _application.PersistentDataPath;
-                    var path = Path.Combine(settingsPath, LogFileName);
+                    var path = Path.Combine(_application.PersistentDataPath, LogFileName);
 
                     _logger.DebugFormat("UploadLogger: Deleting old log file {0} from persistent storage.", path);
 

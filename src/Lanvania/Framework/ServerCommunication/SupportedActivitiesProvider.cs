@@ -44,7 +44,7 @@ namespace Lanvania.Framework.ServerCommunication
         {
             get
             {
-                var task = new TaskCompletionSource<ClientActivitiesSupported>();
+                var tcs = new TaskCompletionSource<ClientActivitiesSupported>();
                 _imlFileList.GetIMLFileList().ContinueWith(
                     x =>
                         {
@@ -52,7 +52,6 @@ namespace Lanvania.Framework.ServerCommunication
                             var activities = new List<SupportedActivity>();
                             foreach (var activity in ActivityNameMap.CompletedSequenceActivities)
                             {
-                                var activityName = activity;
                                 var supportedActivity = new SupportedActivity()
                                     {
                                         ActivityDescription = activity.ClassName,
@@ -60,7 +59,7 @@ namespace Lanvania.Framework.ServerCommunication
                                     };
                                 // Throws if more than one entry has the same activity name, which
                                 // faults the returned task.
-                                var imlPath = imls.SingleOrDefault(iml => iml.ActivityName == activityName.ClassName);
+                                var imlPath = imls.SingleOrDefault(iml => iml.ActivityName == activity.ClassName);
                                 if (imlPath != null)
                                 {
                                     supportedActivity.SupportedDataSetNums = imlPath.CompletedDatasets.ToArray();
@@ -72,13 +71,13 @@ namespace Lanvania.Framework.ServerCommunication
                                     activities.Add(supportedActivity);
                                 }
                             }
-                            task.SetResult(
+                            tcs.SetResult(
                                 new ClientActivitiesSupported
                                     {
                                         SupportedActivities = activities
                                     });
-                        }).ContinueWith(x => task.SetException(x.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
-                return task.Task;
+                        }).ContinueWith(x => tcs.SetException(x.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+                return tcs.Task;
             }
         }
 
