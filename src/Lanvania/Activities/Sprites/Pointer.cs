@@ -59,8 +59,7 @@ namespace Lanvania.Activities.Sprites {
 
 		public PathInfo[] LastPathRan {
 			get {
-				PathInfo[] lastPathRan = GetOriginalPath(CurrentIndex);
-				return lastPathRan;
+				return GetOriginalPath(CurrentIndex);
 			}
 		}
 
@@ -78,10 +77,10 @@ namespace Lanvania.Activities.Sprites {
 
 			if (ParentSprite != null) {
 				foreach (PathInfo pathInfo in path) {
-					pathInfo.StartPoint -= ((IVisibleComponent)ParentSprite).Location;
-					pathInfo.EndPoint -= ((IVisibleComponent)ParentSprite).Location;
-					pathInfo.MidPoint1 -= ((IVisibleComponent)ParentSprite).Location;
-					pathInfo.MidPoint2 -= ((IVisibleComponent)ParentSprite).Location;
+					pathInfo.StartPoint -= ParentSprite.Location;
+					pathInfo.EndPoint -= ParentSprite.Location;
+					pathInfo.MidPoint1 -= ParentSprite.Location;
+					pathInfo.MidPoint2 -= ParentSprite.Location;
 				}
 			}
 
@@ -109,10 +108,10 @@ namespace Lanvania.Activities.Sprites {
 				var currentPathInfo = pathInfo.Clone();
 
 				if (ParentSprite != null) {
-					currentPathInfo.StartPoint += ((IVisibleComponent)ParentSprite).Location;
-					currentPathInfo.EndPoint += ((IVisibleComponent)ParentSprite).Location;
-					currentPathInfo.MidPoint1 += ((IVisibleComponent)ParentSprite).Location;
-					currentPathInfo.MidPoint2 += ((IVisibleComponent)ParentSprite).Location;
+					currentPathInfo.StartPoint += ParentSprite.Location;
+					currentPathInfo.EndPoint += ParentSprite.Location;
+					currentPathInfo.MidPoint1 += ParentSprite.Location;
+					currentPathInfo.MidPoint2 += ParentSprite.Location;
 				}
 
 
@@ -177,7 +176,7 @@ namespace Lanvania.Activities.Sprites {
 		/// </summary>
 		public PointerWaitEvent PlaySequenceAtIndex(int index) {
 			// Reset flag
-			((IPausable)this).HasStartBeenCalled = false;
+			HasStartBeenCalled = false;
 
 			var waitEvent = new PointerWaitEvent(this);
 			if (index < _pathSequence.Count) {
@@ -216,7 +215,7 @@ namespace Lanvania.Activities.Sprites {
 
 		public bool IsPaused {
 			get {
-				return ((IPausable)this).PauseCount > 0;
+				return PauseCount > 0;
 			}
 		}
 
@@ -224,7 +223,7 @@ namespace Lanvania.Activities.Sprites {
 		/// Needs all three: start called, not paused, and the controller actually playing.
 		/// </summary>
 		public bool IsPlaying {
-			get { return ((IPausable)this).HasStartBeenCalled && !((IPausable)this).IsPaused && _pointerController.IsPlaying; }
+			get { return HasStartBeenCalled && !IsPaused && _pointerController.IsPlaying; }
 		}
 
 		public void OnStart() {
