@@ -353,7 +353,7 @@ namespace Lanvania.Activities.Media
         {
             get
             {
-                return ((IPausable)this).PauseCount > 0;
+                return PauseCount > 0;
             }
         }
 
@@ -367,7 +367,7 @@ namespace Lanvania.Activities.Media
             {
                 // True only after Start and while no pause is outstanding, so even one pause makes
                 // Time read 0.
-                return ((IPausable)this).HasStartBeenCalled && !((IPausable)this).IsPaused;
+                return HasStartBeenCalled && !IsPaused;
             }
         }
 
