@@ -83,9 +83,7 @@ namespace Lanvania.Activities.Sprites
 
         public IPageSprite CreatePage(IMediaSet mediaSet, string mediaName, ISprite parent = null)
         {
-            PageSprite page = new PageSprite(mediaSet, mediaName, _imageControllerFactory.CreatePage(), parent, LayoutManager, _blinkManager, _flashManager, _mediaElementLoaderFactory, TweenFactory, StateManager);
-
-            return page;
+            return new PageSprite(mediaSet, mediaName, _imageControllerFactory.CreatePage(), parent, LayoutManager, _blinkManager, _flashManager, _mediaElementLoaderFactory, TweenFactory, StateManager);
         }
 
         /// <summary>

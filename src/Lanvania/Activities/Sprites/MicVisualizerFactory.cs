@@ -45,12 +45,10 @@ namespace Lanvania.Activities.Sprites
                               string visualizationGraphicMediaName, VisualizationType visualizationType = VisualizationType.MaleVoice, int numberOfGraphics = 0,
                               double xOffset = 0, double yOffset = 0, ISprite parent = null, bool useFakeSampling = false)
         {
-            IMicVisualizer visualizer = new MicVisualizer(visualizationGraphic, mediaSet, visualizationGraphicMediaName,
+            return new MicVisualizer(visualizationGraphic, mediaSet, visualizationGraphicMediaName,
                                      visualizationType, _rectangleControllerFactory.Create(),
                                      _graphicFactory, StateManager, LayoutManager, TweenFactory,
                                      _microphone, numberOfGraphics, xOffset, yOffset, parent);
-
-            return visualizer;
         }
     }
 }
