@@ -29,13 +29,8 @@ namespace Lanvania.Activities.Media
 			// is used.
 			var path = FileExistsLocally() ? MediaPathResolver.GetLocalUri(MediaRecord.Md5Url) : MediaPath;
 
-			IMovieTexture movieTexture = null;
-			movieTexture = WebClient.Movie;
-
-			byte[] data = null;
-
 			// Video keeps no raw bytes; the element holds only the movie texture and the path.
-			MediaElement = new VideoElement(movieTexture, path, data);
+			MediaElement = new VideoElement(WebClient.Movie, path, null);
 		}
 		/// <summary>
 		/// A client that reports itself finished: done, progress 1, no error and every payload
