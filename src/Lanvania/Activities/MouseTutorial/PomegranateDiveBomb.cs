@@ -50,7 +50,7 @@ namespace Lanvania.Activities.MouseTutorial
 		/// </summary>
 		protected override void SpecialAbilityTriggered ()
 		{
-			ParticleSystem particles = Instantiate(_particles) as ParticleSystem;
+			ParticleSystem particles = Instantiate(_particles);
 			particles.transform.parent = _particleNode;
 			particles.transform.localPosition = Vector3.zero;
 		}
