@@ -10,12 +10,12 @@ namespace Lanvania.Activities.Media
 		private bool _disposed;
 		private bool _stubTexture;
 
-		public AnimationElement(ITarAnimationParser _tarAnimationParser, byte[] bytes, IStub stub)
+		public AnimationElement(ITarAnimationParser tarAnimationParser, byte[] bytes, IStub stub)
 
 		{
 			// The fields are filled when parsing completes, and IsReady is set last. If parsing
 			// faults or is cancelled, the element is the stub's, as for a failed download.
-			_tarAnimationParser.Parse(bytes, IMLFile.AudioCompressionType.ToString()).ContinueWith(task =>
+			tarAnimationParser.Parse(bytes, IMLFile.AudioCompressionType.ToString()).ContinueWith(task =>
 			{
 				if (task.Status == TaskStatus.RanToCompletion)
 				{
