@@ -296,12 +296,12 @@ namespace Lanvania.Activities.PopupWindow
 		private void SetUpActivityButtons(List<String> activities)
 		{
 			int i = 0;
-			foreach(var str in activities)
+			foreach(var activity in activities)
 			{
 				Button btn = new Button()
 				{
 					Rect = new Rect(0, _buttonHeight * i, ActivityScrollView.ChildrenContainerViewRect.Width, _buttonHeight),
-					Content = new GuiContent() { Text = str }
+					Content = new GuiContent() { Text = activity }
 				};
 				
 				ActivityScrollView.Children.Add (btn);
