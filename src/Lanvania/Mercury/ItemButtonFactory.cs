@@ -36,7 +36,7 @@ namespace Lanvania.Mercury
 		protected virtual void BuildButton(ItemData item)
 		{
 			// Only the last built button stays in this field.
-			button = _instantiator.Instantiate(ButtonPrefab) as GameObject;
+			button = _instantiator.Instantiate(ButtonPrefab);
 			button.name = item.Name;
 
 			// Each button is named after its item.

@@ -61,7 +61,7 @@ namespace Lanvania.Mercury.Customize
         /// <summary>A copy of the button prefab, named, under the widget's child of that name.</summary>
         private GameObject CreateButton(GameObject prefab, string parent, string name)
         {
-            var button = _instantiator.Instantiate(prefab) as GameObject;
+            var button = _instantiator.Instantiate(prefab);
             button.name = name;
             button.transform.ParentTo(transform.Find(parent));
             return button;

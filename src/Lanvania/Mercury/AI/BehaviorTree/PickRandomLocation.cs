@@ -38,7 +38,7 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 				randomPosition = randomLocations[randomIndex];
 			} while (_mover.At(randomPosition));
 
-			((IAI)Tree).Context[MonkeyContextKeys.RunToLocation_Vector3.ToString()] = randomPosition;
+			Tree.Context[MonkeyContextKeys.RunToLocation_Vector3.ToString()] = randomPosition;
 
 			return Status.Success;
 		}
