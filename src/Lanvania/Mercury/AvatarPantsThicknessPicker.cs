@@ -47,7 +47,7 @@ namespace Lanvania.Mercury
 		{
 			// The slider is null until Start has run.
 			if (_slider != null) {
-				_slider.interactable = e.ID == 2; //Magic Number: Only pants (not skirts) can have a thickness variable.
+				_slider.interactable = e.ID == (int)PantsType.Pants; //Only pants (not skirts) can have a thickness variable.
 			}
 		}
 
