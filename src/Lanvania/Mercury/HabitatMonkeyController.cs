@@ -69,9 +69,9 @@ namespace Lanvania.Mercury
 
 		private void ItemPuchased(object sender, IDEventArgs e)
 		{
-			// Only IDs 18 and 19 set the just-purchased flag, and no reevaluation is forced here,
+			// Only the instruments' IDs set the just-purchased flag, and no reevaluation is forced here,
 			// so the tree sees it on its next pass.
-			if (e.ID == 19 || e.ID == 18)
+			if (e.ID == (int)PlaceableType.Bongos || e.ID == (int)PlaceableType.Piano)
 			{
 				_ai.Context[MonkeyContextKeys.InstrumentJustPurchased_Bool.ToString()] = true;
 			}
