@@ -27,8 +27,8 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 		public RunToLocationViaWaypoints(ILogger logger, 
 			string behaviorName, 
 			Animator animator, 
-			ICharacterMover _mover, 
-			IPathFinder pathFinder) : base(logger, behaviorName, animator, _mover)
+			ICharacterMover mover, 
+			IPathFinder pathFinder) : base(logger, behaviorName, animator, mover)
 		{
 			_pathFinder = pathFinder;
 		}
