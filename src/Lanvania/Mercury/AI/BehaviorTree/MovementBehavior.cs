@@ -44,9 +44,9 @@ namespace Lanvania.Mercury.AI.BehaviorTree
             // Making sure we don't take the y magnitude into account.
             Vector3 position = new Vector3(point.x, _transform.forward.y + _transform.position.y, point.z);
 
-            Vector3 lerpFactor = Vector3.Lerp(_transform.position + _transform.forward, position, ROTATION_SPEED);
+            Vector3 lookTarget = Vector3.Lerp(_transform.position + _transform.forward, position, ROTATION_SPEED);
 
-            _transform.LookAt(lerpFactor);
+            _transform.LookAt(lookTarget);
         }
 
         /// <summary>
@@ -58,23 +58,23 @@ namespace Lanvania.Mercury.AI.BehaviorTree
         /// <returns>If the <paramref name="point"/> is withing a range of <paramref name="deltaTolerance"/> the function returns true. False otherwise.</returns>
         protected bool At(Vector3 point, float deltaTolerance = DELTA_TOLERANCE, ColliderPoint colliderPoint = ColliderPoint.Bottom)
         {
-            Vector3 bottom;
+            Vector3 colliderPosition;
             switch (colliderPoint)
             {
                 case ColliderPoint.Top:
                     // Center is relative to the transform, so these give the capsule's top, middle
                     // and bottom in world space, ignoring scale and rotation.
-                    bottom = _transform.position + _controller.center + Vector3.up * _controller.height / 2;
+                    colliderPosition = _transform.position + _controller.center + Vector3.up * _controller.height / 2;
                     break;
                 case ColliderPoint.Center:
-                    bottom = _transform.position + _controller.center;
+                    colliderPosition = _transform.position + _controller.center;
                     break;
                 default:
-                    bottom = _transform.position + _controller.center - Vector3.up * _controller.height / 2;
+                    colliderPosition = _transform.position + _controller.center - Vector3.up * _controller.height / 2;
                     break;
             }
 
-            float delta = (point - bottom).magnitude;
+            float delta = (point - colliderPosition).magnitude;
 
             return delta < deltaTolerance;
         }
@@ -111,19 +111,19 @@ namespace Lanvania.Mercury.AI.BehaviorTree
             LookAt(point);
 
             Vector3 moveVector = point - _transform.position;
-            float maxDistance = 0.0f;
+            float clampedSpeed = 0.0f;
             // Speeds are in units per second. When a full step would overshoot, the speed is cut
             // to land exactly on the point; for example, 0.02 units away at 60 fps gives 1.2 units
             // per second instead of 5.85.
             if (speed * Time.deltaTime < moveVector.magnitude)
             {
-                maxDistance = speed;
+                clampedSpeed = speed;
             }
             else
             {
-                maxDistance = moveVector.magnitude / Time.deltaTime;
+                clampedSpeed = moveVector.magnitude / Time.deltaTime;
             }
-            moveVector = moveVector.normalized * maxDistance;
+            moveVector = moveVector.normalized * clampedSpeed;
 
 
             if (applyGravity)
