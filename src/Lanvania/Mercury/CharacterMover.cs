@@ -76,17 +76,17 @@ namespace Lanvania.Mercury
             LookAt(point);
 
             Vector3 moveVector = point - _transform.position;
-            float maxDistance = 0.0f;
+            float clampedSpeed = 0.0f;
             // When a full step would overshoot, the speed is cut to land exactly on the point.
             if (speed * Time.deltaTime < moveVector.magnitude)
             {
-                maxDistance = speed;
+                clampedSpeed = speed;
             }
             else
             {
-                maxDistance = moveVector.magnitude / Time.deltaTime;
+                clampedSpeed = moveVector.magnitude / Time.deltaTime;
             }
-            moveVector = moveVector.normalized * maxDistance;
+            moveVector = moveVector.normalized * clampedSpeed;
 
             if (applyGravity)
             {
@@ -135,9 +135,9 @@ namespace Lanvania.Mercury
         {
             Vector3 position = new Vector3(point.x, _transform.forward.y + _transform.position.y, point.z);
 
-            Vector3 lerpFactor = Vector3.Lerp(_transform.position + _transform.forward, position, ROTATION_SPEED);
+            Vector3 lookTarget = Vector3.Lerp(_transform.position + _transform.forward, position, ROTATION_SPEED);
 
-            _transform.LookAt(lerpFactor);
+            _transform.LookAt(lookTarget);
         }
     }
 }
