@@ -56,7 +56,7 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 						treeToInteractWith = null;
 					}
 				}
-				catch (System.Exception _) when (_ is System.IndexOutOfRangeException || _ is System.NullReferenceException)
+				catch (System.Exception exception) when (exception is System.IndexOutOfRangeException || exception is System.NullReferenceException)
 				{
 					possibleInteractables.Remove(treeToInteractWith);
 					treeToInteractWith = null;
