@@ -12,7 +12,6 @@ namespace Lanvania.Mercury
         // the background music volume
         private const float BACKROUND_MUSIC_VOLUME = 0.2f;
 
-        // not used here
         private const float DUCKING_LEVEL = 0.7f;
 
         // managers
@@ -47,7 +46,7 @@ namespace Lanvania.Mercury
         public void DuckingOn(AudioSource fullVolumeSource, float interval)
         {
             // turn the music down
-            BackgroundMusicAudioSource.volume = 0.7f * BACKROUND_MUSIC_VOLUME;
+            BackgroundMusicAudioSource.volume = DUCKING_LEVEL * BACKROUND_MUSIC_VOLUME;
             // turn the music back up
             _timerFactory.Create(DuckingOff, interval, false, true);
         }
