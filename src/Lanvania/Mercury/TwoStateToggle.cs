@@ -67,8 +67,7 @@ namespace Lanvania.Mercury
 
 		public void Toggle()
 		{
-			// Casts 1 and 0 to the enum, so this relies on A and B having the values 0 and 1.
-			State = (ToggleState)((State == ToggleState.A) ? 1 : 0);
+			State = State == ToggleState.A ? ToggleState.B : ToggleState.A;
 		}
 	}
 }
