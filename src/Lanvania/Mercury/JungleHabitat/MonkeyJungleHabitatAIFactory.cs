@@ -86,8 +86,7 @@ namespace Lanvania.Mercury.JungleHabitat
 				_animationBehaviors[MonkeyAnimations.SittingFootJiggle],
 				_animationBehaviors[MonkeyAnimations.SittingScratchArmPit],
 				_animationBehaviors[MonkeyAnimations.SittingYawn]);
-			var chill = new Sequence(_logger, "BeChill", reqs, sitDown, doRandomSittingAnimation);
-			var beChill = chill;
+			var beChill = new Sequence(_logger, "BeChill", reqs, sitDown, doRandomSittingAnimation);
 
 			var randomIdle = new RandomSelector(_logger, "DoRandomIdle", _randomFactory, 
 				_animationBehaviors[MonkeyAnimations.IdleHandClap],
