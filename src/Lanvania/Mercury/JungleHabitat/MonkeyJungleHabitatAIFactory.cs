@@ -77,7 +77,7 @@ namespace Lanvania.Mercury.JungleHabitat
 			var eatBan = new Sequence(_logger, "EatBananas", _chooseBanana, chaseBan, _animationBehaviors[MonkeyAnimations.Eat], _destroyBanana, _animationBehaviors[MonkeyAnimations.Flip], _animationBehaviors[MonkeyAnimations.Splash]);
 			var climbTree = new Sequence(_logger, "ClimbATree", _pickATree, _runToLocationViaWaypoints, _climb, _animationBehaviors[MonkeyAnimations.IdleHandClap]);
 
-			var reqs = new CheckContextBool(_logger, "NoItemBeingPlaced", MonkeyContextKeys.NoItemBeingPlaced_Bool.ToString());
+			var noItemBeingPlaced = new CheckContextBool(_logger, "NoItemBeingPlaced", MonkeyContextKeys.NoItemBeingPlaced_Bool.ToString());
 			var alreadySitting = new CheckContextBool(_logger, "AlreadySitting", MonkeyContextKeys.SittingDown_Bool.ToString());
 			var sitDown = new Selector(_logger, "SitDown", alreadySitting, _animationBehaviors[MonkeyAnimations.SitDown]);
 			var doRandomSittingAnimation = new RandomSelector(_logger, "RandomSittingIdle", _randomFactory,
@@ -86,7 +86,7 @@ namespace Lanvania.Mercury.JungleHabitat
 				_animationBehaviors[MonkeyAnimations.SittingFootJiggle],
 				_animationBehaviors[MonkeyAnimations.SittingScratchArmPit],
 				_animationBehaviors[MonkeyAnimations.SittingYawn]);
-			var beChill = new Sequence(_logger, "BeChill", reqs, sitDown, doRandomSittingAnimation);
+			var beChill = new Sequence(_logger, "BeChill", noItemBeingPlaced, sitDown, doRandomSittingAnimation);
 
 			var randomIdle = new RandomSelector(_logger, "DoRandomIdle", _randomFactory, 
 				_animationBehaviors[MonkeyAnimations.IdleHandClap],
@@ -101,8 +101,8 @@ namespace Lanvania.Mercury.JungleHabitat
 
 			var pickHut = new PickHut(_logger, "PicAHut", _randomFactory);
 			var tireSwingAudioClip = _assetLoader.TireSwingAudioClip;
-			var anim = new DoTireSwing(_logger, "TireSwingAnimation", _controller, _animator, _transform, _eventBus, _interactionAudioSource, tireSwingAudioClip);
-			var swingOnATire = new Sequence(_logger, "SwingOnTire", checkForTime, pickHut, _runToLocationViaWaypoints, anim);
+			var tireSwing = new DoTireSwing(_logger, "TireSwingAnimation", _controller, _animator, _transform, _eventBus, _interactionAudioSource, tireSwingAudioClip);
+			var swingOnATire = new Sequence(_logger, "SwingOnTire", checkForTime, pickHut, _runToLocationViaWaypoints, tireSwing);
 
 			var dynamic = new Dynamic(_logger, "DynamicSongAnimation");
 			var pickInstrument = new PickInstrument(_logger, "PickInstrument", dynamic, _randomFactory, _animationBehaviors[MonkeyAnimations.Bongos], _animationBehaviors[MonkeyAnimations.PianoChopsticks], _animationBehaviors[MonkeyAnimations.PianoScales], _animationBehaviors[MonkeyAnimations.PianoSlam]);
@@ -110,7 +110,7 @@ namespace Lanvania.Mercury.JungleHabitat
 
 			var instrumentJusrPurchased = new CheckContextBool(_logger, "InstrumentJustPurchased", MonkeyContextKeys.InstrumentJustPurchased_Bool.ToString());
 			var doImmediateInstrumentPlay = new Sequence(_logger, "PlayInstrumentImmediatelyIfJustPurchased", instrumentJusrPurchased, playInstrument);
-			var stopSwing = new FinishSwinging(_logger, "FinishTireSwinging", anim);
+			var stopSwing = new FinishSwinging(_logger, "FinishTireSwinging", tireSwing);
 
 			// beChill appears twice so that, if children are picked equally, sitting is chosen 2
 			// times in 6.
