@@ -441,7 +441,7 @@ namespace Lanvania.Mercury.JungleHabitat
 					placementIndicator.UnOccupied();
 				}
 				_newPlacementIndicators.RemoveRange(0, _newPlacementIndicators.Count);
-				_newPlacementIndicators.Add((IJungleHabitatPlacementIndicator)e.PlacementIndicator);
+				_newPlacementIndicators.Add(e.PlacementIndicator);
 				
 				FinishPlacing();
 			}
