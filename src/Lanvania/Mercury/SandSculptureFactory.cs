@@ -21,14 +21,14 @@ namespace Lanvania.Mercury
 
 		public void Create()
 		{
-			var r = _randomFactory.NextDouble();
+			var roll = _randomFactory.NextDouble();
 
 			// Spawns a sculpture on about 30% of calls, picking castle or monster with equal
 			// weight.
-			if (r <= 0.3d)
+			if (roll <= 0.3d)
 			{
-				var number = _randomFactory.Next(0, _sandSculptures.Count);
-				GameObject.Instantiate(_sandSculptures[number]);
+				var sculptureIndex = _randomFactory.Next(0, _sandSculptures.Count);
+				GameObject.Instantiate(_sandSculptures[sculptureIndex]);
 			}
 		}
 	}
