@@ -190,27 +190,27 @@ namespace Lanvania.Mercury.JungleHabitat
                 GameObject lava = item.GameObject.transform.Find("LavaFlow").gameObject;
                 lava.AddComponent<LavaFlow>();
                 GameObject dormant = item.GameObject.transform.Find("Dormant").gameObject;
-                GameObject flow = item.GameObject.transform.Find("Eruption").gameObject;
+                GameObject eruption = item.GameObject.transform.Find("Eruption").gameObject;
 
                 // Each list holds the named child's own particle system first and then those found
                 // below it.
                 var dormantParticleSystems = new System.Collections.Generic.List<ParticleSystem>();
-                var flowParticleSystems = new System.Collections.Generic.List<ParticleSystem>();
+                var eruptionParticleSystems = new System.Collections.Generic.List<ParticleSystem>();
                 // GetComponentsInChildren also returns the component on the object itself, so the
                 // root system can end up in its list twice.
                 dormantParticleSystems.Add(dormant.GetComponent<ParticleSystem>());
-                flowParticleSystems.Add(flow.GetComponent<ParticleSystem>());
+                eruptionParticleSystems.Add(eruption.GetComponent<ParticleSystem>());
                 foreach (var particleSys in dormant.GetComponentsInChildren<ParticleSystem>())
                 {
                     dormantParticleSystems.Add(particleSys);
                 }
-                foreach (var particleSys in flow.GetComponentsInChildren<ParticleSystem>())
+                foreach (var particleSys in eruption.GetComponentsInChildren<ParticleSystem>())
                 {
-                    flowParticleSystems.Add(particleSys);
+                    eruptionParticleSystems.Add(particleSys);
                 }
 
                 VolcanoEffects controller = new VolcanoEffects(_eventBus, _assetLoader,
-                    dormantParticleSystems, flowParticleSystems, audioSource);
+                    dormantParticleSystems, eruptionParticleSystems, audioSource);
                 _hookFactory.Create(controller, item.GameObject);
             }
             else if (item.PlaceableType == PlaceableType.VenusFlyTrap)
