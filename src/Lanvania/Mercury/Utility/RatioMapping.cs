@@ -9,8 +9,7 @@ namespace Lanvania.Mercury.Utility
 		public static float Map(float position, float minA, float maxA, float minB, float maxB)
 		{
 			var percentage = (position - minA)/(maxA - minA);
-			var directMapping = (maxB - minB)*percentage + minB; //direct mapping
-			return directMapping;
+			return (maxB - minB)*percentage + minB;
 		}
 
 		/// <summary>
@@ -19,8 +18,7 @@ namespace Lanvania.Mercury.Utility
 		public static float InverseMap(float position, float minA, float maxA, float minB, float maxB)
 		{
 			var percentage = (position - minA)/(maxA - minA);
-			var inverseMapping = maxB - (maxB - minB)*percentage; //inverse mapping
-			return inverseMapping;
+			return maxB - (maxB - minB)*percentage;
 		}
 
 		public static float Map(float percentage, float min, float max)
