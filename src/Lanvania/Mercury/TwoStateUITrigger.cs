@@ -32,10 +32,8 @@ namespace Lanvania.Mercury
 
 		private void ToggleStateChanged(object sender, TwoStateToggleEventArgs e)
 		{
-			ToggleState newState = e.State;
-			
 			// Leaving the state does nothing here; deactivation is left to the tree.
-			if(newState == ActiveState)
+			if(e.State == ActiveState)
 			{
 				_uiTreeNode.Activate();
 			}
