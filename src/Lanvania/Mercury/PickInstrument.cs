@@ -57,7 +57,7 @@ namespace Lanvania.Mercury
             }
 
             // The monkey faces the instrument's root but runs to its PlayerPosition child.
-            Context[MonkeyContextKeys.PositionToFace_Vector3.ToString()] = thisInstrument.transform.transform.position;
+            Context[MonkeyContextKeys.PositionToFace_Vector3.ToString()] = thisInstrument.transform.position;
             Context[MonkeyContextKeys.RunToLocation_Vector3.ToString()] = instrumentPoint.position;
             Context[MonkeyContextKeys.RunToOffset_Float.ToString()] = 0.0f;
 

@@ -43,7 +43,7 @@ namespace Lanvania.Mercury.JungleHabitat
 
             // Lifts the marker 0.01 above the ground point so it does not sit exactly on the
             // ground surface.
-            _transform.transform.position = placement.GroundPosition + 0.01f * Vector3.up;
+            _transform.position = placement.GroundPosition + 0.01f * Vector3.up;
             
             _eventBus.OnItemBeingPlaced += ItemBeingPlaced;
             _eventBus.OnItemPlaced += ItemPlaced;
