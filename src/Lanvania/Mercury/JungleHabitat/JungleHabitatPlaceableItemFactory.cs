@@ -216,11 +216,11 @@ namespace Lanvania.Mercury.JungleHabitat
             else if (item.PlaceableType == PlaceableType.VenusFlyTrap)
             {
                 // The flytrap gets the monkey factory so its AI can reach the monkey at run time.
-                VenusFlytrap ai = new VenusFlytrap(_timerFactory, _monkeyFactory, item.GameObject.transform,
+                VenusFlytrap flytrap = new VenusFlytrap(_timerFactory, _monkeyFactory, item.GameObject.transform,
                     item.GameObject.GetComponent<Animator>(),
                     _audioSourceFactory.Create3DAudioSource(item.GameObject),
                     _assetLoader.VenusFlytrapAudioClip);
-                _hookFactory.Create(ai, item.GameObject);
+                _hookFactory.Create(flytrap, item.GameObject);
             }
         }
     }
