@@ -50,13 +50,13 @@ namespace Lanvania.Framework
                     }
                 }
 
-                Product productFeature;
-                if (!preferences.GetString("ProductFeature").ToEnum(out productFeature))
-                    productFeature = default(Product);
+                Product degartoFeature;
+                if (!preferences.GetString("ProductFeature").ToEnum(out degartoFeature))
+                    degartoFeature = default(Product);
                 // When the ProductFeature setting is missing or does not parse, the default
                 // Product is used, so any product other than English gives Español as the second
                 // language.
-                Student.L2 = productFeature == Product.English ? Language.English : Language.Español;
+                Student.L2 = degartoFeature == Product.English ? Language.English : Language.Español;
 
                 // Handlers are attached before StartActivityProcessing so that an activity ending
                 // right away is still routed.
