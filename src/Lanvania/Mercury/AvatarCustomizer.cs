@@ -80,7 +80,6 @@ namespace Lanvania.Mercury
 
             this._randomFactory = randomFactory;
 
-			this._input = input;
             this._purchaseManager = purchaseManager;
             this._patternItemManager = patternItemManager;
 			this._logoItemManager = logoItemManager;
