@@ -5,7 +5,7 @@ namespace Lanvania.Mercury.AI.BehaviorTree
 {
     /// <summary>
     /// A <see cref="IBehavior"/> node that holds a reference to the root node of a hierarchical structure. This
-    /// structure is similar to nested usage of the <see cref="IBehaviorTreeParent"/> nodes. While a
+    /// structure is similar to nested usage of the <see cref="IBehaviorParent"/> nodes. While a
     /// node nesting structure like they provide essentially show just how behavior trees work, this class type
     /// provides a means for a convenient, simplified interface for tree traversal.
     /// </summary>
@@ -52,7 +52,7 @@ namespace Lanvania.Mercury.AI.BehaviorTree
         }
 
         /// <summary>
-        /// Resets the <see cref="Root"/> behavior to be initialized and sets the <see cref="CurrentNode"/> to the top behavior.
+        /// Resets the root behavior to be initialized and sets the <see cref="CurrentNode"/> to the top behavior.
         /// </summary>
         public void Reevaluate()
         {
