@@ -14,6 +14,5 @@ namespace Lanvania.Interface.Log { }
 namespace Lanvania.Services.RequestsAndResponses.Unity { }
 namespace Lanvania.Services.Implementation { }
 namespace Lanvania.Business.Model.Unity { }
-namespace Lanvania.Activities3D { }
 namespace Lanvania.Interface.GameInstall { }
 namespace Lanvania.Mercury.Constants { }
